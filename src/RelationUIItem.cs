@@ -1,0 +1,175 @@
+using System;
+using Config;
+using Config.ConfigObj;
+using UnityEngine;
+
+// 关系Item
+public class RelationUIItem : BaseItemUI
+{
+    #region member
+    public ulong ID;
+    public UISprite Icon;
+    public UITexture NIcon;
+    public UILabel UserName;
+    public UISprite Sex;
+    public UILabel Sign;
+    public UILabel State;
+
+    public Transform Info;
+    #endregion
+
+    #region method
+    public RelationUIItem(Transform parentTrans, int index)
+    {
+        Transform trans_Self = Get(parentTrans, "Item_" + index);
+        RelationButton b = Add<RelationButton>(trans_Self.gameObject);
+        b.Button = RelationButton.ButtonType.Doom;
+        b.Index = index;
+        Info = Get(trans_Self, "Info");
+        Icon = Get<UISprite>(Get(Info, "Icon"));
+
+        // Swaps the sprite icon for a circular texture of the same depth and a square size taken
+        // from the sprite width, so downloaded avatars can be shown.
+        int depth = Icon.depth;
+        int width = Icon.width;
+        GameObject newObj = Icon.gameObject;
+        UnityEngine.Object.Destroy(Icon);
+        NIcon = newObj.AddComponent<UITexture>();
+        NIcon.depth = depth;
+        NIcon.width = NIcon.height = width;
+        NIcon.shader = Shader.Find("Unlit/Transparent Colored Circle");
+
+        UserName = Get<UILabel>(Get(Info, "UserName"));
+        Sex = Get<UISprite>(Get(Info, "Sex"));
+        Sign = Get<UILabel>(Get(Info, "StateInfo"));
+        State = Get<UILabel>(Get(Info, "State"));
+    }
+
+    /// <summary>
+    /// Unknown state codes are shown as offline.
+    /// </summary>
+    public string GetState(uint index)
+    {
+        string tempStr = string.Empty;
+        switch (index)
+        {
+            case 0://离线
+                tempStr = LanguageManager.GetLanguage("143");// 离线
+                break;
+            case 1://在线
+                tempStr = LanguageManager.GetLanguage("263");// 在线
+                break;
+            case 2://游戏中
+                tempStr = LanguageManager.GetLanguage("142");// 游戏中
+                break;
+            case 3://观战中
+                tempStr = LanguageManager.GetLanguage("111");// 观战中
+                break;
+            default:
+                tempStr = LanguageManager.GetLanguage("143");// 离线
+                break;
+        }
+        return tempStr;
+    }
+
+    //粉丝浏览
+    public void SetFans(usercmd.RetFansList.FanUser data)
+    {
+        if (data == null)
+        {
+            Info.gameObject.SetActive(false);
+            return;
+        }
+        Info.gameObject.SetActive(true);
+
+        ID = data.Id;
+        // A non-empty PassIcon wins over the numeric Icon id as the download key.
+        DXLoad.instance.DownLoadTexture(string.IsNullOrEmpty(data.PassIcon) ? data.Icon.ToString() : data.PassIcon, (tex) =>
+        {
+            NIcon.mainTexture = tex;
+        });
+
+        UserName.text = UICenter.Trim(data.Account);
+        Sex.spriteName = ResNameTool.GetSex((int) data.Sex);
+        Sign.text = string.Empty;
+        State.text = GetState(data.State);
+    }
+
+    //关注浏览
+    public void SetAttention(usercmd.RetFollowList.FollowUser data)
+    {
+        if (data == null)
+        {
+            Info.gameObject.SetActive(false);
+            return;
+        }
+        Info.gameObject.SetActive(true);
+
+        DXLoad.instance.DownLoadTexture(string.IsNullOrEmpty(data.PassIcon) ? data.Icon.ToString() : data.PassIcon, (tex) =>
+        {
+            NIcon.mainTexture = tex;
+        });
+
+        UserName.text = UICenter.Trim(data.Account);
+        Sex.spriteName = ResNameTool.GetSex((int) data.Sex);
+        // Follow messages carry a packed "time:configId[,arg]" string that is turned into a
+        // localized line.
+        this.Sign.text = this.GetSign(data.Msg);
+        State.text = GetState(data.State);
+    }
+    
+    //黑名单浏览
+    public void SetBlackList(usercmd.RetBlackList.BlackUser data)
+    {
+        if (data == null)
+        {
+            Info.gameObject.SetActive(false);
+            return;
+        }
+        Info.gameObject.SetActive(true);
+
+        DXLoad.instance.DownLoadTexture(string.IsNullOrEmpty(data.PassIcon) ? data.Icon.ToString() : data.PassIcon, (tex) =>
+        {
+            NIcon.mainTexture = tex;
+        });
+
+        UserName.text = UICenter.Trim(data.Account);
+        Sex.spriteName = ResNameTool.GetSex((int) data.Sex);
+        Sign.text = LanguageManager.GetLanguage("185", data.BeEatNum + "");
+        State.text = GetState(data.State);
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Returns empty unless the second field parses as an int; a third field is passed on as an
+    /// extra format argument.
+    /// </summary>
+    private string GetSign(string str)
+    {
+        if (string.IsNullOrEmpty(str))
+            return string.Empty;
+        string[] strs = str.Split(':', ',');
+        string temp = string.Empty;
+        string content = string.Empty;
+        if (strs != null && strs.Length >= 2)
+        {
+            int id = 0;
+            if (int.TryParse(strs[1], out id))
+            {
+                content = ConfigManager.Instance.GetAttentionTalkConfig(int.Parse(strs[1])).Content;
+                // The first field must parse as uint here or Parse throws.
+                temp = QQMath.GetOldTime(uint.Parse(strs[0]));
+                if (strs.Length == 2)
+                {
+                    temp = LanguageManager.GetLanguage(content, temp);
+                }
+                else
+                {
+                    temp = LanguageManager.GetLanguage(content, temp, strs[2]);
+                }
+            }
+        }
+        return temp;
+    }
+}

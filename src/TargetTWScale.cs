@@ -1,0 +1,84 @@
+using UnityEngine;
+
+/// <summary>
+/// Equipment effect that follows a ball and turns toward its network velocity once the score
+/// reaches 281.
+/// </summary>
+public class TargetTWScale : MonoBehaviour {
+
+
+    Transform SelfTF;
+    ControlBase selfCB;
+    GameObject curP;
+    int curid = 0;
+
+    public static TargetTWScale Create(ControlBase  cb)
+    {
+       
+        GameObject go = new GameObject("TargetTW");
+        go.transform.parent = cb.SelfTF;
+        go.transform.localPosition =    Vector3.zero;
+        go.transform.localScale = Vector3.one;
+        TargetTWScale tf = go.AddComponent<TargetTWScale>();
+        tf.selfCB = cb;
+        return tf;
+    }
+
+    void Awake()
+    {
+        SelfTF = transform;
+    }
+
+    public void SetEffect( int id)
+    {
+        if (curP != null)
+        {
+            if (curid != id)
+            {
+                Destroy(curP);
+                curP = null;
+            }
+        }
+        if (curP == null)
+        {
+            curP = ResManager.GetGameObj(Config.ConfigObj.ShopConfig.getEquip(id).Icon);
+            curid = id;
+            if (curP != null)
+            {
+                curP.transform.parent = SelfTF;
+                curP.transform.localPosition = Vector3.zero;
+                // The effect is placed at 2.4 times size with no rotation so the turning below
+                // starts from a known state.
+                curP.transform.localScale = Vector3.one * 2.4f;
+                curP.transform.localRotation = Quaternion.identity;
+                UICenter.ResetShader(curP);
+            }
+        }
+    }
+
+
+    void LateUpdate()
+    {
+        if (curP != null)
+        {
+            if (selfCB.SelfDC.Score >= 281f)
+            {
+                if (!curP.activeInHierarchy)
+                {
+                    curP.SetActive(true);
+                }
+                // Very small velocities are skipped, because turning toward a near-zero vector
+                // would give an unsteady heading.
+                if (selfCB.NetVelocity.sqrMagnitude > 0.001f)
+                    SelfTF.localRotation = Quaternion.Lerp(SelfTF.localRotation, Quaternion.FromToRotation(Vector3.right, selfCB.NetVelocity), 12 * Time.deltaTime);
+            }
+            else
+            {
+                if (curP.activeInHierarchy)
+                {
+                    curP.SetActive(false);
+                }
+            }
+        }
+    }
+}
