@@ -88,7 +88,7 @@ public class ChangeIconPopPage : BasePanel
         ResultCode code = (ResultCode)(int)msg.RetCode;
         switch (code)
         {
-            case ResultCode.ReturnValue_OK:
+            case ResultCode.ErrorCodeOkay:
                 UINetData.Instance.SelfPlayerDetailInfo.Icon = (uint)iconID;
                 UINetData.Instance.SelfPlayerDetailInfo.PassIcon = string.Empty;
                 UINetData.Instance.SelfPlayerDetailInfo.NewIcon = string.Empty;

@@ -189,7 +189,7 @@ public class ChangeNamePopPanel : BaseUIPopPanel {
     {
 
         // Any non-OK code leaves the panel open.
-        if ((ResultCode)msg.RetCode == ResultCode.RET_OK)
+        if ((ResultCode)msg.RetCode == ResultCode.ErrorCodeOkay)
         {
             switch (type)
             {

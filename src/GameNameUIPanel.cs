@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using Config;
+using ConfigObj = Config.ConfigObj;
 /// <summary>
 /// Main menu panel: server picker, start and team buttons, profile badge and the shortcuts to
 /// friends, rankings, shop, story and timed events. The latest Awake sets the static instance.
@@ -518,7 +519,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
             {
                 if (ticket.Playing)
                 {
-                    NetworkUpdater.instance.LoginFlash();
+                    NetworkUpdater.instance.LoginFlash(0);
                 }
                 else
                 {

@@ -200,7 +200,7 @@ public class GameResultRankPanel : BaseUIPanel
 		ResultCode result = (ResultCode)msg.RetCode;
 		switch (result)
 		{
-			case ResultCode.Success:
+			case ResultCode.ErrorCodeOkay:
 				resultItem.PlayAttention();
 				// The recorded index comes from the rank label: rank text "3" gives index 2. This
 				// assumes the label shows index plus 1.
@@ -216,7 +216,7 @@ public class GameResultRankPanel : BaseUIPanel
 		ResultCode result = (ResultCode)msg.RetCode;
 		switch (result)
 		{
-			case ResultCode.Success:
+			case ResultCode.ErrorCodeOkay:
 				resultItem.PlayStar();
 				Praiselist.Add(int.Parse(resultItem.Rank.text)-1);
 				break;

@@ -2,6 +2,7 @@ using UnityEngine;
 using usercmd;
 using System.Collections.Generic;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class LevelBigItem : MonoBehaviour
 {

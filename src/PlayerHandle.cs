@@ -297,7 +297,7 @@ public class PlayerHandle
 
         UINetData.Instance.WorldFollowList = msg;
         UINetData.Instance.WorldFollowList.players.Sort(Compare);
-        RelationPanel.Instance.DrawFollowList();
+        RelationPanel.Instance.DrawFollowList(true);
     }
 
     #region 粉丝排序
@@ -319,7 +319,7 @@ public class PlayerHandle
 
         UINetData.Instance.FanList = msg;
         UINetData.Instance.FanList.players.Sort(Compare);
-        RelationPanel.Instance.DrawFansList();
+        RelationPanel.Instance.DrawFansList(true);
     }
 
     //强制刷新

@@ -1,6 +1,7 @@
 using UnityEngine;
 using usercmd;
 using Config;
+using ConfigObj = Config.ConfigObj;
 
 public class RewardItem : MonoBehaviour
 {

@@ -14,10 +14,11 @@ public class UIBallStoryNode : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the caption text and moves the label to des_pos in local x and y, keeping its z.
+    /// Sets the picture and the caption text and moves the label to des_pos in local x and y, keeping its z.
     /// </summary>
     public void Set(string tex_name,string description,Vector2 des_pos)
     {
+        m_tex.mainTexture = ResManager.GetResouse<Texture2D>(tex_name);
         m_lb.text = description;
 
         Vector3 lb_pos = m_lb.transform.localPosition;

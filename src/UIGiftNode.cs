@@ -1,6 +1,7 @@
 using usercmd;
 using UnityEngine;
 using Config;
+using ConfigObj = Config.ConfigObj;
 using datalocal;
 
 /// <summary>

@@ -17,6 +17,11 @@ public class UIPopMenuNotice : BaseUIPopPanel
 	/// </summary>
 	public static int curStep = 0;
 
+	public static class EnumNoticType
+	{
+		public const int NoticeType_None = 0, NoticType_Always = 1, NoticeType_Update = 2;
+	}
+
 	public override void Awake()
 	{
 		base.Awake();

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Config;
-using Debuger;
+using ConfigObj = Config.ConfigObj;
 using usercmd;
 using Game;
 
@@ -230,7 +230,7 @@ public class WatchPersonInfoPage : BaseUIPanel
         ResultCode code = (ResultCode)(int)msg.RetCode;
         switch (code)
         {
-            case ResultCode.RC_OK:
+            case ResultCode.ErrorCodeOkay:
                 Debug.Log("111, " + TalkInput.value);
                 UINetData.Instance.SelfPlayerDetailInfo.Sign = TalkInput.value;
                 Debug.Log(UINetData.Instance.SelfPlayerDetailInfo.Sign);

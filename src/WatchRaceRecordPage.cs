@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Config;
-using Debuger;
 using usercmd;
 
 /// <summary>

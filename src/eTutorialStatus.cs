@@ -1,0 +1,7 @@
+/// <summary>
+/// Guide steps.
+/// </summary>
+public enum eTutorialStatus
+{
+    BlendShellClick = 1,
+}
