@@ -58,18 +58,21 @@ public class UICamera : MonoBehaviour
         UIInput input = go.GetComponent<UIInput>();
         UIPopupList popup = go.GetComponent<UIPopupList>();
         UISlider slider = go.GetComponent<UISlider>();
-        if (input != null)
+        try
         {
-            input.value = text;
-            input.Submit();
+            if (input != null)
+            {
+                input.value = text;
+                input.Submit();
+            }
+            else if (popup != null)
+                popup.value = popup.items.Find(s => s == text) ?? popup.items.Find(s => s.StartsWith(text)) ?? text;
+            else if (slider != null)
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
         }
-        else if (popup != null)
+        catch (Exception e)
         {
-            popup.value = popup.items.Find(s => s == text) ?? popup.items.Find(s => s.StartsWith(text)) ?? text;
-        }
-        else if (slider != null)
-        {
-            slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+            Debug.LogException(e);
         }
     }
 
@@ -96,7 +99,7 @@ public class UICamera : MonoBehaviour
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogError(e.InnerException);
+                Debug.LogException(e.InnerException);
             }
         }
     }
