@@ -1,0 +1,4 @@
+// Stand-in for DOTween: the game only names the namespace in a using directive.
+namespace DG.Tweening
+{
+}
