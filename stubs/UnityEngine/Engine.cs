@@ -191,12 +191,12 @@ namespace UnityHost
     // Script messages found by name on the runtime type and its bases, private ones included.
     static class Messages
     {
-        static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static MethodInfo Find(Type type, string name, int args)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + args;
+            (Type, string, int) key = (type, name, args);
             MethodInfo m;
             lock (cache)
             {

@@ -59,7 +59,8 @@ namespace UnityEngine
     }
 
     // Reads a prefab view: nested <GameObject name=".." active="false"> elements; any other element is a component
-    // whose attributes set its public fields or properties. The result is an inactive template outside the scene.
+    // whose attributes set its public fields
+    // or properties (an asset-typed member names a resource). The result is an inactive template outside the scene.
     static class Prefab
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -113,8 +114,10 @@ namespace UnityEngine
             if (type == null) { Debug.LogError("Prefab: " + comp.GetType().Name + " has no member " + member); return; }
             Action<object> assign = v => { if (f != null) f.SetValue(comp, v); else p.SetValue(comp, v); };
             Type elem = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (typeof(Object).IsAssignableFrom(type))
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
                 links.Add(root => assign(Resolve(root, text, type)));
+            else if (typeof(Object).IsAssignableFrom(type))
+                assign(Resources.Load(text, type));
             else if (elem != null && typeof(Object).IsAssignableFrom(elem))
                 links.Add(root =>
                 {
