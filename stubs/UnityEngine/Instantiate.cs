@@ -11,7 +11,8 @@ namespace UnityEngine
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        internal static Object Clone(Object original)
+        internal static Object Clone(Object original) { return Clone(original, null, null); }
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             Component comp = original as Component;
@@ -25,8 +26,8 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = Build(go, map, null);
             root.name = go.name + "(Clone)";
-            root.transform.localPosition = go.transform.position;
-            root.transform.localRotation = go.transform.rotation;
+            root.transform.localPosition = position ?? go.transform.position;
+            root.transform.localRotation = rotation ?? go.transform.rotation;
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
             root.limbo = false;

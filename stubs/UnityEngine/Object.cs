@@ -36,10 +36,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T clone = (T)Cloner.Clone(original);
-            Transform t = clone is GameObject ? ((GameObject)(Object)clone).transform : clone is Component ? ((Component)(Object)clone).transform : null;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
+            return (T)Cloner.Clone(original, position, rotation);
         }
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
     }
@@ -132,6 +129,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool found = false;
+            if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour && !c.destroyed) found |= Messages.Send((MonoBehaviour)c, methodName, value);
             if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
