@@ -15,18 +15,22 @@ public class MyUISpriteAnimation : MonoBehaviour
     private List<string> mSpriteNames = new List<string>();
     private string mPrefix;
     private float mDelta;
+    private float mLastTime;
     private int mIndex;
 
     void Start()
     {
         mSprite = GetComponent<UISprite>();
+        mLastTime = Time.realtimeSinceStartup;
     }
 
     void Update()
     {
         if (mPrefix != namePrefix) RebuildSpriteList();
+        float now = Time.realtimeSinceStartup;
+        mDelta += unscaledDeltaTime ? now - mLastTime : Time.deltaTime;
+        mLastTime = now;
         if (mSpriteNames.Count < 2 || framesPerSecond <= 0) return;
-        mDelta += unscaledDeltaTime ? Time.unscaledDeltaTime : Time.deltaTime;
         float rate = 1f / framesPerSecond;
         if (mDelta < rate) return;
         mDelta -= rate;

@@ -1,25 +1,26 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays the sound effects and the background music on its own two sources, as the switches
+/// Plays the sound effects and the background music on its own sources, as the switches
 /// LocalDataManager.IsSoundON and IsMusicON allow; the music follows its switch while it plays.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
     public static SoundManager instance;
-    private AudioSource effect;
+    private List<AudioSource> effects = new List<AudioSource>();
     private AudioSource music;
+    private float allVol = 1f;
 
     void Awake()
     {
         instance = this;
-        effect = gameObject.AddComponent<AudioSource>();
         music = gameObject.AddComponent<AudioSource>();
         music.loop = true;
     }
 
     /// <summary>
-    /// stopOthers first stops the effects that are still playing.
+    /// Effects overlap on free sources; stopOthers first stops those still playing.
     /// </summary>
     public void PlayEvent(SoundType type, bool stopOthers = false, float volume = 1f)
     {
@@ -28,11 +29,20 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        if (stopOthers)
+        AudioSource source = null;
+        foreach (AudioSource s in effects)
         {
-            effect.Stop();
+            if (stopOthers) s.Stop();
+            if (!s.isPlaying) source = s;
         }
-        effect.PlayOneShot(clip, volume);
+        if (source == null)
+        {
+            source = gameObject.AddComponent<AudioSource>();
+            effects.Add(source);
+        }
+        source.clip = clip;
+        source.volume = volume * allVol;
+        source.Play();
     }
 
     /// <summary>
@@ -45,10 +55,14 @@ public class SoundManager : MonoBehaviour
         Update();
     }
 
+    /// <summary>
+    /// Scales this manager's sources only (the voice chat has its own).
+    /// </summary>
     public void setAllVol(float v)
     {
-        effect.volume = v;
+        allVol = v;
         music.volume = v;
+        foreach (AudioSource s in effects) s.volume = v;
     }
 
     void Update()
