@@ -35,7 +35,7 @@ public class ReadyUIPanel : BaseUIPanel
             // Reset before disconnecting so the timeout does not fire again on the frames that
             // follow.
             OverTime = 15f;
-            Net.NetManager.instance.Disconnect(true);
+            NetManager.instance.Disconnect(true);
         }
     }
 }

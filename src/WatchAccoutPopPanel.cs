@@ -1,7 +1,6 @@
 using System;
 using usercmd;
 using UnityEngine;
-using Net;
 
 /// <summary>
 /// Profile of another player, with tabs and follow, join, watch and gift actions; the target id is
@@ -245,7 +244,7 @@ public class WatchAccoutPopPanel : BaseUIPopPanel
         {
             return;
         }
-        Net.NetworkUpdater.instance.HttpAddFollow(PlayerHandle.Instance.OnAttention, WatchAccoutPopPanel.curWatchPalyer);
+        NetworkUpdater.instance.HttpAddFollow(PlayerHandle.Instance.OnAttention, WatchAccoutPopPanel.curWatchPalyer);
     }
 
     public void CancelAttention()
@@ -254,7 +253,7 @@ public class WatchAccoutPopPanel : BaseUIPopPanel
         {
             return;
         }
-        Net.NetworkUpdater.instance.HttpUnFollow(PlayerHandle.Instance.OnCancelAttention, WatchAccoutPopPanel.curWatchPalyer);
+        NetworkUpdater.instance.HttpUnFollow(PlayerHandle.Instance.OnCancelAttention, WatchAccoutPopPanel.curWatchPalyer);
     }
 
     public void JoinGame()
