@@ -73,8 +73,13 @@ namespace UnityNetwork {
         }
 
         private void ConnectionCallback(IAsyncResult ar) {
-            // EndConnect throws here if the connect failed, before any state changes.
-            _socket.EndConnect(ar);
+            // A failed connect changes no state: isConnected stays false.
+            try {
+                _socket.EndConnect(ar);
+            }
+            catch (Exception) {
+                return;
+            }
             //清空以前的
             curNetPool.CleanAll();
             //线程开始工作
@@ -173,8 +178,15 @@ namespace UnityNetwork {
                         while ((packet = curNetPool.GetSendPacket()) != null) {
                             byte[] sendData = MessageParse.Write(packet);
                             if (sendData != null) {
-                                // Blocking send. A failed Write was already skipped above.
-                                _socket.Send(sendData);
+                                // Blocking send. A failed Write was already skipped above; a
+                                // failed send closes the connection.
+                                try {
+                                    _socket.Send(sendData);
+                                }
+                                catch (Exception) {
+                                    this.Close();
+                                    break;
+                                }
                             }
                         }
                     }
@@ -220,13 +232,7 @@ namespace UnityNetwork {
         }
 
         public void Free() {
-            // Threads are aborted first, then the socket is closed.
-            if (_sendThread != null && _sendThread.IsAlive) {
-                _sendThread.Abort();
-            }
-            if (_recvThread != null && _recvThread.IsAlive) {
-                _recvThread.Abort();
-            }
+            // Thread.Abort throws on .NET; the background threads idle once the socket is closed.
             Close();
         }
     }
