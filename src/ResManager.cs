@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -9,10 +10,16 @@ using Object = UnityEngine.Object;
 public static class ResManager
 {
     /// <summary>
-    /// Resources need no loading ahead, so the callback runs at once.
+    /// Resources need no download, so the callback runs on the next frame, as after a load.
     /// </summary>
     public static void LoadRes(Action onLoaded)
     {
+        Driver.Instance.StartCoroutine(Loaded(onLoaded));
+    }
+
+    private static IEnumerator Loaded(Action onLoaded)
+    {
+        yield return null;
         onLoaded();
     }
 
