@@ -39,6 +39,17 @@ public abstract class UIBasicSprite : UIWidget { }
 public class UISprite : UIBasicSprite
 {
     public string spriteName;
+    public UIAtlas atlas;
+}
+
+public class UIAtlas : MonoBehaviour
+{
+    public List<UISpriteData> spriteList = new List<UISpriteData>();
+}
+
+public class UISpriteData
+{
+    public string name;
 }
 
 public class UITexture : UIBasicSprite

@@ -19,6 +19,11 @@ namespace UnityEngine
         public FilterMode filterMode { get; set; }
     }
 
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { w = width; h = height; }
+    }
+
     // Pixels are kept bottom row first, as in Unity.
     public sealed class Texture2D : Texture
     {
@@ -204,6 +209,7 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
         public int cullingMask = -1;
+        public RenderTexture targetTexture;
         public Color backgroundColor = Color.black;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public int pixelWidth { get { return Screen.width; } }
