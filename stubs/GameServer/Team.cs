@@ -1,0 +1,260 @@
+// Stand-in for the game's team server (gaps/network.md §3.3): login by the key of CMD_TEAM_ADDR,
+// online friends, invites, answers, the member list, one room for the team, rename, dissolve and
+// the server notice push.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using usercmd;
+
+namespace GameServer
+{
+    public class TeamGroup
+    {
+        public uint Id;
+        public Account Leader;
+        public List<Account> Members = new List<Account>();
+        public HashSet<ulong> Invited = new HashSet<ulong>();
+    }
+
+    public static class Team
+    {
+        public const int MaxMembers = 5;
+        public static Dictionary<string, Account> Keys = new Dictionary<string, Account>();
+        static uint nextTeam;
+
+        public static void Start()
+        {
+            Dictionary<int, Type> types = new Dictionary<int, Type>();
+            types[1] = typeof(ReqTeamLogin);
+            types[2] = typeof(ReqOnlineFriendList);
+            types[3] = typeof(ReqTeamInvite);
+            types[4] = typeof(ReqDoInvite);
+            types[5] = typeof(ReqTeamInviteList);
+            types[6] = typeof(ReqStartGame);
+            types[7] = typeof(ReqChangeName);
+            types[8] = typeof(RetDissolveTeam);
+            types[10] = typeof(ReqHeartBeat);
+            types[11] = typeof(ReqJoinTeamGame);
+            types[14] = typeof(ReqTxtPrivChat);
+            Conn.Listen(Server.TeamPort, types, Handle, c =>
+            {
+                if (c.Acc != null && c.Acc.TeamConn == c)
+                {
+                    c.Acc.TeamConn = null;
+                }
+            });
+        }
+
+        public static void PushNotice(uint seconds)
+        {
+            foreach (Account a in Server.Accounts.Values.Where(x => x.TeamConn != null))
+            {
+                a.TeamConn.Send(12, new RetSendNotice { LastTm = seconds });
+            }
+        }
+
+        static void Handle(Conn c, int msgNo, object msg)
+        {
+            if (msgNo == 1)
+            {
+                ReqTeamLogin login = (ReqTeamLogin)msg;
+                Account who;
+                if (!Keys.TryGetValue(login.Key ?? "", out who))
+                {
+                    c.Send(9, new RetErrorCmd { RetCode = 7 });
+                    return;
+                }
+                Keys.Remove(login.Key);
+                if (who.TeamConn != null)
+                {
+                    who.TeamConn.Close();
+                }
+                c.Acc = who;
+                who.TeamConn = c;
+                who.TeamName = login.Name ?? who.Nick;
+                Room room = Rooms.TeamRoomOf(who);
+                c.Send(1, new RetTeamLogin { RemTime = room != null ? room.Left : 0 });
+                return;
+            }
+            Account a = c.Acc;
+            if (a == null)
+            {
+                return;
+            }
+            TeamGroup t = a.Team;
+            switch (msgNo)
+            {
+                case 2:
+                    RetOnlineFriendList list = new RetOnlineFriendList();
+                    foreach (Account f in a.Follows.Keys.Select(Server.Find).Where(f => f != null))
+                    {
+                        Server.Add(list.Players, f).State = f.Team != null ? 4u : f.TeamConn == null ? 0u : f.State;
+                    }
+                    c.Send(2, list);
+                    break;
+                case 3:
+                    if (t == null)
+                    {
+                        t = New(a);
+                    }
+                    if (t.Leader != a)
+                    {
+                        c.Send(9, new RetErrorCmd { RetCode = 30 });
+                        return;
+                    }
+                    foreach (Account f in ((ReqTeamInvite)msg).Ids.Select(Server.Find).Where(f => f != null && f.TeamConn != null && f.Team == null))
+                    {
+                        t.Invited.Add(f.Id);
+                        f.TeamConn.Send(3, new RetTeamInvite { LeaderId = a.Id, LeaderName = a.TeamName });
+                    }
+                    Push(t);
+                    break;
+                case 4:
+                    Answer(c, a, (ReqDoInvite)msg);
+                    break;
+                case 5:
+                    c.Send(5, Members(t ?? New(a)));
+                    break;
+                case 6:
+                    if (t == null)
+                    {
+                        t = New(a);
+                    }
+                    if (t.Leader != a)
+                    {
+                        c.Send(9, new RetErrorCmd { RetCode = 30 });
+                        return;
+                    }
+                    Room r = Rooms.Open(4, t);
+                    foreach (Account m in t.Members.Where(m => m.TeamConn != null))
+                    {
+                        m.TeamConn.Send(6, new RetStartGame { Address = Server.Host + ":" + Server.RoomPort, Key = Rooms.NewTicket(m, m.TeamName, r, null) });
+                    }
+                    break;
+                case 7:
+                    a.TeamName = ((ReqChangeName)msg).Name ?? "";
+                    c.Send(7, new RetChangeName { RetCode = 0 });
+                    if (t != null)
+                    {
+                        Push(t);
+                    }
+                    break;
+                case 8:
+                    if (t != null && t.Leader == a)
+                    {
+                        foreach (Account m in t.Members)
+                        {
+                            m.Team = null;
+                            if (m != a && m.TeamConn != null)
+                            {
+                                m.TeamConn.Send(8, new RetDissolveTeam());
+                            }
+                        }
+                    }
+                    else if (t != null)
+                    {
+                        Quit(t, a);
+                    }
+                    break;
+                case 11:
+                    Room room = Rooms.List.FirstOrDefault(x => x.Id == ((ReqJoinTeamGame)msg).RoomId && x == Rooms.TeamRoomOf(a));
+                    if (room == null)
+                    {
+                        c.Send(9, new RetErrorCmd { RetCode = 32 });
+                        return;
+                    }
+                    c.Send(6, new RetStartGame { Address = Server.Host + ":" + Server.RoomPort, Key = Rooms.NewTicket(a, a.TeamName, room, null) });
+                    break;
+                case 14:
+                    ReqTxtPrivChat chat = (ReqTxtPrivChat)msg;
+                    Account to = Server.Find(chat.ToId);
+                    if (to != null && to.TeamConn != null)
+                    {
+                        to.TeamConn.Send(14, new RetTxtPrivChat());
+                    }
+                    break;
+            }
+        }
+
+        static void Answer(Conn c, Account a, ReqDoInvite m)
+        {
+            Account leader = Server.Find(m.LeaderId);
+            TeamGroup t = leader != null ? leader.Team : null;
+            if (m.Options == 1)
+            {
+                if (t == null || !t.Invited.Contains(a.Id))
+                {
+                    c.Send(9, new RetErrorCmd { RetCode = 29 });
+                    return;
+                }
+                if (t.Members.Count >= MaxMembers)
+                {
+                    c.Send(9, new RetErrorCmd { RetCode = 28 });
+                    return;
+                }
+                if (a.Team != null)
+                {
+                    Quit(a.Team, a);
+                }
+                t.Invited.Remove(a.Id);
+                t.Members.Add(a);
+                a.Team = t;
+            }
+            else if (t != null)
+            {
+                t.Invited.Remove(a.Id);
+                if (a.Team == t)
+                {
+                    Quit(t, a);
+                }
+            }
+            c.Send(4, new RetDoInvite { RetCode = 0 });
+            if (t != null)
+            {
+                Push(t);
+            }
+        }
+
+        static TeamGroup New(Account leader)
+        {
+            TeamGroup t = new TeamGroup();
+            t.Id = ++nextTeam;
+            t.Leader = leader;
+            t.Members.Add(leader);
+            leader.Team = t;
+            return t;
+        }
+
+        static void Quit(TeamGroup t, Account a)
+        {
+            t.Members.Remove(a);
+            a.Team = null;
+            if (t.Leader == a && t.Members.Count > 0)
+            {
+                t.Leader = t.Members[0];
+            }
+            Push(t);
+        }
+
+        static RetTeamInviteList Members(TeamGroup t)
+        {
+            RetTeamInviteList list = new RetTeamInviteList();
+            foreach (Account m in t.Members)
+            {
+                RetTeamInviteList.MemberData d = Server.Add(list.Players, m);
+                d.Name = m.TeamName;
+                d.IsLeader = m == t.Leader;
+            }
+            return list;
+        }
+
+        static void Push(TeamGroup t)
+        {
+            RetTeamInviteList list = Members(t);
+            foreach (Account m in t.Members.Where(m => m.TeamConn != null))
+            {
+                m.TeamConn.Send(5, list);
+            }
+        }
+    }
+}
