@@ -276,7 +276,7 @@ namespace GameServer
                 {
                     break;
                 }
-                Match name = Regex.Match(Encoding.UTF8.GetString(body, pos, head - pos), "name=\"([^\"]*)\"");
+                Match name = Regex.Match(Encoding.UTF8.GetString(body, pos, head - pos), "\\bname=\"?([^\";\\r\\n]+)");
                 byte[] data = new byte[Math.Max(0, next - 2 - head - 4)];
                 Array.Copy(body, head + 4, data, 0, data.Length);
                 if (name.Success)
