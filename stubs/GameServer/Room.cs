@@ -340,6 +340,10 @@ namespace GameServer
             r.Conns.Add(c);
             c.Send(1, res);
             c.Send(36, new RetVoiceInfo { Address = Server.Host + ":" + Server.VoicePort, RoomId = r.Id });
+            if (r.Model == 5 && self.Balls.Count > 0)
+            {
+                c.Send(72, new RetPlayerState { Id = self.Id, State = 1, LTime = 3 });
+            }
             if (c.Watch != null)
             {
                 r.Broadcast(35, new RetAddWatcher { Id = a.Id, Name = a.Nick, Num = Watchers(r) });
@@ -368,7 +372,7 @@ namespace GameServer
             if (p != null)
             {
                 r.Lives[p.Id] = p.Lives;
-                foreach (Ball b in p.Balls)
+                foreach (Ball b in p.Balls.ToList())
                 {
                     Remove(r, b);
                 }

@@ -424,26 +424,28 @@ namespace GameServer
                         continue;
                     }
                     object msg = RuntimeTypeModel.Default.Deserialize(new MemoryStream(zip ? MessageParse.DecompressData(data) : data), null, type);
-                    lock (Server.Lock)
-                    {
-                        try
-                        {
-                            handle(this, msgNo, msg);
-                        }
-                        catch (Exception e)
-                        {
-                            Console.WriteLine(e);
-                        }
-                    }
+                    Guard(() => handle(this, msgNo, msg));
                 }
             }
             catch (Exception)
             {
             }
             Close();
+            Guard(() => onClose(this));
+        }
+
+        static void Guard(Action a)
+        {
             lock (Server.Lock)
             {
-                onClose(this);
+                try
+                {
+                    a();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e);
+                }
             }
         }
 
