@@ -562,7 +562,7 @@ namespace GameServer
             d.FansNum = (uint)u.Fans.Count();
             d.FollowNum = (uint)u.Follows.Count;
             d.StarNum = (uint)u.StarTimes.Count;
-            d.LoveNum = u.LoveNum;
+            d.LoveNum = (uint)u.LoveTimes.Count;
             d.LoveUseNum = FreeLoves - Loves(me);
             d.AudienceNum = u.AudioNum;
             d.AudienceUrl = u.AudioUrl;
@@ -705,7 +705,7 @@ namespace GameServer
                         me.Money--;
                         code = 67;
                     }
-                    t.LoveNum++;
+                    t.LoveTimes.Add(Server.Now);
                     uint n;
                     t.Lovers.TryGetValue(me.Id, out n);
                     t.Lovers[me.Id] = n + 1;
@@ -748,7 +748,14 @@ namespace GameServer
                     }
                     return stars;
                 case CMD.CMD_LOVE_NUM_RANK_LIST:
-                    return new RetLoveNumRankList();
+                    RetLoveNumRankList lovers = new RetLoveNumRankList();
+                    foreach (Account a in all.OrderByDescending(a => a.LoveTimes.Count(s => s >= since)).ThenByDescending(a => a.LoveTimes.Count).Take(50))
+                    {
+                        var x = Server.Add(lovers.Players, a);
+                        x.AllLoveNum = (uint)a.LoveTimes.Count;
+                        x.IncLoveNum = (uint)a.LoveTimes.Count(s => s >= since);
+                    }
+                    return lovers;
                 case CMD.CMD_GLEVEL_RANKLIST:
                     bool now = N(q, "t") != 3;
                     RetGLevelRankList levels = new RetGLevelRankList();

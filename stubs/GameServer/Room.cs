@@ -75,7 +75,7 @@ namespace GameServer
         public List<Conn> Conns = new List<Conn>();
         public Dictionary<ulong, uint> Lives = new Dictionary<ulong, uint>();
         public uint Frame, NextBall;
-        public ulong Speaker;
+        public ulong Speaker, First;
         public DateTime SpeakEnd;
         public MsgScene Scene = new MsgScene();
 
@@ -686,6 +686,7 @@ namespace GameServer
             {
                 killer.Acc.News = string.Format("{0},{1},{2}", Server.Now, (int)MFollowType.Killed, p.Name);
             }
+            r.Broadcast(24, new RetSystemMsg { Type = SystemMsgType.SMKilled, Params = { killer.Name, p.Name } });
             if (p.Acc == null)
             {
                 return;
@@ -786,6 +787,11 @@ namespace GameServer
             for (int i = 0; i < alive.Count; i++)
             {
                 alive[i].BestRank = Math.Min(alive[i].BestRank, (uint)(i + 1));
+            }
+            if (alive.Count > 0 && alive[0].Id != r.First)
+            {
+                r.First = alive[0].Id;
+                r.Broadcast(24, new RetSystemMsg { Type = SystemMsgType.SMFirst, Params = { alive[0].Name } });
             }
             if (r.Model == 5)
             {

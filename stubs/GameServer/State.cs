@@ -56,13 +56,14 @@ namespace GameServer
         public string Name, Pass = "", Nick = "", Phone = "", Sign = "", PassIcon = "", NewIcon = "", AudioUrl = "", News = "";
         public uint Sex, Age, Icon, IconBox, Level = 1, Stars, MaxLevel = 1, MaxStars, MaxWeight;
         public uint Money = 200, EMoney = 20, DEMoney, HEMoney, Tickets = 2;
-        public uint PlayNum, FirstNum, EatNum, KillNum, LoveNum, AudioTime, AudioNum, FreeLoves, Uploads;
+        public uint PlayNum, FirstNum, EatNum, KillNum, AudioTime, AudioNum, FreeLoves, Uploads;
         public int LoveDay, TicketDay;
         public bool ShowPos, Emulator;
         public List<uint> IconBoxes = new List<uint>();
         public Dictionary<ulong, uint> Follows = new Dictionary<ulong, uint>();
         public Dictionary<ulong, uint> EatenBy = new Dictionary<ulong, uint>();
         public List<uint> StarTimes = new List<uint>();
+        public List<uint> LoveTimes = new List<uint>();
         public Dictionary<ulong, uint> Lovers = new Dictionary<ulong, uint>();
         public HashSet<ulong> Heard = new HashSet<ulong>();
         public List<Photo> Photos = new List<Photo>();

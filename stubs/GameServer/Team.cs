@@ -170,7 +170,7 @@ namespace GameServer
                     Account to = Server.Find(chat.ToId);
                     if (to != null && to.TeamConn != null)
                     {
-                        to.TeamConn.Send(14, new RetTxtPrivChat());
+                        to.TeamConn.Send(14, new RetTxtPrivChat { FromId = a.Id, Msg = chat.Msg });
                     }
                     break;
             }
