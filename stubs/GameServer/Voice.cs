@@ -58,7 +58,7 @@ namespace GameServer
             if (tag == (byte)P2PManager.Protocal.MicRegisterSe2C)
             {
                 P2PReadStream s = new P2PReadStream(data);
-                s.ReadByte();
+                s.ReadProtocal();
                 Peer p = new Peer();
                 p.Id = s.ReadULong();
                 p.Room = s.ReadUInt();
