@@ -71,7 +71,7 @@ namespace GameServer
                 }
                 c.Acc = who;
                 who.TeamConn = c;
-                who.TeamName = login.Name ?? who.Nick;
+                who.TeamName = string.IsNullOrEmpty(login.Name) ? who.Name : login.Name;
                 Room room = Rooms.TeamRoomOf(who);
                 c.Send(1, new RetTeamLogin { RemTime = room != null ? room.Left : 0 });
                 return;
@@ -132,7 +132,7 @@ namespace GameServer
                     }
                     break;
                 case 7:
-                    a.TeamName = ((ReqChangeName)msg).Name ?? "";
+                    a.TeamName = ((ReqChangeName)msg).Name;
                     c.Send(7, new RetChangeName { RetCode = 0 });
                     if (t != null)
                     {
@@ -150,6 +150,7 @@ namespace GameServer
                                 m.TeamConn.Send(8, new RetDissolveTeam());
                             }
                         }
+                        t.Members.Clear();
                     }
                     else if (t != null)
                     {
