@@ -383,10 +383,6 @@ namespace GameServer
                 }
                 r.Broadcast(4, new MsgRemovePlayer { id = p.Id });
             }
-            if (r.Conns.Count == 0 && (r.Over || (!r.Real.Any() && r.Team == null && !r.Lives.Values.Any(v => v > 0))))
-            {
-                List.Remove(r);
-            }
         }
 
         static uint Watchers(Room r)
@@ -555,6 +551,10 @@ namespace GameServer
         {
             if (r.Over)
             {
+                if (r.Conns.Count == 0)
+                {
+                    List.Remove(r);
+                }
                 return;
             }
             if (DateTime.Now >= r.End)
