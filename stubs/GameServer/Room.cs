@@ -237,8 +237,17 @@ namespace GameServer
                 bot.Lives = 9;
                 r.Players.Add(bot);
             }
+            Refill(r);
             List.Add(r);
             return r;
+        }
+
+        static void Refill(Room r)
+        {
+            for (int n = r.Balls.Values.Count(b => b.Type == 2); n < FoodCount; n++)
+            {
+                NewBall(r, 2, null, 100, Server.Rand.Next(Map), Server.Rand.Next(Map));
+            }
         }
 
         static void Handle(Conn c, int msgNo, object msg)
@@ -571,10 +580,7 @@ namespace GameServer
                 Move(b);
             }
             Eat(r);
-            while (r.Balls.Values.Count(b => b.Type == 2) < FoodCount)
-            {
-                NewBall(r, 2, null, 100, Server.Rand.Next(Map), Server.Rand.Next(Map));
-            }
+            Refill(r);
             foreach (Ball b in r.Balls.Values)
             {
                 bool moving = b.Vx != 0 || b.Vy != 0 || b.Bx != 0 || b.By != 0;
