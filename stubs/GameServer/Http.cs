@@ -7,7 +7,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -144,8 +143,7 @@ namespace GameServer
 
         static bool SignOk(string text, string sign)
         {
-            byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text + Secret));
-            return string.Equals(BitConverter.ToString(hash).Replace("-", ""), sign, StringComparison.OrdinalIgnoreCase);
+            return SecretInfo.ToMd5(text + Secret) == sign;
         }
 
         static bool PassOk(Account a, string pass)
