@@ -899,7 +899,7 @@ namespace GameServer
             ShopConfig c = Conf(id);
             if (c != null && c.UseTime > 0)
             {
-                it.Expire = (it.Expire == DateTime.MaxValue ? DateTime.Now : it.Expire).AddHours(c.UseTime * num);
+                it.Expire = (it.Expire == DateTime.MaxValue ? DateTime.Now : it.Expire).AddSeconds(c.UseTime * num);
             }
         }
 
@@ -984,7 +984,7 @@ namespace GameServer
                 case CMD.CMD_BUY:
                 case CMD.CMD_EXCHANGE_EFFECT:
                 case CMD.CMD_EXCHANGE_SKIN:
-                    if (c == null || (c.MoneyType == 0 && c.Money > 0))
+                    if (c == null || c.EquipType < 2 || c.EquipType > 5 || c.MoneyType == 0)
                     {
                         return Err(6);
                     }

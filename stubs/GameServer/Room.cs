@@ -233,7 +233,7 @@ namespace GameServer
                 Player bot = new Player();
                 bot.Id = 1000000000UL + r.Id * 10 + (ulong)i;
                 bot.Name = "Bot" + (i + 1);
-                bot.Tname = team != null ? 7901u + (uint)(i % 2) : 0;
+                bot.Tname = team != null ? 6002u + (uint)(i % 2) : 0;
                 bot.Lives = 9;
                 r.Players.Add(bot);
             }
@@ -324,7 +324,7 @@ namespace GameServer
                 self.Acc = a;
                 self.Name = a.Nick;
                 self.Conn = c;
-                self.Tname = r.Team != null ? 7000 + r.Team.Id : 0;
+                self.Tname = r.Team != null ? 6001u : 0;
                 r.Lives.TryGetValue(a.Id, out self.Lives);
                 Spawn(r, self);
                 r.Broadcast(3, new MsgAddPlayer { player = ToMsg(self) });
@@ -688,16 +688,11 @@ namespace GameServer
             }
             p.LiveSeconds += (uint)(DateTime.Now - p.Born).TotalSeconds;
             p.Respawn = DateTime.Now.AddSeconds(3);
-            if (killer.Acc != null && p.Acc != null)
-            {
-                killer.Acc.News = string.Format("{0},{1},{2}", Server.Now, (int)MFollowType.Killed, p.Name);
-            }
-            r.Broadcast(24, new RetSystemMsg { Type = SystemMsgType.SMKilled, Params = { killer.Name, p.Name } });
+            r.Broadcast(24, new RetSystemMsg { Type = SystemMsgType.SMKilled, Params = { p.Name, killer.Name } });
             if (p.Acc == null)
             {
                 return;
             }
-            p.Acc.News = string.Format("{0},{1},{2}", Server.Now, (int)MFollowType.BeEat, killer.Name);
             if (killer.Acc != null)
             {
                 uint n;
@@ -749,10 +744,7 @@ namespace GameServer
             m.LiveTime = (uint)(DateTime.Now - p.Born).TotalSeconds;
             m.Time = Server.Now;
             a.Matches.Add(m);
-            if (a.News.Length == 0 || rank <= 10)
-            {
-                a.News = rank <= 10 ? string.Format("{0},{1},{2}", Server.Now, (int)MFollowType.InTopList, rank) : string.Format("{0},{1}", Server.Now, (int)MFollowType.Play);
-            }
+            a.News = p.Kills > 0 ? string.Format("{0},2,{1}", Server.Now, p.Kills) : Server.Now + ",1";
             return money;
         }
 
@@ -862,16 +854,29 @@ namespace GameServer
             RetEndQRoom e = new RetEndQRoom();
             e.LifeTime = p.LiveSeconds;
             e.LifeNum = p.Lives;
-            if (rank <= 3 && Config.ConfigObj.ShopConfig.EquipmentDictionary.ContainsKey(8001))
+            if (rank <= 3)
             {
-                var reward = Server.Add(e.Reward);
-                reward.Id = 8001;
-                reward.Num = 1;
-                Shop.Give(p.Acc, 8001, 1);
+                Reward(p.Acc, e.Reward);
             }
             p.Lives = 0;
             r.Lives[p.Id] = 0;
             p.Send(65, e);
+        }
+
+        // A box for the best, when ShopConfig has it.
+        static void Reward(Account a, List<RetEndQRoom.SReward> list = null)
+        {
+            if (!Config.ConfigObj.ShopConfig.EquipmentDictionary.ContainsKey((int)Server.Box))
+            {
+                return;
+            }
+            Shop.Give(a, Server.Box, 1);
+            if (list != null)
+            {
+                RetEndQRoom.SReward reward = Server.Add(list);
+                reward.Id = Server.Box;
+                reward.Num = 1;
+            }
         }
 
         static void End(Room r)
@@ -898,6 +903,10 @@ namespace GameServer
                 e.Level = a.Level;
                 e.Scores = a.Stars;
                 uint money = p.Balls.Count > 0 ? Record(p, rank) : 0;
+                if (rank == 1)
+                {
+                    Reward(a);
+                }
                 e.UserSelf = ToEnd(p, ranked);
                 e.UserSelf.Money = money;
                 e.players.AddRange(top);

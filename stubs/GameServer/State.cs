@@ -98,12 +98,13 @@ namespace GameServer
     public static class Server
     {
         public const string Host = "127.0.0.1";
-        public const int HttpPort = 8300, RoomPort = 8301, TeamPort = 8302, VoicePort = 8303;
+        public const int HttpPort = 18080, RoomPort = 18081, TeamPort = 18082, VoicePort = 18083;
         public static readonly object Lock = new object();
         public static readonly Random Rand = new Random();
         public static int RoomSeconds = 300;
         public static string Version;
         public static uint Season = 1;
+        public const uint Box = 8001;
         public static Dictionary<ulong, Account> Accounts = new Dictionary<ulong, Account>();
         public static List<Message> Messages = new List<Message>();
         public static List<Gift> Gifts = new List<Gift>();
@@ -219,6 +220,10 @@ namespace GameServer
             a.Id = ++nextId;
             a.Name = string.IsNullOrEmpty(name) ? "guest" + a.Id : name;
             a.Nick = a.Name;
+            if (ShopConfig.EquipmentDictionary.ContainsKey((int)Box))
+            {
+                Shop.Give(a, Box, 1);
+            }
             Accounts.Add(a.Id, a);
             return a;
         }
