@@ -1,0 +1,149 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+/// <summary>
+/// Job tests run the GameServer and the Player as child processes, as a user would, and read what
+/// `show` prints. The server's ports are fixed, so these tests share one collection and run one
+/// at a time.
+/// </summary>
+[CollectionDefinition("Processes", DisableParallelization = true)]
+public class ProcessCollection { }
+
+public abstract class ChildProcess : IDisposable
+{
+    protected readonly Process proc;
+    readonly StringBuilder log = new StringBuilder();
+
+    protected ChildProcess(string project, string args, string dataPath)
+    {
+        string dir = Path.GetDirectoryName(typeof(ChildProcess).Assembly.Location);
+        string root = dir;
+        while (!File.Exists(Path.Combine(root, "Game.sln")))
+            root = Path.GetDirectoryName(root);
+        string config = dir.Contains(Path.DirectorySeparatorChar + "Release" + Path.DirectorySeparatorChar) ? "Release" : "Debug";
+        string dll = Path.Combine(root, "stubs", project, "bin", config, "net10.0", project + ".dll");
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args);
+        info.RedirectStandardInput = true;
+        info.RedirectStandardOutput = true;
+        info.RedirectStandardError = true;
+        info.UseShellExecute = false;
+        if (dataPath != null)
+            info.Environment["PERSISTENT_DATA_PATH"] = dataPath;
+        proc = Process.Start(info);
+        proc.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (log) log.AppendLine(e.Data); };
+        proc.BeginErrorReadLine();
+    }
+
+    /// <summary>
+    /// What the process wrote to standard error so far (the game's Debug.Log lines).
+    /// </summary>
+    public string Log
+    {
+        get { lock (log) return log.ToString(); }
+    }
+
+    public void Dispose()
+    {
+        try
+        {
+            if (!proc.HasExited)
+            {
+                proc.StandardInput.WriteLine("quit");
+                if (!proc.WaitForExit(3000))
+                    proc.Kill(true);
+            }
+        }
+        catch (InvalidOperationException) { }
+        proc.Dispose();
+    }
+}
+
+public sealed class GameServer : ChildProcess
+{
+    public GameServer(string args = "") : base("GameServer", args, null)
+    {
+        string line;
+        while ((line = proc.StandardOutput.ReadLine()) != null && !line.StartsWith("GameServer on"))
+        {
+        }
+        proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+        proc.BeginOutputReadLine();
+    }
+
+    readonly StringBuilder output = new StringBuilder();
+
+    /// <summary>
+    /// What the server printed (SMS codes and the like).
+    /// </summary>
+    public string Output
+    {
+        get { lock (output) return output.ToString(); }
+    }
+
+    public void Command(string line)
+    {
+        proc.StandardInput.WriteLine(line);
+    }
+}
+
+public sealed class Player : ChildProcess
+{
+    public readonly string DataPath;
+
+    /// <summary>
+    /// A Player with a fresh persistent data folder, or the given one (a restart of the same device).
+    /// </summary>
+    public Player(string dataPath = null) : base("Player", "", dataPath = dataPath ?? NewDataPath())
+    {
+        DataPath = dataPath;
+    }
+
+    static string NewDataPath()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(path);
+        return path;
+    }
+
+    public void Do(params string[] lines)
+    {
+        foreach (string line in lines)
+            proc.StandardInput.WriteLine(line);
+    }
+
+    /// <summary>
+    /// Runs `show` once the commands sent before it are done, and returns what it printed.
+    /// </summary>
+    public string Show()
+    {
+        proc.StandardInput.WriteLine("show");
+        StringBuilder sb = new StringBuilder();
+        string line;
+        while ((line = proc.StandardOutput.ReadLine()) != null && line != "--")
+            sb.AppendLine(line);
+        if (line == null)
+            throw new Exception("the Player ended:\n" + sb + Log);
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// Shows the screen every half second until it contains the text, for at most the given
+    /// seconds; returns the last screen.
+    /// </summary>
+    public string ShowUntil(string text, float seconds = 20)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        string screen = Show();
+        while (!screen.Contains(text) && sw.Elapsed.TotalSeconds < seconds)
+        {
+            Do("wait 0.5");
+            screen = Show();
+        }
+        Assert.True(screen.Contains(text), "no \"" + text + "\" on the screen:\n" + screen + "\nlog:\n" + Log);
+        return screen;
+    }
+}
