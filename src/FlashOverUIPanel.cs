@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Flash-mode end of the room: the time alive, the top weight and the rewards, one RewardItem
-/// each. Exit leaves the room.
+/// Flash-mode end of the room: the time alive, the top weight, the lives left and the rewards, one
+/// RewardItem each. Exit leaves the room.
 /// </summary>
 public class FlashOverUIPanel : BaseUIPanel
 {
@@ -13,17 +13,25 @@ public class FlashOverUIPanel : BaseUIPanel
     private UILabel weightLabel;
     private UIGrid grid;
     private GameObject rewardPrototype;
+    private UILabel heartLabel;
+    private List<UISprite> hearts = new List<UISprite>();
 
     public override void Awake()
     {
         base.Awake();
         curPanel = UIPanelType.FlashOver;
-        // Slots: 0 time label, 1 weight label, 2 reward grid, 3 hidden reward item (RewardItem), 4 exit button.
+        // Slots: 0 time label, 1 weight label, 2 reward grid, 3 hidden reward item (RewardItem), 4 exit button,
+        // 5 heart count label, 6 on the hearts.
         timeLabel = ref_obj.Get<UILabel>(0);
         weightLabel = ref_obj.Get<UILabel>(1);
         grid = ref_obj.Get<UIGrid>(2);
         rewardPrototype = ref_obj.ObjectList[3];
         UIEventListener.Get(ref_obj.ObjectList[4]).onClick = Exit;
+        heartLabel = ref_obj.Get<UILabel>(5);
+        for (int i = 6; i < ref_obj.ObjectList.Count; i++)
+        {
+            hearts.Add(ref_obj.Get<UISprite>(i));
+        }
     }
 
     public override void Open()
@@ -31,6 +39,7 @@ public class FlashOverUIPanel : BaseUIPanel
         base.Open();
         timeLabel.text = QQMath.GetTime(PlayerManager.instance.AliveTime);
         weightLabel.text = QQMath.GetWight(PlayerManager.instance.MaxWight);
+        UICenter.RefreshHeartCount(hearts, heartLabel, PlayerManager.HeartCount, true);
         Transform gridTF = grid.transform;
         for (int i = 0, count = gridTF.childCount; i < count; i++)
         {
