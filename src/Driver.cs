@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Driver : MonoBehaviour
 {
-    public static readonly string VERSION = "3.0.0";
+    public static readonly string VERSION = "3.0.5";
     /// <summary>
     /// Only a default: the login server is taken from ServerConfig before the first login.
     /// </summary>

@@ -150,6 +150,7 @@ namespace Config
             CheckIcon.Instance.Init();
             SoundData.Instance.Init();
             TalkTool.Instance.Init();
+            UnSafeTextCheck.Init();
 
             if (CompleteFunc != null)
                 CompleteFunc();

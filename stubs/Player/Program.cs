@@ -19,12 +19,12 @@ public static class Program
         uiRoot.AddComponent<UIRoot>();
         GameObject uiCamera = new GameObject("Camera");
         uiCamera.transform.parent = uiRoot.transform;
-        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<Camera>().orthographic = true;
         uiCamera.AddComponent<UICamera>();
         new GameObject("BallRoot");
         new GameObject("Back").AddComponent<MeshRenderer>();
         GameObject main = new GameObject("Main Camera");
-        main.AddComponent<Camera>();
+        main.AddComponent<Camera>().orthographic = true;
         main.AddComponent<Driver>();
 
         BlockingCollection<string> lines = new BlockingCollection<string>();
@@ -152,6 +152,9 @@ public static class Program
             UIToggle toggle = go.GetComponent<UIToggle>();
             if (toggle != null)
                 line.Append(" toggle=").Append(toggle.value ? "on" : "off");
+            UIPopupList popup = go.GetComponent<UIPopupList>();
+            if (popup != null)
+                line.Append(" popup=\"").Append(popup.value).Append("\" items=\"").Append(string.Join("|", popup.items)).Append('"');
             if (line.Length > 0)
                 sb.Append(node.Key).Append(line).Append('\n');
         }
