@@ -148,7 +148,8 @@ namespace GameServer
         }
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
-        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "quit".
+        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "stars ACCOUNT N"
+        // adds a round's stars to an account by the level rules, "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -164,13 +165,18 @@ namespace GameServer
                 case "season":
                     EndSeason();
                     break;
+                case "stars":
+                    Account a = Find(w[1]);
+                    AddStars(a, int.Parse(w[2]));
+                    Console.WriteLine("{0}: level {1}, {2} stars", a.Name, a.Level, a.Stars);
+                    break;
                 case "quit":
                     Environment.Exit(0);
                     break;
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | quit");
                     break;
             }
         }

@@ -11,7 +11,7 @@ using UnityHost;
 
 public static class Program
 {
-    static GameObject uiRoot;
+    static GameObject uiRoot, ballRoot;
 
     public static int Main(string[] args)
     {
@@ -21,7 +21,7 @@ public static class Program
         uiCamera.transform.parent = uiRoot.transform;
         uiCamera.AddComponent<Camera>().orthographic = true;
         uiCamera.AddComponent<UICamera>();
-        new GameObject("BallRoot");
+        ballRoot = new GameObject("BallRoot");
         new GameObject("Back").AddComponent<MeshRenderer>();
         GameObject main = new GameObject("Main Camera");
         main.AddComponent<Camera>().orthographic = true;
@@ -106,13 +106,16 @@ public static class Program
     }
 
     /// <summary>
-    /// The first active object under "UI Root" whose path ends with the given one.
+    /// The first active object under "UI Root" whose path ends with the given one; "PATH#N" is the
+    /// N-th such object (rows cloned from one prototype share their path).
     /// </summary>
     static GameObject FindTarget(string path)
     {
+        int hash = path.LastIndexOf('#'), skip = hash < 0 ? 0 : int.Parse(path.Substring(hash + 1)) - 1;
+        string end = hash < 0 ? path : path.Substring(0, hash);
         foreach (KeyValuePair<string, Transform> node in Walk(uiRoot.transform, ""))
         {
-            if (node.Key == path || node.Key.EndsWith("/" + path))
+            if ((node.Key == end || node.Key.EndsWith("/" + end)) && skip-- == 0)
                 return node.Value.gameObject;
         }
         Console.WriteLine("not found: " + path);
@@ -157,6 +160,13 @@ public static class Program
                 line.Append(" popup=\"").Append(popup.value).Append("\" items=\"").Append(string.Join("|", popup.items)).Append('"');
             if (line.Length > 0)
                 sb.Append(node.Key).Append(line).Append('\n');
+        }
+        // The balls on the field that carry a name: where they are and how big.
+        foreach (Transform ball in ballRoot.transform)
+        {
+            UILabel name = ball.gameObject.activeInHierarchy ? ball.GetComponentInChildren<UILabel>() : null;
+            if (name != null && !string.IsNullOrEmpty(name.text))
+                sb.AppendFormat(CultureInfo.InvariantCulture, "BallRoot/{0} label=\"{1}\" at={2:0.##},{3:0.##} size={4:0.##}\n", ball.name, name.text, ball.position.x, ball.position.y, ball.localScale.x);
         }
         Console.Write(sb.Append("--\n").ToString());
     }
