@@ -161,11 +161,11 @@ public static class Program
             if (line.Length > 0)
                 sb.Append(node.Key).Append(line).Append('\n');
         }
-        // The balls on the field that carry a name: where they are and how big.
+        // The balls on the field that carry a name tag (empty when anonymous): where they are and how big.
         foreach (Transform ball in ballRoot.transform)
         {
             UILabel name = ball.gameObject.activeInHierarchy ? ball.GetComponentInChildren<UILabel>() : null;
-            if (name != null && !string.IsNullOrEmpty(name.text))
+            if (name != null)
                 sb.AppendFormat(CultureInfo.InvariantCulture, "BallRoot/{0} label=\"{1}\" at={2:0.##},{3:0.##} size={4:0.##}\n", ball.name, name.text, ball.position.x, ball.position.y, ball.localScale.x);
         }
         Console.Write(sb.Append("--\n").ToString());
