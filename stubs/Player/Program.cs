@@ -152,9 +152,6 @@ public static class Program
             UIToggle toggle = go.GetComponent<UIToggle>();
             if (toggle != null)
                 line.Append(" toggle=").Append(toggle.value ? "on" : "off");
-            UIPopupList popup = go.GetComponent<UIPopupList>();
-            if (popup != null)
-                line.Append(" popup=\"").Append(popup.value).Append("\" items=\"").Append(string.Join("|", popup.items)).Append('"');
             if (line.Length > 0)
                 sb.Append(node.Key).Append(line).Append('\n');
         }
