@@ -144,8 +144,10 @@ public class UIPopupList : UIWidgetContainer
     public List<string> items = new List<string>();
     public List<object> itemData = new List<object>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    public UILabel textLabel;
 
     string mSelectedItem;
+    GameObject mChild;
 
     public string value
     {
@@ -154,7 +156,27 @@ public class UIPopupList : UIWidgetContainer
         {
             if (mSelectedItem == value) return;
             mSelectedItem = value;
+            if (textLabel != null) textLabel.text = value;
             EventDelegate.Execute(onChange);
+        }
+    }
+
+    /// <summary>
+    /// A click opens the list, one label per item under "Drop-down List" named by its index; a click
+    /// on one selects it and closes the list.
+    /// </summary>
+    void OnClick()
+    {
+        if (mChild != null) { Destroy(mChild); return; }
+        mChild = new GameObject("Drop-down List");
+        mChild.transform.parent = transform;
+        for (int i = 0; i < items.Count; ++i)
+        {
+            int n = i;
+            GameObject item = new GameObject(i.ToString());
+            item.transform.parent = mChild.transform;
+            item.AddComponent<UILabel>().text = items[i];
+            UIEventListener.Get(item).onClick = go => { Destroy(mChild); value = items[n]; };
         }
     }
 
