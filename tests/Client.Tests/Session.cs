@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -64,14 +66,26 @@ public abstract class ChildProcess : IDisposable
 
 public sealed class GameServer : ChildProcess
 {
-    public GameServer(string args = "") : base("GameServer", args, null)
+    public GameServer(string args = "") : base("GameServer", WhenPortsFree(args), null)
     {
-        string line;
-        while ((line = proc.StandardOutput.ReadLine()) != null && !line.StartsWith("GameServer on"))
+        ManualResetEventSlim ready = new ManualResetEventSlim();
+        proc.OutputDataReceived += (s, e) =>
         {
-        }
-        proc.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+            if (e.Data == null || e.Data.StartsWith("GameServer on")) ready.Set();
+            if (e.Data != null) lock (output) output.AppendLine(e.Data);
+        };
         proc.BeginOutputReadLine();
+        ready.Wait();
+    }
+
+    /// <summary>
+    /// Waits while another server on this machine holds the fixed ports.
+    /// </summary>
+    static string WhenPortsFree(string args)
+    {
+        while (IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(p => p.Port >= 18080 && p.Port <= 18082))
+            Thread.Sleep(500);
+        return args;
     }
 
     readonly StringBuilder output = new StringBuilder();

@@ -14,7 +14,7 @@ public class StartJobTests
             server.Command("notice-text 1 Welcome!");
             string screen = p.ShowUntil("PlayerInfo/Name label=\"guest");
             screen = p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Welcome!\"");
-            Assert.Contains("GameName(Clone)/Box/Sever popup=\"Local server", screen);
+            Assert.Contains("GameName(Clone)/Box/Sever/Label label=\"Local server", screen);
             Assert.Contains("GameName(Clone)/Box/StartGame/Label label=\"Start\"", screen);
             // A first game hides the bottom buttons and the team and flash buttons.
             Assert.DoesNotContain("Anchor/Shop", screen);
