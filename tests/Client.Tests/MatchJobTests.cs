@@ -157,8 +157,8 @@ public class MatchJobTests
             string bot = Regex.Match(rank, "(Item_[0-9])/Info/UserName label=\"Bot").Groups[1].Value;
             Assert.Contains(row + "/Info/Attention_Small_0/Root/EatNum label=\"Follow\"", rank);
 
-            a.Do("click LevelUpPanel(Clone)/Close", "click " + row + "/Info/Attention_Small_0", "click " + row + "/Info/Praise_Small_1",
-                "click " + bot + "/Info/Attention_Small_0", "wait 1");
+            a.Do("click LevelUpPanel(Clone)/Close", "click " + row + "/Info/Attention_Small_0", "wait 0.5", "click " + row + "/Info/Praise_Small_1", "wait 0.5",
+                "click " + bot + "/Info/Attention_Small_0", "wait 0.5");
             string after = a.Show();
             Assert.Contains(row + "/Info/Attention_Small_0/Root/EatNum label=\"Following\"", after);
             Assert.DoesNotContain(row + "/Info/Praise_Small_1", after);
