@@ -247,11 +247,21 @@ public class MatchRuleTests
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid()));
     }
 
-    static XmlNode Table(string rows)
+    // The game's own table, read as ConfigManager reads it. Of ShopConfig only the hearts, and only
+    // while nothing else loaded it: its item tables add up, so a second full load fails.
+    static void Load(string table, Action<XmlNode> parse)
     {
         XmlDocument xml = new XmlDocument();
-        xml.LoadXml("<Config>" + rows + "</Config>");
-        return xml.SelectSingleNode("Config");
+        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
+        XmlNode config = xml.SelectSingleNode("Config");
+        if (table == "ShopConfig")
+        {
+            if (ShopConfig.EquipmentDictionary.Count > 0)
+                return;
+            foreach (XmlNode items in config.SelectNodes("*[name()!='HeartCount']"))
+                config.RemoveChild(items);
+        }
+        parse(config);
     }
 
     static string Text(GameObject view, string path)
@@ -262,7 +272,7 @@ public class MatchRuleTests
     [Fact]
     public void FlashStartSpendsOneToTenTicketsAndShowsTheirHeartsAsSpritesOrACount()
     {
-        ShopConfig.Parse(Table("<HeartCount><Item min=\"5\" max=\"10\" mulcoe=\"3\" extnum=\"2\"/></HeartCount>"));
+        Load("ShopConfig", ShopConfig.Parse);
         UINetData.Instance.TicketCount = 4;
         GameObject view = ResManager.GetGameObj("FlashStart");
         FlashStartUIPopPanel panel = view.AddComponent<FlashStartUIPopPanel>();
@@ -296,17 +306,19 @@ public class MatchRuleTests
     [Fact]
     public void LevelUpLightsTheStarsOfTheLevelAndCountsThemBeyondTheLastLevel()
     {
-        LevelConfig.Parse(Table("<Item Id=\"1\" Content=\"3\" Name=\"5001\"/><Item Id=\"2\" Content=\"5\" Name=\"5002\"/>"));
+        Load("LevelConfig", LevelConfig.Parse);
+        Load("LanguageConfig", LanguageConfig.Parse);
         GameObject view = ResManager.GetGameObj("LevelUpPanel");
         LevelUpPanel panel = view.AddComponent<LevelUpPanel>();
         try
         {
-            Assert.Equal(2, panel.InitInfo(2, 2));
-            Assert.Equal("2", panel.Level.spriteName);
-            Assert.Equal(new[] { "xing", "xing", "xing1", "xing1", "xing1" }, panel.Stars.Where(s => s.enabled).Select(s => s.spriteName));
+            Assert.Equal(2, panel.InitInfo(3, 2));
+            Assert.Equal("3", panel.Level.spriteName);
+            Assert.Equal("Gold", panel.LevelName.text);
+            Assert.Equal(new[] { "xing", "xing", "xing1", "xing1" }, panel.Stars.Where(s => s.enabled).Select(s => s.spriteName));
             Assert.False(panel.MaxLevel.activeSelf);
 
-            Assert.Equal(0, panel.InitInfo(3, 7));
+            Assert.Equal(0, panel.InitInfo(6, 7));
             Assert.True(panel.MaxLevel.activeSelf);
             Assert.Equal("7", panel.MaxStarsCount.text);
             Assert.Single(panel.Stars, s => s.enabled);
