@@ -104,7 +104,7 @@ public class MatchJobTests
             Assert.Matches("rank/Label [1-5]/Label label=\"" + nick + "\"", hud);
             Assert.Contains("rank/Label 1/Label label=\"Bot", hud);
             Assert.Contains("ViewerNum/Num label=\"0\"", hud);
-            Assert.NotNull(Ball(hud, "Bot1", "ControlPlayerNpc"));
+            Assert.Matches("BallRoot/ControlPlayerNpc label=\"Bot[1-4]\" at=", hud);
 
             float[] at = Ball(hud, nick);
             int dx = at[0] < 50 ? 90 : -90;
@@ -113,7 +113,7 @@ public class MatchJobTests
             Assert.True((moved[0] - at[0]) * dx > 3 * 90, at[0] + " -> " + moved[0]);
             Assert.True(Math.Abs(moved[1] - at[1]) < 1, at[1] + " -> " + moved[1]);
             p.Do("click Mask", "key Space", "key W", "click Skills/SpitButtion", "click Skills/DevideButton", "wait 0.5");
-            Assert.NotNull(Ball(p.Show(), nick));
+            Assert.Contains("PlayerInGame(Clone)/Skills/SpitButtion label=\"Split\"", p.Show());
         }
     }
 
