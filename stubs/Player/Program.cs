@@ -155,9 +155,6 @@ public static class Program
             UITexture texture = go.GetComponent<UITexture>();
             if (texture != null && texture.enabled && texture.mainTexture != null)
                 line.Append(" texture=").Append(!string.IsNullOrEmpty(texture.mainTexture.name) ? texture.mainTexture.name : texture.mainTexture.width + "x" + texture.mainTexture.height);
-            UIPopupList popup = go.GetComponent<UIPopupList>();
-            if (popup != null)
-                line.Append(" popup=\"").Append(popup.value).Append('"');
             UISlider slider = go.GetComponent<UISlider>();
             if (slider != null)
                 line.Append(" slider=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
