@@ -146,9 +146,10 @@ namespace GameServer
             return SecretInfo.ToMd5(text + Secret) == sign;
         }
 
+        // A guest has no password: the device that made it may send the one it saved last.
         static bool PassOk(Account a, string pass)
         {
-            return string.Equals(a.Pass, pass, StringComparison.OrdinalIgnoreCase);
+            return string.IsNullOrEmpty(a.Pass) || string.Equals(a.Pass, pass, StringComparison.OrdinalIgnoreCase);
         }
 
         // The room ticket (§3.4): the values arrive unescaped, the sign is over the escaped device.
