@@ -21,7 +21,7 @@ namespace GameServer
     public static class Http
     {
         const string Secret = "YOUR_HTTP_LOGIN_SECRET_KEY";
-        const int FreeLoves = 3, MaxPhotos = 10;
+        const int FreeLoves = 3, MaxPhotos = 10, MaxFollows = 100, PostGap = 5;
         static HttpListener listener;
         static Dictionary<string, ulong> sessions = new Dictionary<string, ulong>();
         static Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
@@ -489,7 +489,7 @@ namespace GameServer
                         RetPhotoList.PhotoInfo i = Server.Add(photos.Data);
                         i.Id = p.Id.ToString();
                         i.Thumb198 = i.UploadUrl = p.Name;
-                        i.State = 1;
+                        i.State = p.State;
                         i.IsShow = p.Shown.Contains(me.Id);
                         i.IsPraise = p.Praise.Contains(me.Id);
                         i.LaudNum = (uint)p.Praise.Count;
@@ -648,6 +648,10 @@ namespace GameServer
                     }
                     if (!me.Follows.ContainsKey(f2.Id))
                     {
+                        if (me.Follows.Count >= MaxFollows)
+                        {
+                            return Err(15);
+                        }
                         me.Follows[f2.Id] = Server.Now;
                     }
                     return Err(0);
@@ -813,6 +817,11 @@ namespace GameServer
                     {
                         return Err(6);
                     }
+                    if (me.LastPost + PostGap > Server.Now)
+                    {
+                        return new RetErrorMsg { RetCode = 63, Params = me.LastPost + PostGap - Server.Now };
+                    }
+                    me.LastPost = Server.Now;
                     Message n = new Message();
                     n.Id = Server.Serial();
                     n.Board = msg != null ? msg.Board : u.Id;

@@ -26,7 +26,7 @@ namespace GameServer
 
     public class Photo
     {
-        public uint Id;
+        public uint Id, State;
         public string Name;
         public HashSet<ulong> Praise = new HashSet<ulong>();
         public HashSet<ulong> Shown = new HashSet<ulong>();
@@ -56,7 +56,7 @@ namespace GameServer
         public string Name, Pass = "", Nick = "", Phone = "", Sign = "", PassIcon = "", NewIcon = "", AudioUrl = "", News = "";
         public uint Sex, Age, Icon, IconBox, Level = 1, Stars, MaxLevel = 1, MaxStars, MaxWeight;
         public uint Money = 200, EMoney = 20, DEMoney, HEMoney, Tickets = 2;
-        public uint PlayNum, FirstNum, EatNum, KillNum, AudioTime, AudioNum, FreeLoves, Uploads;
+        public uint PlayNum, FirstNum, EatNum, KillNum, AudioTime, AudioNum, FreeLoves, Uploads, LastPost;
         public int LoveDay, TicketDay;
         public bool ShowPos, Emulator;
         public List<uint> IconBoxes = new List<uint>();
@@ -148,7 +148,8 @@ namespace GameServer
         }
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
-        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "quit".
+        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "review PHOTO
+        // 1|2" passes or rejects an uploaded photo, "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -164,13 +165,19 @@ namespace GameServer
                 case "season":
                     EndSeason();
                     break;
+                case "review":
+                    foreach (Photo p in Accounts.Values.SelectMany(a => a.Photos).Where(p => p.Id.ToString() == w[1]))
+                    {
+                        p.State = uint.Parse(w[2]);
+                    }
+                    break;
                 case "quit":
                     Environment.Exit(0);
                     break;
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | review PHOTO 1|2 | quit");
                     break;
             }
         }
