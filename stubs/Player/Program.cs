@@ -19,12 +19,12 @@ public static class Program
         uiRoot.AddComponent<UIRoot>();
         GameObject uiCamera = new GameObject("Camera");
         uiCamera.transform.parent = uiRoot.transform;
-        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<Camera>().orthographic = true;
         uiCamera.AddComponent<UICamera>();
         new GameObject("BallRoot");
         new GameObject("Back").AddComponent<MeshRenderer>();
         GameObject main = new GameObject("Main Camera");
-        main.AddComponent<Camera>();
+        main.AddComponent<Camera>().orthographic = true;
         main.AddComponent<Driver>();
 
         BlockingCollection<string> lines = new BlockingCollection<string>();
