@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -287,7 +288,9 @@ public class PersonalRuleTests
     [Fact]
     public void TheLevelBadgeDrawsTheConfiguredStarsAndPastTheLastLevelACount()
     {
-        Config.ConfigManager.Instance.Parse();
+        XmlDocument table = new XmlDocument();
+        table.LoadXml(ResManager.GetResouse<TextAsset>("LevelConfig").text);
+        Config.ConfigObj.LevelConfig.Parse(table.SelectSingleNode("Config"));
         GameObject parent = new GameObject("Badge");
         try
         {
