@@ -144,6 +144,7 @@ public class UIPopupList : UIWidgetContainer
     public List<string> items = new List<string>();
     public List<object> itemData = new List<object>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    public UILabel textLabel;
 
     string mSelectedItem;
     GameObject mChild;
@@ -155,6 +156,7 @@ public class UIPopupList : UIWidgetContainer
         {
             if (mSelectedItem == value) return;
             mSelectedItem = value;
+            if (textLabel != null) textLabel.text = value;
             EventDelegate.Execute(onChange);
         }
     }
