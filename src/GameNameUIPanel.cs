@@ -223,6 +223,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
         {
 
             LocalDataManager.Server = (string)popList.data;
+            NetworkUpdater.RefreshSeverUrl(LocalDataManager.Server);
             NetworkUpdater.instance.HttpReqLogo(PlayerHandle.Instance.OnRecordIDAndAccount);
         }
         if (config != null && popList.data != null && config.ContainsKey((string)popList.data))
@@ -317,6 +318,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
             if (LocalDataManager.Server.Length == 0)
             {
                 LocalDataManager.Server = key;
+                NetworkUpdater.RefreshSeverUrl(key);
                 NetworkUpdater.instance.HttpReqLogo(PlayerHandle.Instance.OnRecordIDAndAccount);
             }
 

@@ -31,6 +31,7 @@ namespace GameServer
         {
             listener = new HttpListener();
             listener.Prefixes.Add("http://" + Server.Host + ":" + Server.HttpPort + "/");
+            listener.Prefixes.Add("http://localhost:" + Server.HttpPort + "/");
             listener.Start();
             Thread t = new Thread(() =>
             {
