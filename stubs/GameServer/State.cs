@@ -149,7 +149,8 @@ namespace GameServer
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
         // text N (0 update, 1 always, 2 server notice), "season" ends the season, "stars ACCOUNT N"
-        // adds a round's stars to an account by the level rules, "quit".
+        // adds a round's stars to an account by the level rules, "drop" closes every room connection
+        // (a failed room server), "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -165,6 +166,12 @@ namespace GameServer
                 case "season":
                     EndSeason();
                     break;
+                case "drop":
+                    foreach (Conn c in Rooms.List.SelectMany(r => r.Conns).ToArray())
+                    {
+                        c.Close();
+                    }
+                    break;
                 case "stars":
                     Account a = Find(w[1]);
                     AddStars(a, int.Parse(w[2]));
@@ -176,7 +183,7 @@ namespace GameServer
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | drop | quit");
                     break;
             }
         }

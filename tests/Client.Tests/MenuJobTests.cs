@@ -1,0 +1,152 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The main menu's jobs (J2 update, J3 server, J4 nickname, J5 guide, J31 notices, J32 exit and
+// lost connection), run from the Player against the GameServer.
+[Collection("Processes")]
+public class MenuJobTests
+{
+    static int Count(string text, string part)
+    {
+        return Regex.Matches(text, Regex.Escape(part)).Count;
+    }
+
+    /// <summary>
+    /// A device that has saved a nickname, started again: the whole menu shows.
+    /// </summary>
+    static Player KnownDevice()
+    {
+        string dataPath;
+        using (Player first = new Player())
+        {
+            first.ShowUntil("PlayerInfo/Name label=\"guest");
+            first.Do("type InputName Bob");
+            dataPath = first.DataPath;
+        }
+        return new Player(dataPath);
+    }
+
+    [Fact]
+    public void AForcedUpdateStaysOpenAndItsOkOpensTheDownloadPage()
+    {
+        using (GameServer server = new GameServer("--version 3.0.99"))
+        using (Player p = new Player())
+        {
+            p.ShowUntil("MessageBoxPanel(Clone)/Content label=\"A new version is available.\"");
+            p.Do("click SureBtn", "click Close", "wait 0.5");
+            Assert.Contains("MessageBoxPanel(Clone)/Content", p.Show());
+            Assert.Contains("OpenURL: http://127.0.0.1:18080/app", p.Log);
+        }
+    }
+
+    [Fact]
+    public void AnotherServerIsPingedChosenAndLoggedIntoAndGreysWhatItDoesNotOpen()
+    {
+        using (GameServer server = new GameServer())
+        using (Player p = KnownDevice())
+        {
+            string screen = p.ShowUntil("Box/Sever/Label label=\"Local server[00FF00]●[-]");
+            Assert.Contains("Box/Flash sprite=bg_yuanlv\n", screen);
+            p.Do("type Sever Local server 3");
+            screen = p.ShowUntil("Box/Sever/Label label=\"Local server 3[00FF00]●[-]");
+            Assert.Contains("Box/Invide sprite=bg_yuanlvg", screen);
+            Assert.Contains("Box/Flash sprite=bg_yuanlvg", screen);
+            p.ShowUntil("PlayerInfo/Name label=\"guest");
+            Assert.Contains("HttpMsgURL: http://localhost:18080/msg", p.Log);
+            // A closed mode is refused with its toast.
+            p.Do("click Flash");
+            p.ShowUntil("PopItem(Clone)/Label label=\"Flash mode is closed on this server.\"");
+        }
+    }
+
+    [Fact]
+    public void ANicknameIsTrimmedCutRandomisedAndCheckedForBannedWords()
+    {
+        using (GameServer server = new GameServer())
+        using (Player p = new Player())
+        {
+            p.ShowUntil("PlayerInfo/Name label=\"guest");
+            p.Do("type InputName  [b]Bob[-] ");
+            Assert.Contains("Box/InputName input=\"Bob\"", p.Show());
+            p.Do("type InputName ABCDEFGHIJKLMNOPQRST");
+            Assert.Contains("Box/InputName input=\"ABCDEFGHIJKLMN\"", p.Show());
+            p.Do("click ChangeName");
+            Assert.Matches("Box/InputName input=\"[A-Za-z]+\"", p.Show());
+            p.Do("type InputName my badword", "click StartGame");
+            string screen = p.ShowUntil("PopItem(Clone)/Label label=\"That text contains a banned word.\"");
+            Assert.Contains("GameName(Clone)", screen);
+        }
+    }
+
+    [Fact]
+    public void AFirstStartShowsTheGuideStepsThenJoinsAMatch()
+    {
+        using (GameServer server = new GameServer())
+        using (Player p = new Player())
+        {
+            p.ShowUntil("PlayerInfo/Name label=\"guest");
+            p.Do("click StartGame");
+            p.ShowUntil("NewGuidePanel(Clone)/Step_1/Label");
+            p.Do("click Next");
+            Assert.Contains("NewGuidePanel(Clone)/Step_2/Label", p.Show());
+            p.Do("click Next");
+            Assert.Contains("NewGuidePanel(Clone)/Step_3/Label", p.Show());
+            p.Do("click Next");
+            p.ShowUntil("PlayerInGame(Clone)/Info/Sprite/SelfWight");
+        }
+    }
+
+    [Fact]
+    public void LoginNoticesTheServerNoticeAndTrendsInTheMatchAreShown()
+    {
+        using (GameServer server = new GameServer())
+        using (Player p = KnownDevice())
+        {
+            server.Command("notice-text 0 Version 3.1 is out.");
+            server.Command("notice-text 1 Welcome!");
+            server.Command("notice-text 2 Maintenance at noon.");
+            p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Welcome!\"");
+            p.Do("click OK", "wait 0.2");
+            string screen = p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Version 3.1 is out.\"");
+            Assert.Contains("PopMenuNotice(Clone)/Title label=\"Update notice\"", screen);
+            p.Do("click OK", "wait 0.2");
+            Assert.DoesNotContain("PopMenuNotice", p.Show());
+            server.Command("notice 3");
+            screen = p.ShowUntil("SeverNoticeMessage(Clone)/Text label=\"Maintenance at noon.\"");
+            Assert.Contains("SeverNoticeMessage(Clone)/Title label=\"Server notice\"", screen);
+            p.Do("wait 3.5");
+            Assert.DoesNotContain("SeverNoticeMessage", p.Show());
+            p.Do("click StartGame");
+            p.ShowUntil("sprite=bantouheidi");
+        }
+    }
+
+    [Fact]
+    public void EscapeAsksThenQuitsAndADroppedMatchReturnsToTheMenuAndLogsInAgain()
+    {
+        Player p;
+        using (GameServer server = new GameServer())
+        {
+            p = KnownDevice();
+            p.ShowUntil("PlayerInfo/Name label=\"guest");
+            p.Do("click StartGame");
+            p.ShowUntil("PlayerInGame(Clone)/Info/Sprite/SelfWight");
+        }
+        using (p)
+        {
+            p.ShowUntil("PopItem(Clone)/Label label=\"Connection lost.\"");
+            int logins = Count(p.Log, "Account:");
+            using (GameServer again = new GameServer())
+            {
+                string screen = p.ShowUntil("PlayerInfo/Name label=\"guest");
+                Assert.Contains("GameName(Clone)/Box/StartGame", screen);
+                Assert.True(Count(p.Log, "Account:") > logins);
+                p.Do("key Escape");
+                p.ShowUntil("PopItem(Clone)/Label label=\"Press back again to quit.\"");
+                p.Do("key Escape", "wait 0.5");
+                Assert.Throws<System.Exception>(() => p.Show());
+                Assert.Contains("Application.Quit", p.Log);
+            }
+        }
+    }
+}
