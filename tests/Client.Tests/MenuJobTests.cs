@@ -122,31 +122,54 @@ public class MenuJobTests
     }
 
     [Fact]
-    public void EscapeAsksThenQuitsAndADroppedMatchReturnsToTheMenuAndLogsInAgain()
+    public void ADroppedMatchReturnsToTheMenuAndLogsInAgainAndEscapeAsksThenQuits()
     {
-        Player p;
         using (GameServer server = new GameServer())
+        using (Player p = KnownDevice())
         {
-            p = KnownDevice();
             p.ShowUntil("PlayerInfo/Name label=\"guest");
             p.Do("click StartGame");
             p.ShowUntil("PlayerInGame(Clone)/Info/Sprite/SelfWight");
-        }
-        using (p)
-        {
-            p.ShowUntil("PopItem(Clone)/Label label=\"Connection lost.\"");
             int logins = Count(p.Log, "Account:");
-            using (GameServer again = new GameServer())
-            {
-                string screen = p.ShowUntil("PlayerInfo/Name label=\"guest");
-                Assert.Contains("GameName(Clone)/Box/StartGame", screen);
-                Assert.True(Count(p.Log, "Account:") > logins);
-                p.Do("key Escape");
-                p.ShowUntil("PopItem(Clone)/Label label=\"Press back again to quit.\"");
-                p.Do("key Escape", "wait 0.5");
-                Assert.Throws<System.Exception>(() => p.Show());
-                Assert.Contains("Application.Quit", p.Log);
-            }
+            server.Command("drop");
+            string screen = p.ShowUntil("PopItem(Clone)/Label label=\"Connection lost.\"");
+            Assert.Contains("GameName(Clone)/Box/StartGame", screen);
+            Assert.DoesNotContain("PlayerInGame", screen);
+            p.Do("wait 1");
+            p.Show();
+            Assert.Equal(logins + 1, Count(p.Log, "Account:"));
+            p.Do("key Escape");
+            p.ShowUntil("PopItem(Clone)/Label label=\"Press back again to quit.\"");
+            p.Do("key Escape", "wait 0.5");
+            Assert.ThrowsAny<System.Exception>(() => p.Show());
+            Assert.Contains("Application.Quit", p.Log);
         }
+    }
+}
+
+// Rules the menu's jobs rest on: the version compare of the update check, and the nickname's
+// trimming and banned words.
+public class MenuRuleTests
+{
+    [Fact]
+    public void VersionsCompareAsNumbersAndAMalformedOneCountsAsNewer()
+    {
+        Assert.True(VersionTool.Instance.CheckVersion(Driver.VERSION));
+        Assert.True(VersionTool.Instance.CheckVersion("2.99.99"));
+        Assert.False(VersionTool.Instance.CheckVersion("3.0.10"));
+        Assert.False(VersionTool.Instance.CheckVersion("3.1"));
+    }
+
+    [Fact]
+    public void NamesLoseInvisiblePaddingAndMarkupButKeepColoursAndBannedWordsSurvivePipes()
+    {
+        Assert.Equal("Bob", UICenter.Trim("\u200b [b]Bob[-]\n"));
+        Assert.Equal("[FF0000]Red", UICenter.Trim("[FF0000]Red[-]"));
+        Assert.Equal("x", UICenter.Trim("[FF000000]x"));
+        System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+        xml.LoadXml("<Config name=\"badword|rudeword\"/>");
+        unsafeconfig.Parse(xml.DocumentElement);
+        Assert.False(unsafeconfig.CheckTextSafe("my ba|dword"));
+        Assert.True(unsafeconfig.CheckTextSafe("my Badword"));
     }
 }

@@ -60,6 +60,7 @@ public abstract class ChildProcess : IDisposable
             }
         }
         catch (InvalidOperationException) { }
+        catch (IOException) { }
         proc.Dispose();
     }
 }
