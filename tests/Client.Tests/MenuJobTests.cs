@@ -130,6 +130,9 @@ public class MenuJobTests
             p.ShowUntil("PlayerInfo/Name label=\"guest");
             p.Do("click StartGame");
             p.ShowUntil("PlayerInGame(Clone)/Info/Sprite/SelfWight");
+            // A login within 1.7 s of the last one is skipped, so the match is played a while.
+            p.Do("wait 2");
+            p.Show();
             int logins = Count(p.Log, "Account:");
             server.Command("drop");
             string screen = p.ShowUntil("PopItem(Clone)/Label label=\"Connection lost.\"");
