@@ -147,6 +147,7 @@ public class UIPopupList : UIWidgetContainer
     public UILabel textLabel;
 
     string mSelectedItem;
+    GameObject mChild;
 
     public string value
     {
@@ -157,6 +158,25 @@ public class UIPopupList : UIWidgetContainer
             mSelectedItem = value;
             if (textLabel != null) textLabel.text = value;
             EventDelegate.Execute(onChange);
+        }
+    }
+
+    /// <summary>
+    /// A click opens the list, one label per item under "Drop-down List" named by its index; a click
+    /// on one selects it and closes the list.
+    /// </summary>
+    void OnClick()
+    {
+        if (mChild != null) { Destroy(mChild); return; }
+        mChild = new GameObject("Drop-down List");
+        mChild.transform.parent = transform;
+        for (int i = 0; i < items.Count; ++i)
+        {
+            int n = i;
+            GameObject item = new GameObject(i.ToString());
+            item.transform.parent = mChild.transform;
+            item.AddComponent<UILabel>().text = items[i];
+            UIEventListener.Get(item).onClick = go => { Destroy(mChild); value = items[n]; };
         }
     }
 
