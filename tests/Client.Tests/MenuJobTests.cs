@@ -45,10 +45,15 @@ public class MenuJobTests
         using (GameServer server = new GameServer())
         using (Player p = KnownDevice())
         {
-            string screen = p.ShowUntil("Box/Sever/Label label=\"Local server[00FF00]●[-]");
+            string screen = p.ShowUntil("Box/Sever/Label label=\"Local server[");
             Assert.Contains("Box/Flash sprite=bg_yuanlv\n", screen);
-            p.Do("type Sever Local server 3");
-            screen = p.ShowUntil("Box/Sever/Label label=\"Local server 3[00FF00]●[-]");
+            p.Do("wait 1", "click Sever");
+            screen = p.Show();
+            Assert.Matches("Drop-down List/1 label=\"Local server 2\\[[0-9A-F]{6}\\]●\\[-\\]\\d+MS\\((good|fair|bad)\\)\"", screen);
+            Assert.Contains("Drop-down List/2 label=\"Local server 3[", screen);
+            p.Do("click Drop-down List/2");
+            screen = p.ShowUntil("Box/Sever/Label label=\"Local server 3[");
+            Assert.DoesNotContain("Drop-down List", screen);
             Assert.Contains("Box/Invide sprite=bg_yuanlvg", screen);
             Assert.Contains("Box/Flash sprite=bg_yuanlvg", screen);
             p.ShowUntil("PlayerInfo/Name label=\"guest");
