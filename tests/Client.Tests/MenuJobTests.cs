@@ -51,15 +51,20 @@ public class MenuJobTests
             screen = p.Show();
             Assert.Matches("Drop-down List/1 label=\"Local server 2\\[[0-9A-F]{6}\\]●\\[-\\]\\d+MS\\((good|fair|bad)\\)\"", screen);
             Assert.Contains("Drop-down List/2 label=\"Local server 3[", screen);
-            p.Do("click Drop-down List/2");
-            screen = p.ShowUntil("Box/Sever/Label label=\"Local server 3[");
+            // A login within 1.7 s of the last one is skipped, so each choice waits 2 s.
+            p.Do("click Drop-down List/1", "wait 2");
+            screen = p.Show();
+            Assert.Contains("Box/Sever/Label label=\"Local server 2[", screen);
             Assert.DoesNotContain("Drop-down List", screen);
-            Assert.Contains("Box/Invide sprite=bg_yuanlvg", screen);
+            Assert.Contains("Box/Invide sprite=bg_yuanlv\n", screen);
             Assert.Contains("Box/Flash sprite=bg_yuanlvg", screen);
-            p.ShowUntil("PlayerInfo/Name label=\"guest");
+            Assert.Equal(2, Count(p.Log, "Account:"));
+            p.Do("type Sever Local server 3", "wait 2");
+            Assert.Contains("Box/Flash sprite=bg_yuanlv\n", p.Show());
             Assert.Contains("HttpMsgURL: http://localhost:18080/msg", p.Log);
+            Assert.Equal(3, Count(p.Log, "Account:"));
             // A closed mode is refused with its toast.
-            p.Do("click Flash");
+            p.Do("type Sever Local server 2", "click Flash");
             p.ShowUntil("PopItem(Clone)/Label label=\"Flash mode is closed on this server.\"");
         }
     }
