@@ -45,12 +45,7 @@ public class GiftRecordPage : BaseUIPanel {
     }
     //---------------------------
     public void Initialize() {
-        listGift = new List<RetGiftList.GiftNode>();
-        for (int i = 0; i < 6; i++) {
-            RetGiftList.GiftNode node = new RetGiftList.GiftNode();
-            node.Account = "helloworld";
-            listGift.Add(node);
-        }
+        listGift = (m_isSelf ? UINetData.Instance.Gift : UINetData.Instance.OtherGift).Gifts;
         for (int i = 0, n = m_transRoot.childCount; i < n; i++)
             Destroy(m_transRoot.GetChild(i).gameObject);
 

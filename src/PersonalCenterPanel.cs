@@ -87,6 +87,7 @@ public class PersonalCenterPanel : BaseUIPanel
 
         GameObject gameRecord = Get("GiftRecord").gameObject;
         giftRecordPage = this.Add<GiftRecordPage>(gameRecord.transform);
+        giftRecordPage.IsSelf = true;
 	}
 
     //用下画线区分按钮
@@ -185,7 +186,7 @@ public class PersonalCenterPanel : BaseUIPanel
     {
         if (curButtonType != PersonalCenterButton.ButtonType.GiftRecord)
         {
-           instance.DoomTxt(PersonalCenterButton.ButtonType.GiftRecord);
+           NetworkUpdater.instance.RequestGiftsInfo(PlayerHandle.Instance.GiftRecord, LocalDataManager.ID);
         }
     }
 

@@ -132,6 +132,8 @@ public class RecyclePopPanel : BaseUIPopPanel
     public override void Open()
     {
         base.Open();
+        m_currentListItems = ShopUIPanel.instance.curShopList.Objects;
+        Initialize();
     }
 
     public override void Close()
@@ -172,6 +174,8 @@ public class RecyclePopPanel : BaseUIPopPanel
         }
         if (packWidString.Length > 0)
             packWidString = packWidString.Substring(0, packWidString.Length - 1);
+        NetworkUpdater.instance.RetRecycleWidget(ShopUIPanel.instance.StateChanged, packWidString);
+        UICenter.instance.OpenPopPanel(UIPopPanelType.None);
     }
 
     void OnTypeClick(GameObject go)

@@ -115,6 +115,7 @@ public class ShopUIPanel : BaseUIPanel
 			curUIPage = r.ObjectList[8].AddComponent<UIPage>();
 			BBtTap = r.ObjectList[11].GetComponent<UILabel>();
 			r.ObjectList[11].AddComponent<UIEventListener>().onClick += FindBBtClick;
+			r.ObjectList[9].AddComponent<UIEventListener>().onClick += RecycleClick;
 			BuyTips = r.ObjectList[12];
 			centerScale = r.ObjectList[7].GetComponent<TweenScale>();
 			BoxTap = r.ObjectList[17].GetComponent<UILabel>();

@@ -42,6 +42,13 @@ public class UIRecycleNode : MonoBehaviour
 
     void OnAddClick(GameObject go)
     {
+        // The count never passes the owned Num, so the panel total only grows by a real unit.
+        if (count < m_node.Num)
+        {
+            count++;
+            RecyclePopPanel.Instance.DictCountRecord[(int)m_node.Id] = count;
+            RecyclePopPanel.Instance.Currency += m_conf.RMoney;
+        }
     }
 
     void OnReduceClick(GameObject go)

@@ -271,8 +271,7 @@ public class WatchAccoutPopPanel : BaseUIPopPanel
         if (curActivePage != PageType.GiftRecord)
         {
             curActivePage = PageType.GiftRecord;
-            // This tab only switches pages and does not send a request.
-            WatchAccoutPopPanel.Instance.DoomTxt(WatchAccoutButton.ButtonType.GiftRecord);
+            NetworkUpdater.instance.RequestGiftsInfo(PlayerHandle.Instance.OtherGiftRecord, WatchAccoutPopPanel.curWatchPalyer);
         }
     }
 }

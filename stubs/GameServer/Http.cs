@@ -1034,23 +1034,30 @@ namespace GameServer
                     Server.Gifts.Add(new Gift { From = me, To = u.Id, Widget = id, Time = Server.Now });
                     return Err(0);
                 case CMD.CMD_RECYCLE_WIDGET:
+                    // "id:count,id:count"; each unit pays the item's RMoney (beans, or BBT for RMoneyType 2).
+                    List<uint[]> back = new List<uint[]>();
                     foreach (string s in (q["ids"] ?? "").Split(','))
                     {
-                        uint rid;
-                        uint.TryParse(s, out rid);
-                        ShopConfig rc = Conf(rid);
-                        if (Own(me, rid) == null || rc == null)
+                        string[] pair = s.Split(':');
+                        uint rid, num;
+                        uint.TryParse(pair[0], out rid);
+                        if (pair.Length != 2 || !uint.TryParse(pair[1], out num) || Conf(rid) == null || (num > 0 && (Own(me, rid) == null || Own(me, rid).Num < num)))
                         {
                             return Err(45);
                         }
-                        Take(me, rid, 1);
-                        if (rc.MoneyType == 1)
+                        back.Add(new uint[] { rid, num });
+                    }
+                    foreach (uint[] b in back.Where(b => b[1] > 0))
+                    {
+                        ShopConfig rc = Conf(b[0]);
+                        Take(me, b[0], b[1]);
+                        if (rc.RMoneyType == 2)
                         {
-                            me.Money += (uint)rc.Money / 2;
+                            me.EMoney += (uint)rc.RMoney * b[1];
                         }
-                        else if (rc.MoneyType == 2)
+                        else
                         {
-                            me.EMoney += (uint)rc.Money / 2;
+                            me.Money += (uint)rc.RMoney * b[1];
                         }
                     }
                     return Err(0);

@@ -148,7 +148,8 @@ namespace GameServer
         }
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
-        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "quit".
+        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "give ACCOUNT ID NUM"
+        // gives an account items (as boxes and rewards do), "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -164,13 +165,17 @@ namespace GameServer
                 case "season":
                     EndSeason();
                     break;
+                case "give":
+                    string[] item = w[2].Split(' ');
+                    Shop.Give(Find(w[1]), uint.Parse(item[0]), uint.Parse(item[1]));
+                    break;
                 case "quit":
                     Environment.Exit(0);
                     break;
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | give ACCOUNT ID NUM | quit");
                     break;
             }
         }

@@ -106,13 +106,18 @@ public static class Program
     }
 
     /// <summary>
-    /// The first active object under "UI Root" whose path ends with the given one.
+    /// The first active object under "UI Root" whose path ends with the given one; PATH#N, the N-th.
     /// </summary>
     static GameObject FindTarget(string path)
     {
+        int hash = path.LastIndexOf('#'), n;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n))
+            path = path.Substring(0, hash);
+        else
+            n = 1;
         foreach (KeyValuePair<string, Transform> node in Walk(uiRoot.transform, ""))
         {
-            if (node.Key == path || node.Key.EndsWith("/" + path))
+            if ((node.Key == path || node.Key.EndsWith("/" + path)) && --n == 0)
                 return node.Value.gameObject;
         }
         Console.WriteLine("not found: " + path);

@@ -39,7 +39,7 @@ namespace UnityEngine
 
 namespace UnityHost
 {
-    // The game's Android activity: records each call; TakePhoto and recording answer as the Java side would,
+    // The game's Android activity: records and logs each call; TakePhoto and recording answer as the Java side would,
     // by a message to the active GameObjects on the main thread during the next frame.
     public static class AndroidActivity
     {
@@ -51,7 +51,9 @@ namespace UnityHost
 
         internal static void Call(string method, object[] args)
         {
-            lock (Calls) Calls.Add(method + "(" + string.Join(",", args.Select(a => Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture))) + ")");
+            string call = method + "(" + string.Join(",", args.Select(a => Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture))) + ")";
+            lock (Calls) Calls.Add(call);
+            Debug.Log("Android activity: " + call);
             if (method == "TakePhoto" && args.Length >= 4)
             {
                 string name = "photo" + DateTime.Now.Ticks + ".jpg";
