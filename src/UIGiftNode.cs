@@ -27,7 +27,7 @@ public class UIGiftNode : MonoBehaviour
         // The widget id is looked up in the shop config twice, once for the icon and once for the
         // name.
         m_texIcon.mainTexture = ResManager.GetResouse<Texture2D>(ConfigObj.ShopConfig.getEquip((int)node.WidgetId).Icon);
-        m_lbName.text = ConfigObj.ShopConfig.getEquip((int)node.WidgetId).Name;
+        m_lbName.text = LanguageManager.GetLanguage(ConfigObj.ShopConfig.getEquip((int)node.WidgetId).Name);
         // The account is passed as both format arguments, so the language template may use {0} and
         // {1}.
         m_lbWhoPresent.text = string.Format(LanguageManager.GetLanguage("1682"), node.Account,node.Account);

@@ -124,7 +124,7 @@ public class UIRecycleNode : MonoBehaviour
         }
 
         m_texIcon.mainTexture = ResManager.GetResouse<Texture2D>(conf.Icon);
-        m_lbName.text = conf.Name;
+        m_lbName.text = LanguageManager.GetLanguage(conf.Name);
         // A saved selection is restored, so reopening the list keeps the earlier counts.
         count = RecyclePopPanel.Instance.DictCountRecord.ContainsKey((int)m_node.Id) ? RecyclePopPanel.Instance.DictCountRecord[(int)m_node.Id] : 0;
         m_lbCount.text = count + "/" + node.Num;
