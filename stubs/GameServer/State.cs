@@ -26,7 +26,7 @@ namespace GameServer
 
     public class Photo
     {
-        public uint Id;
+        public uint Id, State;
         public string Name;
         public HashSet<ulong> Praise = new HashSet<ulong>();
         public HashSet<ulong> Shown = new HashSet<ulong>();
@@ -56,7 +56,7 @@ namespace GameServer
         public string Name, Pass = "", Nick = "", Phone = "", Sign = "", PassIcon = "", NewIcon = "", AudioUrl = "", News = "";
         public uint Sex, Age, Icon, IconBox, Level = 1, Stars, MaxLevel = 1, MaxStars, MaxWeight;
         public uint Money = 200, EMoney = 20, DEMoney, HEMoney, Tickets = 2;
-        public uint PlayNum, FirstNum, EatNum, KillNum, AudioTime, AudioNum, FreeLoves, Uploads;
+        public uint PlayNum, FirstNum, EatNum, KillNum, AudioTime, AudioNum, FreeLoves, Uploads, LastPost;
         public int LoveDay, TicketDay;
         public bool ShowPos, Emulator;
         public List<uint> IconBoxes = new List<uint>();
@@ -148,8 +148,10 @@ namespace GameServer
         }
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
-        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "give ACCOUNT ID NUM"
-        // gives an account items (as boxes and rewards do), "quit".
+        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "stars ACCOUNT N"
+        // adds a round's stars to an account by the level rules, "review PHOTO 1|2" passes or
+        // rejects an uploaded photo, "give ACCOUNT ID NUM" gives an account items (as boxes and
+        // rewards do), "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -165,6 +167,17 @@ namespace GameServer
                 case "season":
                     EndSeason();
                     break;
+                case "review":
+                    foreach (Photo p in Accounts.Values.SelectMany(x => x.Photos).Where(p => p.Id.ToString() == w[1]))
+                    {
+                        p.State = uint.Parse(w[2]);
+                    }
+                    break;
+                case "stars":
+                    Account a = Find(w[1]);
+                    AddStars(a, int.Parse(w[2]));
+                    Console.WriteLine("{0}: level {1}, {2} stars", a.Name, a.Level, a.Stars);
+                    break;
                 case "give":
                     string[] item = w[2].Split(' ');
                     Shop.Give(Find(w[1]), uint.Parse(item[0]), uint.Parse(item[1]));
@@ -175,7 +188,7 @@ namespace GameServer
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | give ACCOUNT ID NUM | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | review PHOTO 1|2 | give ACCOUNT ID NUM | quit");
                     break;
             }
         }
