@@ -12,7 +12,7 @@ public class PersonalJobTests
     /// <summary>
     /// A device that has saved a name, started again: its main menu shows the personal center.
     /// </summary>
-    static Player Menu(string dataPath = null)
+    internal static Player Menu(string dataPath = null)
     {
         if (dataPath == null)
         {
@@ -28,7 +28,7 @@ public class PersonalJobTests
         return p;
     }
 
-    static string Code(GameServer server, string tel, int nth)
+    internal static string Code(GameServer server, string tel, int nth)
     {
         for (int i = 0; i < 40; i++)
         {
@@ -40,7 +40,7 @@ public class PersonalJobTests
         throw new Exception("no code for " + tel + ":\n" + server.Output);
     }
 
-    static void Bind(GameServer server, Player p, string account)
+    internal static void Bind(GameServer server, Player p, string account)
     {
         p.Do("click Anchor/PersonalCenter", "wait 1.5", "click TopLeft/Account", "click BindBtn",
             "type Binding/Account " + account, "type Binding/Password secret1", "type Binding/Phone 13800000001", "click GetCode");
