@@ -42,6 +42,13 @@ public class UIRecycleNode : MonoBehaviour
 
     void OnAddClick(GameObject go)
     {
+        // The count never passes the owned Num, so the panel total only grows by a real unit.
+        if (count < m_node.Num)
+        {
+            count++;
+            RecyclePopPanel.Instance.DictCountRecord[(int)m_node.Id] = count;
+            RecyclePopPanel.Instance.Currency += m_conf.RMoney;
+        }
     }
 
     void OnReduceClick(GameObject go)
@@ -117,7 +124,7 @@ public class UIRecycleNode : MonoBehaviour
         }
 
         m_texIcon.mainTexture = ResManager.GetResouse<Texture2D>(conf.Icon);
-        m_lbName.text = conf.Name;
+        m_lbName.text = LanguageManager.GetLanguage(conf.Name);
         // A saved selection is restored, so reopening the list keeps the earlier counts.
         count = RecyclePopPanel.Instance.DictCountRecord.ContainsKey((int)m_node.Id) ? RecyclePopPanel.Instance.DictCountRecord[(int)m_node.Id] : 0;
         m_lbCount.text = count + "/" + node.Num;

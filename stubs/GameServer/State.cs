@@ -150,7 +150,8 @@ namespace GameServer
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
         // text N (0 update, 1 always, 2 server notice), "season" ends the season, "stars ACCOUNT N"
         // adds a round's stars to an account by the level rules, "review PHOTO 1|2" passes or
-        // rejects an uploaded photo, "drop" closes every room connection (a failed room server), "quit".
+        // rejects an uploaded photo, "drop" closes every room connection (a failed room server),
+        // "give ACCOUNT ID NUM" gives an account items (as boxes and rewards do), "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -183,13 +184,17 @@ namespace GameServer
                     AddStars(a, int.Parse(w[2]));
                     Console.WriteLine("{0}: level {1}, {2} stars", a.Name, a.Level, a.Stars);
                     break;
+                case "give":
+                    string[] item = w[2].Split(' ');
+                    Shop.Give(Find(w[1]), uint.Parse(item[0]), uint.Parse(item[1]));
+                    break;
                 case "quit":
                     Environment.Exit(0);
                     break;
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | review PHOTO 1|2 | drop | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | review PHOTO 1|2 | drop | give ACCOUNT ID NUM | quit");
                     break;
             }
         }
