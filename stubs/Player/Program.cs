@@ -19,12 +19,12 @@ public static class Program
         uiRoot.AddComponent<UIRoot>();
         GameObject uiCamera = new GameObject("Camera");
         uiCamera.transform.parent = uiRoot.transform;
-        uiCamera.AddComponent<Camera>();
+        uiCamera.AddComponent<Camera>().orthographic = true;
         uiCamera.AddComponent<UICamera>();
         new GameObject("BallRoot");
         new GameObject("Back").AddComponent<MeshRenderer>();
         GameObject main = new GameObject("Main Camera");
-        main.AddComponent<Camera>();
+        main.AddComponent<Camera>().orthographic = true;
         main.AddComponent<Driver>();
 
         BlockingCollection<string> lines = new BlockingCollection<string>();
@@ -157,7 +157,7 @@ public static class Program
                 line.Append(" texture=").Append(!string.IsNullOrEmpty(texture.mainTexture.name) ? texture.mainTexture.name : texture.mainTexture.width + "x" + texture.mainTexture.height);
             UIPopupList popup = go.GetComponent<UIPopupList>();
             if (popup != null)
-                line.Append(" popup=\"").Append(popup.value).Append('"');
+                line.Append(" popup=\"").Append(popup.value).Append("\" items=\"").Append(string.Join("|", popup.items)).Append('"');
             UISlider slider = go.GetComponent<UISlider>();
             if (slider != null)
                 line.Append(" slider=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
