@@ -149,7 +149,8 @@ namespace GameServer
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
         // text N (0 update, 1 always, 2 server notice), "season" ends the season, "review PHOTO
-        // 1|2" passes or rejects an uploaded photo, "quit".
+        // 1|2" passes or rejects an uploaded photo, "stars ACCOUNT N" adds a round's stars to an
+        // account by the level rules, "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -171,6 +172,11 @@ namespace GameServer
                         p.State = uint.Parse(w[2]);
                     }
                     break;
+                case "stars":
+                    Account a = Find(w[1]);
+                    AddStars(a, int.Parse(w[2]));
+                    Console.WriteLine("{0}: level {1}, {2} stars", a.Name, a.Level, a.Stars);
+                    break;
                 case "quit":
                     Environment.Exit(0);
                     break;
@@ -178,6 +184,7 @@ namespace GameServer
                     break;
                 default:
                     Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | review PHOTO 1|2 | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | quit");
                     break;
             }
         }
