@@ -148,9 +148,9 @@ namespace GameServer
         }
 
         // Console: "notice SECONDS" pushes the server notice, "notice-text N TEXT" sets notice
-        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "review PHOTO
-        // 1|2" passes or rejects an uploaded photo, "stars ACCOUNT N" adds a round's stars to an
-        // account by the level rules, "quit".
+        // text N (0 update, 1 always, 2 server notice), "season" ends the season, "stars ACCOUNT N"
+        // adds a round's stars to an account by the level rules, "review PHOTO 1|2" passes or
+        // rejects an uploaded photo, "quit".
         static void Command(string line)
         {
             string[] w = line.Split(new char[] { ' ' }, 3);
@@ -167,7 +167,7 @@ namespace GameServer
                     EndSeason();
                     break;
                 case "review":
-                    foreach (Photo p in Accounts.Values.SelectMany(a => a.Photos).Where(p => p.Id.ToString() == w[1]))
+                    foreach (Photo p in Accounts.Values.SelectMany(x => x.Photos).Where(p => p.Id.ToString() == w[1]))
                     {
                         p.State = uint.Parse(w[2]);
                     }
@@ -183,8 +183,7 @@ namespace GameServer
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | review PHOTO 1|2 | quit");
-                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | quit");
+                    Console.WriteLine("commands: notice SECONDS | notice-text N TEXT | season | stars ACCOUNT N | review PHOTO 1|2 | quit");
                     break;
             }
         }
