@@ -28,8 +28,15 @@ public class P2PMessageManager
     private Queue<byte[]> received = new Queue<byte[]>();
     private Thread recvThread;
 
+    /// <summary>
+    /// Drops the datagram while no voice server is known (no RetVoiceInfo yet).
+    /// </summary>
     public void SendMessage(P2PWriteStream stream, IPEndPoint ip)
     {
+        if (ip == null)
+        {
+            return;
+        }
         byte[] data = stream.ToArray();
         udp.Send(data, data.Length, ip);
     }

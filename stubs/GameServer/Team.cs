@@ -41,6 +41,11 @@ namespace GameServer
                 if (c.Acc != null && c.Acc.TeamConn == c)
                 {
                     c.Acc.TeamConn = null;
+                    // A member who goes away while the team waits leaves it; one in a team room may come back.
+                    if (c.Acc.Team != null && !Rooms.List.Any(r => !r.Over && r.Team == c.Acc.Team))
+                    {
+                        Leave(c.Acc);
+                    }
                 }
             });
         }
@@ -140,22 +145,7 @@ namespace GameServer
                     }
                     break;
                 case 8:
-                    if (t != null && t.Leader == a)
-                    {
-                        foreach (Account m in t.Members)
-                        {
-                            m.Team = null;
-                            if (m != a && m.TeamConn != null)
-                            {
-                                m.TeamConn.Send(8, new RetDissolveTeam());
-                            }
-                        }
-                        t.Members.Clear();
-                    }
-                    else if (t != null)
-                    {
-                        Quit(t, a);
-                    }
+                    Leave(a);
                     break;
                 case 11:
                     Room room = Rooms.List.FirstOrDefault(x => x.Id == ((ReqJoinTeamGame)msg).RoomId && x == Rooms.TeamRoomOf(a));
@@ -213,6 +203,28 @@ namespace GameServer
             if (t != null)
             {
                 Push(t);
+            }
+        }
+
+        // The leader's leaving dissolves the team; another member's only takes him out.
+        static void Leave(Account a)
+        {
+            TeamGroup t = a.Team;
+            if (t != null && t.Leader == a)
+            {
+                foreach (Account m in t.Members)
+                {
+                    m.Team = null;
+                    if (m != a && m.TeamConn != null)
+                    {
+                        m.TeamConn.Send(8, new RetDissolveTeam());
+                    }
+                }
+                t.Members.Clear();
+            }
+            else if (t != null)
+            {
+                Quit(t, a);
             }
         }
 
