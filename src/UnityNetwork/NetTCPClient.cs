@@ -104,8 +104,9 @@ namespace UnityNetwork {
         }
 
         private void recvNetData() {
+            Socket socket = _socket;
             //判断SOCKET是否已关闭
-            if (_socket.Connected == false) {
+            if (socket.Connected == false) {
                 this.Close();
                 return;
             }
@@ -113,9 +114,11 @@ namespace UnityNetwork {
             try {
                 recvStream.Clear();
                 // Blocks until data arrives. A result of 0 means the peer closed the connection.
-                int len = _socket.Receive(recvStream.Buf); // blocking
+                int len = socket.Receive(recvStream.Buf); // blocking
                 if (len <= 0) {
-                    this.Close();
+                    if (socket == _socket) {
+                        this.Close();
+                    }
                     return;
                 }
                 recvStream.Used = len;
@@ -158,7 +161,10 @@ namespace UnityNetwork {
                 }
             }
             catch (Exception) {
-                this.Close();
+                // A read that ends after Close belongs to the old socket, so a newer connection stays open.
+                if (socket == _socket) {
+                    this.Close();
+                }
             }
         }
 
