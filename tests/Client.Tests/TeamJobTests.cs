@@ -31,15 +31,17 @@ public class TeamJobTests
         p.Do("click Anchor/Relation");
         p.ShowUntil("Relation(Clone)/BottomLeft/AddAttention");
         p.Do("click AddAttention", "type InputName " + guest, "click ChangeName(Clone)/Check");
-        p.ShowUntil("Item_0/Info/UserName label=\"" + guest + "\"");
+        p.ShowUntil("Info/UserName label=\"" + guest + "\"");
     }
 
-    // A leader with the full menu who follows a fresh player, both on the main menu.
-    static Player Leader(Player b, out string guestA)
+    // A leader with the full menu who follows a fresh player (and others), all on the main menu.
+    static Player Leader(Player b, out string guestA, params string[] others)
     {
         string guestB = Guest(b);
         Player a = Named("Alice", out guestA);
         Follow(a, guestB);
+        foreach (string other in others)
+            Follow(a, other);
         a.Do("click BottomRight/Return");
         a.ShowUntil("Box/Invide/Label");
         a.Do("click Box/Invide");
@@ -61,14 +63,19 @@ public class TeamJobTests
         using (GameServer server = new GameServer("--room-seconds 30"))
         using (Player b = new Player())
         {
-            string guestA;
-            using (Player a = Leader(b, out guestA))
+            string guestA, guestC;
+            using (Player c = new Player())
+                guestC = Guest(c);
+            using (Player a = Leader(b, out guestA, guestC))
             {
                 a.Do("click Buttom/Invide");
-                Assert.Contains("Scroll/Item/State label=\"Online\"", a.ShowUntil("Scroll/Item/Check toggle=off"));
+                // The friend who went offline has a row but no box to tick.
+                string friends = a.ShowUntil("State label=\"Offline\"");
+                Assert.Contains("State label=\"Online\"", friends);
+                Assert.Single(Regex.Matches(friends, "/Check toggle=off"));
                 a.Do("click Send");
                 a.ShowUntil("Pick a friend first.");
-                a.Do("click Item/Check", "click Send");
+                a.Do("click Check", "click Send");
                 b.ShowUntil("InvideBoxPanel(Clone)/Title label=\"Alice\\ninvites you to a team match.\"");
                 b.Do("click Yes");
                 b.ShowUntil("BeInvidePanel(Clone)/Title label=\"" + guestA + "'s team(2/5)\"");
@@ -76,10 +83,10 @@ public class TeamJobTests
                 a.Do("type List/Item/NameInput Ally");
                 b.ShowUntil("BeInvidePanel(Clone)/List/Item/Name label=\"Ally\"");
                 a.Do("click Buttom/Start");
-                string hud = a.ShowUntil("PlayerInGame(Clone)/Arrows/Arrow(Clone)");
-                Assert.Contains("Info/Sprite/UILabel_1 label=\"Team weight\"", hud);
-                Assert.Matches("rank/Label \\d+/Label label=\"\\[00FF00\\]Red", hud);
-                Assert.Contains("PlayerInGame(Clone)/Arrows/Arrow(Clone)", b.ShowUntil("Info/Sprite/UILabel_1 label=\"Team weight\""));
+                // The team top list shows the teams, one's own in green; arrows point at team-mates.
+                Assert.Contains("Info/Sprite/UILabel_1 label=\"Team weight\"", a.ShowUntil("/Label label=\"[00FF00]Red"));
+                a.ShowUntil("PlayerInGame(Clone)/Arrows/Arrow(Clone)");
+                b.ShowUntil("PlayerInGame(Clone)/Arrows/Arrow(Clone)");
             }
         }
     }
