@@ -196,7 +196,8 @@ public class MatchJobTests
             p.ShowUntil("PlayerInGame(Clone)/Flash/HeartNum label=\"x11\"", 10);
 
             string over = p.ShowUntil("FlashOver(Clone)/Grid/RewardItem(Clone)/Count label=\"x1\"", 30);
-            Assert.Contains("FlashOver(Clone)/Hearts/Num label=\"x11\"", over);
+            // the bots may eat the ball again before the round ends: at most the 11 lives left after the first death
+            Assert.Matches("FlashOver\\(Clone\\)/Hearts/Num label=\"x([1-9]|1[01])\"", over);
             Assert.Matches("FlashOver\\(Clone\\)/Time/Num label=\"[0-9]+s\"", over);
             p.Do("click FlashOver(Clone)/Exit");
             p.ShowUntil("GameName(Clone)/Box/StartGame");
