@@ -11,21 +11,6 @@ public class MenuJobTests
         return Regex.Matches(text, Regex.Escape(part)).Count;
     }
 
-    /// <summary>
-    /// A device that has saved a nickname, started again: the whole menu shows.
-    /// </summary>
-    static Player KnownDevice()
-    {
-        string dataPath;
-        using (Player first = new Player())
-        {
-            first.ShowUntil("PlayerInfo/Name label=\"guest");
-            first.Do("type InputName Bob");
-            dataPath = first.DataPath;
-        }
-        return new Player(dataPath);
-    }
-
     [Fact]
     public void AForcedUpdateStaysOpenAndItsOkOpensTheDownloadPage()
     {
@@ -43,7 +28,7 @@ public class MenuJobTests
     public void AnotherServerIsPingedChosenAndLoggedIntoAndGreysWhatItDoesNotOpen()
     {
         using (GameServer server = new GameServer())
-        using (Player p = KnownDevice())
+        using (Player p = Player.Named("Bob", out _))
         {
             string screen = p.ShowUntil("Box/Sever/Label label=\"Local server[");
             Assert.Contains("Box/Flash sprite=bg_yuanlv\n", screen);
@@ -110,24 +95,33 @@ public class MenuJobTests
     public void LoginNoticesTheServerNoticeAndTrendsInTheMatchAreShown()
     {
         using (GameServer server = new GameServer())
-        using (Player p = KnownDevice())
         {
+            string dataPath;
+            using (Player first = new Player())
+            {
+                first.Guest();
+                first.Do("type InputName Bob");
+                dataPath = first.DataPath;
+            }
             server.Command("notice-text 0 Version 3.1 is out.");
             server.Command("notice-text 1 Welcome!");
             server.Command("notice-text 2 Maintenance at noon.");
-            p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Welcome!\"");
-            p.Do("click OK", "wait 0.2");
-            string screen = p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Version 3.1 is out.\"");
-            Assert.Contains("PopMenuNotice(Clone)/Title label=\"Update notice\"", screen);
-            p.Do("click OK", "wait 0.2");
-            Assert.DoesNotContain("PopMenuNotice", p.Show());
-            server.Command("notice 3");
-            screen = p.ShowUntil("SeverNoticeMessage(Clone)/Text label=\"Maintenance at noon.\"");
-            Assert.Contains("SeverNoticeMessage(Clone)/Title label=\"Server notice\"", screen);
-            p.Do("wait 3.5");
-            Assert.DoesNotContain("SeverNoticeMessage", p.Show());
-            p.Do("click StartGame");
-            p.ShowUntil("sprite=bantouheidi");
+            using (Player p = new Player(dataPath))
+            {
+                p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Welcome!\"");
+                p.Do("click OK", "wait 0.2");
+                string screen = p.ShowUntil("PopMenuNotice(Clone)/View/Text label=\"Version 3.1 is out.\"");
+                Assert.Contains("PopMenuNotice(Clone)/Title label=\"Update notice\"", screen);
+                p.Do("click OK", "wait 0.2");
+                Assert.DoesNotContain("PopMenuNotice", p.Show());
+                server.Command("notice 3");
+                screen = p.ShowUntil("SeverNoticeMessage(Clone)/Text label=\"Maintenance at noon.\"");
+                Assert.Contains("SeverNoticeMessage(Clone)/Title label=\"Server notice\"", screen);
+                p.Do("wait 3.5");
+                Assert.DoesNotContain("SeverNoticeMessage", p.Show());
+                p.Do("click StartGame");
+                p.ShowUntil("sprite=bantouheidi");
+            }
         }
     }
 
@@ -135,7 +129,7 @@ public class MenuJobTests
     public void ADroppedMatchReturnsToTheMenuAndLogsInAgainAndEscapeAsksThenQuits()
     {
         using (GameServer server = new GameServer())
-        using (Player p = KnownDevice())
+        using (Player p = Player.Named("Bob", out _))
         {
             p.ShowUntil("PlayerInfo/Name label=\"guest");
             p.Do("click StartGame");

@@ -9,25 +9,6 @@ using Xunit;
 [Collection("Processes")]
 public class PersonalJobTests
 {
-    /// <summary>
-    /// A device that has saved a name, started again: its main menu shows the personal center.
-    /// </summary>
-    internal static Player Menu(string dataPath = null)
-    {
-        if (dataPath == null)
-        {
-            using (Player first = new Player())
-            {
-                first.ShowUntil("PlayerInfo/Name label=\"guest");
-                first.Do("type InputName Bob");
-                dataPath = first.DataPath;
-            }
-        }
-        Player p = new Player(dataPath);
-        p.ShowUntil("Anchor/PersonalCenter/Label");
-        return p;
-    }
-
     internal static string Code(GameServer server, string tel, int nth)
     {
         for (int i = 0; i < 40; i++)
@@ -52,7 +33,7 @@ public class PersonalJobTests
     public void TheProfileShowsTheRecordsAndSavesATypedSignatureButNotAnEmptyOne()
     {
         using (GameServer server = new GameServer())
-        using (Player p = Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             p.Do("click Anchor/PersonalCenter");
             string screen = p.ShowUntil("PersonalData/Context/DouNum label=");
@@ -75,7 +56,7 @@ public class PersonalJobTests
     public void ABuiltInIconAPhotoAndAnOwnedFrameAreTakenAndTheMenuShowsTheIcon()
     {
         using (GameServer server = new GameServer())
-        using (Player p = Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             server.Command("season");
             p.Do("click Anchor/PersonalCenter", "wait 1.5", "click ChangeIcon");
@@ -113,7 +94,7 @@ public class PersonalJobTests
             string guest;
             using (Player other = new Player())
                 guest = Regex.Match(other.ShowUntil("PlayerInfo/Name label=\"guest"), "label=\"(guest\\d+)\"").Groups[1].Value;
-            using (Player p = Menu())
+            using (Player p = Player.Named("Bob", out _))
             {
                 Bind(server, p, "alice");
                 p.Do("click Woman", "type Old abc", "click Account/Context/Sure");
@@ -140,7 +121,7 @@ public class PersonalJobTests
         using (GameServer server = new GameServer())
         {
             string dataPath;
-            using (Player p = Menu())
+            using (Player p = Player.Named("Bob", out _))
             {
                 Bind(server, p, "alice");
                 p.Do("wait 2", "click Account/Context/Account", "click Drop-down List/1", "type InputName alice", "click FindPasswordLabel");
@@ -156,7 +137,7 @@ public class PersonalJobTests
                 Assert.DoesNotContain("FindPasswordPopPanel", p.Show());
                 dataPath = p.DataPath;
             }
-            using (Player again = Menu(dataPath))
+            using (Player again = Player.Named("Bob", out _, dataPath))
                 again.ShowUntil("PlayerInfo/Name label=\"alice\"");
         }
     }
@@ -165,7 +146,7 @@ public class PersonalJobTests
     public void TheMatchesPlayedAreListedOldestFirst()
     {
         using (GameServer server = new GameServer("--room-seconds 4"))
-        using (Player p = Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             p.Do("click Anchor/PersonalCenter", "wait 1.5", "click TopLeft/RaceRecord", "wait 1");
             Assert.DoesNotContain("Item_0/Info", p.ShowUntil("TopLeft/RaceRecord label=\"[u]"));
@@ -192,7 +173,7 @@ public class PersonalJobTests
         using (GameServer server = new GameServer())
         {
             string dataPath;
-            using (Player p = Menu())
+            using (Player p = Player.Named("Bob", out _))
             {
                 p.Do("click Anchor/PersonalCenter", "wait 1.5", "click TopLeft/Honor");
                 p.ShowUntil("Honor/Empty label=\"No honours yet.\"");
@@ -200,7 +181,7 @@ public class PersonalJobTests
             }
             server.Command("season");
             server.Command("season");
-            using (Player p = Menu(dataPath))
+            using (Player p = Player.Named("Bob", out _, dataPath))
             {
                 string screen = p.ShowUntil("SeaconRewoardPanel(Clone)/Page1/R2/Name label=\"Gold medal\"");
                 Assert.Contains("R3/Box sprite=box1", screen);
@@ -222,7 +203,7 @@ public class PersonalJobTests
         using (GameServer server = new GameServer())
         {
             string dataPath;
-            using (Player p = Menu())
+            using (Player p = Player.Named("Bob", out _))
             {
                 p.Do("click Anchor/PersonalCenter", "wait 1.5", "click Set");
                 p.ShowUntil("Ordinary/MusicToggle toggle=on");
@@ -230,7 +211,7 @@ public class PersonalJobTests
                 p.ShowUntil("Slider slider=0.5");
                 dataPath = p.DataPath;
             }
-            using (Player p = Menu(dataPath))
+            using (Player p = Player.Named("Bob", out _, dataPath))
             {
                 p.Do("click Anchor/PersonalCenter", "wait 1.5", "click Set");
                 string screen = p.ShowUntil("Ordinary/MusicToggle toggle=off");

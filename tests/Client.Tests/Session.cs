@@ -117,6 +117,35 @@ public sealed class Player : ChildProcess
         DataPath = dataPath;
     }
 
+    /// <summary>
+    /// A device that has saved a nickname, started again (or the given device started again): the
+    /// whole main menu shows. guest is its account.
+    /// </summary>
+    public static Player Named(string nick, out string guest, string dataPath = null)
+    {
+        guest = null;
+        if (dataPath == null)
+        {
+            using (Player first = new Player())
+            {
+                guest = first.Guest();
+                first.Do("type InputName " + nick);
+                dataPath = first.DataPath;
+            }
+        }
+        Player p = new Player(dataPath);
+        p.ShowUntil("Anchor/PersonalCenter/Label");
+        return p;
+    }
+
+    /// <summary>
+    /// The guest account the main menu shows, once it is logged in.
+    /// </summary>
+    public string Guest()
+    {
+        return System.Text.RegularExpressions.Regex.Match(ShowUntil("PlayerInfo/Name label=\"guest"), "PlayerInfo/Name label=\"(guest\\d+)\"").Groups[1].Value;
+    }
+
     static string NewDataPath()
     {
         string path = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));

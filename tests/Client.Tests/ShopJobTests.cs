@@ -37,7 +37,7 @@ public class ShopJobTests
     public void SkinsAreBoughtUsedAndTakenOffATimedOneCountsDownAndShortMoneyIsRefused()
     {
         using (GameServer server = new GameServer())
-        using (Player p = PersonalJobTests.Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             Shop(server, p);
             p.Do("click Item(Clone)#3", "click BuyTips/Buy");
@@ -61,7 +61,7 @@ public class ShopJobTests
     public void ShellsAreComposedUnderFullMaterialsOnlyEquippedAndViewedAndABoxOpensOnce()
     {
         using (GameServer server = new GameServer())
-        using (Player p = PersonalJobTests.Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             Shop(server, p, "9001 5", "9002 2");
             p.Do("click Title/Shell", "click Item(Clone)/Up", "click ComposePop(Clone)/Compose");
@@ -88,7 +88,7 @@ public class ShopJobTests
     public void RecyclingTradesTheChosenItemsBackForTheirBeans()
     {
         using (GameServer server = new GameServer())
-        using (Player p = PersonalJobTests.Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             Shop(server, p);
             p.Do("click Item(Clone)#3", "click BuyTips/Buy", "wait 0.5", "click Item(Clone)#4", "click BuyTips/Buy");
@@ -109,7 +109,7 @@ public class ShopJobTests
     public void GiftRecordsListWhatOtherPlayersGave()
     {
         using (GameServer server = new GameServer())
-        using (Player p = PersonalJobTests.Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             string id = Regex.Match(p.ShowUntil("PlayerInfo/Name label=\"guest"), "label=\"guest(\\d+)\"").Groups[1].Value;
             // Another device's guest buys a skin and gives it: this client sends no presents.
@@ -147,9 +147,9 @@ public class ShopJobTests
     {
         using (GameServer server = new GameServer())
         {
-            using (Player old = PersonalJobTests.Menu())
+            using (Player old = Player.Named("Bob", out _))
                 PersonalJobTests.Bind(server, old, "alice");
-            using (Player p = PersonalJobTests.Menu())
+            using (Player p = Player.Named("Bob", out _))
             {
                 string id = Shop(server, p).Substring(5), png = "/mnt/sdcard/DCIM/Camera/QRShare_" + id + "_1.png";
                 File.Delete(png);
@@ -172,7 +172,7 @@ public class ShopJobTests
     public void TheStoryTurnsItsPagesAndGoesBackToTheMenu()
     {
         using (GameServer server = new GameServer())
-        using (Player p = PersonalJobTests.Menu())
+        using (Player p = Player.Named("Bob", out _))
         {
             p.Do("click Anchor/Story");
             string screen = p.ShowUntil("Pages/9311/Caption label=\"Long ago");

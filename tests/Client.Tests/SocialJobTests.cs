@@ -8,26 +8,6 @@ using Xunit;
 [Collection("Processes")]
 public class SocialJobTests
 {
-    static string Guest(Player p)
-    {
-        return Regex.Match(p.ShowUntil("PlayerInfo/Name label=\"guest"), "PlayerInfo/Name label=\"(guest\\d+)\"").Groups[1].Value;
-    }
-
-    // A guest whose name is saved, started again on the same device: the whole main menu shows.
-    static Player Named(string nick, out string guest)
-    {
-        string path;
-        using (Player first = new Player())
-        {
-            guest = Guest(first);
-            first.Do("type InputName " + nick);
-            path = first.DataPath;
-        }
-        Player p = new Player(path);
-        p.ShowUntil("Anchor/Rank/Label");
-        return p;
-    }
-
     // The row of a list (rank or relation) that shows the player, to click on.
     static string Row(string screen, string name)
     {
@@ -47,7 +27,7 @@ public class SocialJobTests
         using (GameServer server = new GameServer())
         using (Player a = new Player())
         {
-            string nameA = Guest(a);
+            string nameA = a.Guest();
             a.Do("click PlayerInfo");
             a.ShowUntil("lt_zhuyesy1/hostname label=\"" + nameA + "\"");
             a.Do("click tx");
@@ -59,7 +39,7 @@ public class SocialJobTests
             Assert.Contains("playtimes label=\"Plays : 0\"", a.ShowUntil("soundtimer label=\"2\"\""));
 
             string nameB;
-            using (Player b = Named("Bob", out nameB))
+            using (Player b = Player.Named("Bob", out nameB))
             {
                 OpenFromRank(b, nameA);
                 b.Do("click jiaga");
@@ -95,7 +75,7 @@ public class SocialJobTests
         using (GameServer server = new GameServer())
         using (Player a = new Player())
         {
-            string nameA = Guest(a);
+            string nameA = a.Guest();
             a.Do("click PlayerInfo", "wait 1", "click leibiao2");
             a.ShowUntil("PhotoPage/Null sprite=nophoto");
             a.Do("click AddPhoto", "click SelectAddPhotoPanel(Clone)/Photo");
@@ -112,7 +92,7 @@ public class SocialJobTests
             server.Command("review 2 2");
 
             string nameB;
-            using (Player b = Named("Bob", out nameB))
+            using (Player b = Player.Named("Bob", out nameB))
             {
                 OpenFromRank(b, nameA);
                 b.Do("click leibiao2");
@@ -139,11 +119,11 @@ public class SocialJobTests
         using (GameServer server = new GameServer())
         using (Player a = new Player())
         {
-            string nameA = Guest(a);
+            string nameA = a.Guest();
             string path, nameB;
             using (Player first = new Player())
             {
-                nameB = Guest(first);
+                nameB = first.Guest();
                 first.Do("type InputName Bob");
                 path = first.DataPath;
             }
@@ -181,11 +161,11 @@ public class SocialJobTests
             string nameA, nameB, path;
             using (Player first = new Player())
             {
-                nameA = Guest(first);
+                nameA = first.Guest();
                 first.Do("type InputName Alice");
                 path = first.DataPath;
             }
-            using (Player b = Named("Bob", out nameB))
+            using (Player b = Player.Named("Bob", out nameB))
             {
                 b.Do("click Anchor/Relation");
                 b.ShowUntil("NoDatas label=\"You follow nobody yet.\"");
@@ -216,9 +196,9 @@ public class SocialJobTests
         using (GameServer server = new GameServer())
         using (Player a = new Player())
         {
-            string nameA = Guest(a), nameB;
+            string nameA = a.Guest(), nameB;
             server.Command("stars " + nameA + " 4");
-            using (Player b = Named("Bob", out nameB))
+            using (Player b = Player.Named("Bob", out nameB))
             {
                 b.Do("click Anchor/Rank");
                 string screen = b.ShowUntil("UserName label=\"" + nameB + "\"");

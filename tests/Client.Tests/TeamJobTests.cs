@@ -5,26 +5,6 @@ using Xunit;
 [Collection("Processes")]
 public class TeamJobTests
 {
-    static string Guest(Player p)
-    {
-        return Regex.Match(p.ShowUntil("PlayerInfo/Name label=\"guest"), "PlayerInfo/Name label=\"(guest\\d+)\"").Groups[1].Value;
-    }
-
-    // A guest whose nickname is saved, started again on the same device so the whole menu shows.
-    static Player Named(string nick, out string guest)
-    {
-        string path;
-        using (Player first = new Player())
-        {
-            guest = Guest(first);
-            first.Do("type InputName " + nick);
-            path = first.DataPath;
-        }
-        Player p = new Player(path);
-        p.ShowUntil("Anchor/Relation/Label");
-        return p;
-    }
-
     // Friends are the players one follows: by account name, from the friends page.
     static void Follow(Player p, string guest)
     {
@@ -37,8 +17,8 @@ public class TeamJobTests
     // A leader with the full menu who follows a fresh player (and others), all on the main menu.
     static Player Leader(Player b, out string guestA, params string[] others)
     {
-        string guestB = Guest(b);
-        Player a = Named("Alice", out guestA);
+        string guestB = b.Guest();
+        Player a = Player.Named("Alice", out guestA);
         Follow(a, guestB);
         foreach (string other in others)
             Follow(a, other);
@@ -65,7 +45,7 @@ public class TeamJobTests
         {
             string guestA, guestC;
             using (Player c = new Player())
-                guestC = Guest(c);
+                guestC = c.Guest();
             using (Player a = Leader(b, out guestA, guestC))
             {
                 a.Do("click Buttom/Invide");
@@ -128,9 +108,9 @@ public class TeamJobTests
         using (GameServer server = new GameServer("--room-seconds 60"))
         using (Player a = new Player())
         {
-            string guestA = Guest(a), guestB;
+            string guestA = a.Guest(), guestB;
             a.Do("type InputName Alice");
-            using (Player b = Named("Bobby", out guestB))
+            using (Player b = Player.Named("Bobby", out guestB))
             {
                 Follow(b, guestA);
                 b.Do("click Item_0");
@@ -164,8 +144,8 @@ public class TeamJobTests
         using (Player a = new Player())
         using (Player b = new Player())
         {
-            Guest(a);
-            Guest(b);
+            a.Guest();
+            b.Guest();
             a.Do("type InputName Alice", "click StartGame");
             a.ShowUntil("PlayerInGame(Clone)/Info/Sprite/MicButton");
             b.Do("type InputName Bobby", "click StartGame");
