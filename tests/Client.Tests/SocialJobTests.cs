@@ -54,7 +54,8 @@ public class SocialJobTests
                 b.Do("click jiaga");
                 b.ShowUntil("Content label=\"Stop following this player?\"");
                 b.Do("click SureBtn");
-                b.ShowUntil("jiaga/Sprite2");
+                // The icon flips at once; the page reloads when the server has answered.
+                Assert.Contains("jiaga/Sprite2", b.ShowUntil("hostfans label=\"0\""));
 
                 // A lover's head opens the lover's card, its home button the lover's page; back returns.
                 b.Do("click hostloverlist");
