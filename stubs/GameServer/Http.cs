@@ -588,6 +588,15 @@ namespace GameServer
             return add;
         }
 
+        // The top 50 by what they gained since the period began, then by all they have; set gets (row, gained, all).
+        static void Rank<T>(List<Account> all, List<T> rows, Func<Account, uint> inc, Func<Account, uint> total, Action<T, uint, uint> set) where T : new()
+        {
+            foreach (Account a in all.OrderByDescending(inc).ThenByDescending(total).Take(50))
+            {
+                set(Server.Add(rows, a), inc(a), total(a));
+            }
+        }
+
         static uint Since(NameValueCollection q)
         {
             uint t = N(q, "t");
@@ -726,39 +735,19 @@ namespace GameServer
                     return loves;
                 case CMD.CMD_EAT_NUM_RANK_LIST:
                     RetEatNumRankList eat = new RetEatNumRankList();
-                    foreach (Account a in all.OrderByDescending(a => a.Matches.Where(m => m.Time >= since).Sum(m => m.EatNum)).ThenByDescending(a => a.EatNum).Take(50))
-                    {
-                        var x = Server.Add(eat.Players, a);
-                        x.AllEatNum = a.EatNum;
-                        x.IncEatNum = (uint)a.Matches.Where(m => m.Time >= since).Sum(m => m.EatNum);
-                    }
+                    Rank(all, eat.Players, a => (uint)a.Matches.Where(m => m.Time >= since).Sum(m => m.EatNum), a => a.EatNum, (x, inc, total) => { x.IncEatNum = inc; x.AllEatNum = total; });
                     return eat;
                 case CMD.CMD_FANS_NUM_RANK_LIST:
                     RetFansNumRankList fansRank = new RetFansNumRankList();
-                    foreach (Account a in all.OrderByDescending(a => a.Fans.Count(f => f.Follows[a.Id] >= since)).ThenByDescending(a => a.Fans.Count()).Take(50))
-                    {
-                        var x = Server.Add(fansRank.Players, a);
-                        x.AllFanNum = (uint)a.Fans.Count();
-                        x.IncFanNum = (uint)a.Fans.Count(f => f.Follows[a.Id] >= since);
-                    }
+                    Rank(all, fansRank.Players, a => (uint)a.Fans.Count(f => f.Follows[a.Id] >= since), a => (uint)a.Fans.Count(), (x, inc, total) => { x.IncFanNum = inc; x.AllFanNum = total; });
                     return fansRank;
                 case CMD.CMD_STARS_NUM_RANK_LIST:
                     RetStarsNumRankList stars = new RetStarsNumRankList();
-                    foreach (Account a in all.OrderByDescending(a => a.StarTimes.Count(s => s >= since)).ThenByDescending(a => a.StarTimes.Count).Take(50))
-                    {
-                        var x = Server.Add(stars.Players, a);
-                        x.AllStarNum = (uint)a.StarTimes.Count;
-                        x.IncStarNum = (uint)a.StarTimes.Count(s => s >= since);
-                    }
+                    Rank(all, stars.Players, a => (uint)a.StarTimes.Count(s => s >= since), a => (uint)a.StarTimes.Count, (x, inc, total) => { x.IncStarNum = inc; x.AllStarNum = total; });
                     return stars;
                 case CMD.CMD_LOVE_NUM_RANK_LIST:
                     RetLoveNumRankList lovers = new RetLoveNumRankList();
-                    foreach (Account a in all.OrderByDescending(a => a.LoveTimes.Count(s => s >= since)).ThenByDescending(a => a.LoveTimes.Count).Take(50))
-                    {
-                        var x = Server.Add(lovers.Players, a);
-                        x.AllLoveNum = (uint)a.LoveTimes.Count;
-                        x.IncLoveNum = (uint)a.LoveTimes.Count(s => s >= since);
-                    }
+                    Rank(all, lovers.Players, a => (uint)a.LoveTimes.Count(s => s >= since), a => (uint)a.LoveTimes.Count, (x, inc, total) => { x.IncLoveNum = inc; x.AllLoveNum = total; });
                     return lovers;
                 case CMD.CMD_GLEVEL_RANKLIST:
                     bool now = N(q, "t") != 3;
