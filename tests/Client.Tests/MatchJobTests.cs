@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -242,12 +241,6 @@ public class MatchJobTests
 [Collection("Engine")]
 public class MatchRuleTests
 {
-    static MatchRuleTests()
-    {
-        if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid()));
-    }
-
     // The game's own table, read as ConfigManager reads it. Of ShopConfig only the hearts, and only
     // while nothing else loaded it: its item tables add up, so a second full load fails.
     static void Load(string table, Action<XmlNode> parse)

@@ -20,7 +20,7 @@ public class MenuJobTests
             p.ShowUntil("MessageBoxPanel(Clone)/Content label=\"A new version is available.\"");
             p.Do("click SureBtn", "click Close", "wait 0.5");
             Assert.Contains("MessageBoxPanel(Clone)/Content", p.Show());
-            Assert.Contains("OpenURL: http://127.0.0.1:18080/app", p.Log);
+            p.LogUntil("OpenURL: http://127.0.0.1:18080/app");
         }
     }
 
@@ -46,7 +46,7 @@ public class MenuJobTests
             Assert.Equal(2, Count(p.Log, "Account:"));
             p.Do("type Sever Local server 3", "wait 2");
             Assert.Contains("Box/Flash sprite=bg_yuanlv\n", p.Show());
-            Assert.Contains("HttpMsgURL: http://localhost:18080/msg", p.Log);
+            p.LogUntil("HttpMsgURL: http://localhost:18080/msg");
             Assert.Equal(3, Count(p.Log, "Account:"));
             // A closed mode is refused with its toast.
             p.Do("type Sever Local server 2", "click Flash");
@@ -149,7 +149,7 @@ public class MenuJobTests
             p.ShowUntil("PopItem(Clone)/Label label=\"Press back again to quit.\"");
             p.Do("key Escape", "wait 0.5");
             Assert.ThrowsAny<System.Exception>(() => p.Show());
-            Assert.Contains("Application.Quit", p.Log);
+            p.LogUntil("Application.Quit");
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -10,12 +9,6 @@ using Xunit;
 [Collection("Engine")]
 public class OwnClassesTests
 {
-    static OwnClassesTests()
-    {
-        if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "own-tests-" + Guid.NewGuid()));
-    }
-
     static XmlNode Table(string rows)
     {
         XmlDocument xml = new XmlDocument();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml;
 using UnityEngine;
@@ -93,7 +92,7 @@ public class PersonalJobTests
         {
             string guest;
             using (Player other = new Player())
-                guest = Regex.Match(other.ShowUntil("PlayerInfo/Name label=\"guest"), "label=\"(guest\\d+)\"").Groups[1].Value;
+                guest = other.Guest();
             using (Player p = Player.Named("Bob", out _))
             {
                 Bind(server, p, "alice");
@@ -232,12 +231,6 @@ public class PersonalJobTests
 [Collection("Engine")]
 public class PersonalRuleTests
 {
-    static PersonalRuleTests()
-    {
-        if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "personal-tests-" + Guid.NewGuid()));
-    }
-
     [Fact]
     public void AccountsTakeLettersDigitsUnderscoreAndCjkCountedTwiceAndPasswordsOnlyLettersAndDigits()
     {

@@ -15,6 +15,23 @@ using Xunit;
 [CollectionDefinition("Processes", DisableParallelization = true)]
 public class ProcessCollection { }
 
+/// <summary>
+/// In-process tests run the game's code on the engine stand-in, whose state is static, so they share
+/// one collection; the device's data folder is a fresh one unless the environment names it.
+/// </summary>
+[CollectionDefinition("Engine")]
+public class EngineCollection : ICollectionFixture<EngineCollection.DataFolder>
+{
+    public class DataFolder
+    {
+        public DataFolder()
+        {
+            if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
+                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "engine-tests-" + Guid.NewGuid()));
+        }
+    }
+}
+
 public abstract class ChildProcess : IDisposable
 {
     protected readonly Process proc;
@@ -172,6 +189,19 @@ public sealed class Player : ChildProcess
         if (line == null)
             throw new Exception("the Player ended:\n" + sb + Log);
         return sb.ToString();
+    }
+
+    /// <summary>
+    /// The game's log is read apart from the screen, so it may lag behind a show: waits until it
+    /// contains the text, for at most the given seconds, and returns it.
+    /// </summary>
+    public string LogUntil(string text, float seconds = 10)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!Log.Contains(text) && sw.Elapsed.TotalSeconds < seconds)
+            Thread.Sleep(250);
+        Assert.True(Log.Contains(text), "no \"" + text + "\" in the log:\n" + Log);
+        return Log;
     }
 
     /// <summary>

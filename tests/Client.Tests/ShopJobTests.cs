@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Config.ConfigObj;
 using UnityEngine;
 using usercmd;
@@ -17,20 +16,12 @@ public class ShopJobTests
     // The shop of a device that saved a name; returns its account.
     static string Shop(GameServer server, Player p, params string[] give)
     {
-        string account = Regex.Match(p.ShowUntil("PlayerInfo/Name label=\"guest"), "PlayerInfo/Name label=\"(guest\\d+)\"").Groups[1].Value;
+        string account = p.Guest();
         foreach (string item in give)
             server.Command("give " + account + " " + item);
         p.Do("wait 0.3", "click Anchor/Shop");
         p.ShowUntil("Money/Caidou label=\"200\"");
         return account;
-    }
-
-    // A toast's text, which also goes to the log.
-    static void Logged(Player p, string text)
-    {
-        for (int i = 0; i < 40 && !p.Log.Contains(text); i++)
-            Thread.Sleep(250);
-        Assert.Contains(text, p.Log);
     }
 
     [Fact]
@@ -49,7 +40,7 @@ public class ShopJobTests
             p.Do("click Item(Clone)#3", "click BuyTips/Buy");
             p.ShowUntil("State label=\"Use\"");
             p.Do("click Item(Clone)#1", "click BuyTips/Buy");
-            Logged(p, "Not enough beans.");
+            p.LogUntil("Not enough beans.");
             p.Do("click Types/2");
             screen = p.ShowUntil("Name label=\"Gem food\"");
             Assert.Contains("Money/Caidou label=\"150\"", screen);
@@ -65,7 +56,7 @@ public class ShopJobTests
         {
             Shop(server, p, "9001 5", "9002 2");
             p.Do("click Title/Shell", "click Item(Clone)/Up", "click ComposePop(Clone)/Compose");
-            Logged(p, "Not enough materials.");
+            p.LogUntil("Not enough materials.");
             p.Do("click Row2/7001", "click RoadMap/Compose");
             p.ShowUntil("ComposePop(Clone)/Row2/7001/Count label=\"1/1\"");
             p.Do("click ComposePop(Clone)/Compose");
@@ -80,7 +71,7 @@ public class ShopJobTests
             p.Do("click RewardPop(Clone)/OK");
             p.ShowUntil("Box1/Count label=\"Owned: 0\"");
             p.Do("click Box1/Open");
-            Logged(p, "You have no box.");
+            p.LogUntil("You have no box.");
         }
     }
 
@@ -111,7 +102,7 @@ public class ShopJobTests
         using (GameServer server = new GameServer())
         using (Player p = Player.Named("Bob", out _))
         {
-            string id = Regex.Match(p.ShowUntil("PlayerInfo/Name label=\"guest"), "label=\"guest(\\d+)\"").Groups[1].Value;
+            string id = p.Guest().Substring("guest".Length);
             // Another device's guest buys a skin and gives it: this client sends no presents.
             HttpClient other = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
             string sign = SecretInfo.ToMd5("1" + Driver.VERSION + "d" + "d" + "YOUR_HTTP_LOGIN_SECRET_KEY");
@@ -137,7 +128,7 @@ public class ShopJobTests
             p.ShowUntil("GameResultRank(Clone)/Root/Group/Share", 30);
             p.Do("click Group/Share", "click ShareUIPanel(Clone)/Root/Return", "click Group/Share", "click WeiXinQuan");
             Assert.DoesNotContain("ShareUIPanel", p.ShowUntil("GameResultRank(Clone)/Root/Group/Share"));
-            Assert.Single(Regex.Matches(p.Log, "ShowShareView"));
+            Assert.Single(Regex.Matches(p.LogUntil("ShowShareView"), "ShowShareView"));
             Assert.Matches("Android activity: ShowShareView\\(WeiXinPengYouQuan,My round,Round over: rank \\d+, \\d+g, \\d+ eaten!,http://127.0.0.1:18080/app\\?id=\\d+\\)", p.Log);
         }
     }
@@ -156,11 +147,11 @@ public class ShopJobTests
                 p.Do("click Title/FindBBT", "click ShareCoinPopTip(Clone)/Save", "click ShareCoinPopTip(Clone)/Copy");
                 string screen = p.ShowUntil("ShareCoinPopTip(Clone)/QR texture=300x300");
                 Assert.Contains("Url label=\"http://127.0.0.1:18080/app?id=" + id + "\"", screen);
-                Assert.Contains("Android activity: UpdataPic(Camera//QRShare_" + id + "_1.png)", p.Log);
-                Assert.Contains("Android activity: PasteBoard(http://127.0.0.1:18080/app?id=" + id + ")", p.Log);
+                p.LogUntil("Android activity: UpdataPic(Camera//QRShare_" + id + "_1.png)");
+                p.LogUntil("Android activity: PasteBoard(http://127.0.0.1:18080/app?id=" + id + ")");
                 Assert.True(File.Exists(png));
                 p.Do("click FindLink", "type FindPanel/Account alice", "type FindPanel/Phone 1380000000", "click FindPanel/Find");
-                Logged(p, "Phone number must be 11 digits.");
+                p.LogUntil("Phone number must be 11 digits.");
                 p.Do("type FindPanel/Phone 13800000001", "click FindPanel/Find");
                 screen = p.ShowUntil("Money/BBT label=\"40\"");
                 Assert.DoesNotContain("FindPanel/Account", screen);

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 // The start (J1, J2, J31 login notices): logo, guest login, version check, notices, main menu.
@@ -30,7 +29,7 @@ public class StartJobTests
             string name, dataPath;
             using (Player p = new Player())
             {
-                name = Regex.Match(p.ShowUntil("PlayerInfo/Name label=\"guest"), "PlayerInfo/Name label=\"(guest\\d+)\"").Groups[1].Value;
+                name = p.Guest();
                 p.Do("type InputName Bob");
                 dataPath = p.DataPath;
             }

@@ -154,8 +154,7 @@ public class TeamJobTests
             string rec = a.ShowUntil("ReMicing/MicLabel label=\"Recording(");
             Assert.Contains("MicButton/MicCost label=\"-10\"", rec);
             b.ShowUntil("Info/Micing/MicingName label=\"Alice\"");
-            b.Do("wait 1");
-            Assert.Contains("收到语音", b.Log);
+            b.LogUntil("收到语音");
             b.Do("click Micing");
             b.ShowUntil("Info/Micing/Not sprite=yuyingrey");
             b.Do("click MicButton");

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -13,12 +12,6 @@ using Xunit;
 [Collection("Engine")]
 public class TeamRuleTests
 {
-    static TeamRuleTests()
-    {
-        if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "team-tests-" + Guid.NewGuid()));
-    }
-
     [Fact]
     public void TeamOpensOnceItsOpenTimeHasPassedAndARoomLeftBehindHoldsTheNextTeamBack()
     {
