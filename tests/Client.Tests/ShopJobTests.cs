@@ -143,7 +143,8 @@ public class ShopJobTests
             using (Player p = Player.Named("Bob", out _))
             {
                 string id = Shop(server, p).Substring(5), png = "/mnt/sdcard/DCIM/Camera/QRShare_" + id + "_1.png";
-                File.Delete(png);
+                if (File.Exists(png))
+                    File.Delete(png);
                 p.Do("click Title/FindBBT", "click ShareCoinPopTip(Clone)/Save", "click ShareCoinPopTip(Clone)/Copy");
                 string screen = p.ShowUntil("ShareCoinPopTip(Clone)/QR texture=300x300");
                 Assert.Contains("Url label=\"http://127.0.0.1:18080/app?id=" + id + "\"", screen);
