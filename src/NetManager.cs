@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -23,6 +24,7 @@ public class NetManager
     private Action onClose;
     private Type httpErrorType;
     private Queue<Action> httpReplies = new Queue<Action>();
+    private BlockingCollection<Action> httpJobs = new BlockingCollection<Action>();
 
     public bool LoginOk { get; set; }
     public int HaertTimeScale { get; set; }
@@ -40,6 +42,11 @@ public class NetManager
     {
         HaertTimeScale = 1;
         NeedLoading = true;
+        // One worker posts the /msg requests in the order they are made, so no reply overtakes an earlier one.
+        new Thread(() =>
+        {
+            foreach (Action job in httpJobs.GetConsumingEnumerable()) job();
+        }) { IsBackground = true }.Start();
     }
 
     public bool isConnected { get { return tcp.isConnected; } }
@@ -161,7 +168,7 @@ public class NetManager
         {
             form.Append('&').Append(kv[i]).Append('=').Append(Uri.EscapeDataString(Convert.ToString(kv[i + 1], CultureInfo.InvariantCulture)));
         }
-        ThreadPool.QueueUserWorkItem(delegate
+        httpJobs.Add(delegate
         {
             Action reply;
             try

@@ -102,19 +102,27 @@ public class NetworkTests
             {
                 HttpListenerContext ctx;
                 try { ctx = http.GetContext(); } catch (HttpListenerException) { return; }
-                string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                lock (forms) forms.Add(form);
-                byte[] reply = null;
-                if (form.StartsWith("cmd=13&"))
+                // Each request is answered on its own thread, so a slow reply could be overtaken.
+                ThreadPool.QueueUserWorkItem(delegate
                 {
-                    ctx.Response.AppendHeader("Set-Cookie", "sid=s1; Path=/");
-                    reply = MessageParse.Write(new NetPacketSend(13, new RetDetailInfo { Id = 5, Account = Uri.UnescapeDataString(form.Substring(form.IndexOf("a=") + 2)) }));
-                }
-                else if (form.StartsWith("cmd=19&")) reply = MessageParse.Write(new NetPacketSend(25, new RetErrorMsg { RetCode = 15 }));
-                else if (form.StartsWith("cmd=18&")) reply = MessageParse.Write(new NetPacketSend(18, new RetErrorMsg()));
-                else ctx.Response.StatusCode = 500;
-                if (reply != null) ctx.Response.OutputStream.Write(reply, 0, reply.Length);
-                ctx.Response.Close();
+                    string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                    lock (forms) forms.Add(form);
+                    byte[] reply = null;
+                    if (form.StartsWith("cmd=13&"))
+                    {
+                        ctx.Response.AppendHeader("Set-Cookie", "sid=s1; Path=/");
+                        reply = MessageParse.Write(new NetPacketSend(13, new RetDetailInfo { Id = 5, Account = Uri.UnescapeDataString(form.Substring(form.IndexOf("a=") + 2)) }));
+                    }
+                    else if (form.StartsWith("cmd=19&")) reply = MessageParse.Write(new NetPacketSend(25, new RetErrorMsg { RetCode = 15 }));
+                    else if (form.StartsWith("cmd=18&"))
+                    {
+                        Thread.Sleep(300);
+                        reply = MessageParse.Write(new NetPacketSend(18, new RetErrorMsg()));
+                    }
+                    else ctx.Response.StatusCode = 500;
+                    if (reply != null) ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                    ctx.Response.Close();
+                });
             }
         }) { IsBackground = true }.Start();
 
@@ -142,11 +150,15 @@ public class NetworkTests
         Assert.Equal(15u, followErr.RetCode);
         Assert.Same(followErr, Assert.Single(errs));
 
+        // A slow reply is handed on before the reply to a request made after it.
+        List<string> order = new List<string>();
         net.NeedLoading = false;
-        net.httpRequest<RetErrorMsg>(url, CMD.CMD_ADDSTAR, msg => star = msg, 'u', 6);
-        Until(net, () => star != null);
+        net.httpRequest<RetErrorMsg>(url, CMD.CMD_ADDSTAR, msg => { star = msg; order.Add("star"); }, 'u', 6);
+        net.httpRequest<RetDetailInfo>(url, CMD.CMD_GETUSERINFO, (msg, err) => order.Add("info"), 'u', 5UL, "a", "b");
+        Until(net, () => order.Count == 2);
+        Assert.Equal(new[] { "star", "info" }, order);
         Assert.Equal(0u, star.RetCode);
-        Assert.Equal(2, loads);
+        Assert.Equal(3, loads);
 
         bool called = false;
         net.httpRequest<RetErrorMsg>(url, CMD.CMD_BUY, msg => called = true, "id", 1);

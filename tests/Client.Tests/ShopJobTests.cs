@@ -113,7 +113,11 @@ public class ShopJobTests
             p.Do("click Anchor/PersonalCenter", "wait 1", "click TopLeft/GiftRecord");
             string screen = p.ShowUntil("GiftRecord/UIPageIndicator/Num label=\"1/1\"");
             Assert.Contains("Prototype(Clone)/Name label=\"Star burst\"", screen);
-            Assert.Matches("Prototype\\(Clone\\)/Whopresent label=\"Gift from guest\\d+\"", screen);
+            string giver = Regex.Match(screen, "Prototype\\(Clone\\)/Whopresent label=\"Gift from \\[url=(guest\\d+)\\]\\[u\\]\\1\\[/u\\]\\[/url\\]\"").Groups[1].Value;
+            Assert.NotEqual("", giver);
+            // The giver's name opens that player's home page.
+            p.Do("click Prototype(Clone)/Whopresent");
+            p.ShowUntil("hostname label=\"" + giver + "\"");
         }
     }
 

@@ -44,8 +44,10 @@ public class SocialJobTests
                 OpenFromRank(b, nameA);
                 b.Do("click jiaga");
                 Assert.Contains("jiaga/Sprite4", b.ShowUntil("hostfans label=\"1\""));
-                // Three free likes, then each costs a bean after a confirm.
-                b.Do("click tx", "wait 1", "click tx", "wait 1", "click tx", "wait 1", "click tx");
+                // Three free likes, then each costs a bean after a confirm; two in a row show the count the server holds.
+                b.Do("click tx", "click tx", "wait 2");
+                Assert.Contains("totallovenum label=\"2\"", b.Show());
+                b.Do("click tx", "wait 1", "click tx");
                 b.ShowUntil("Content label=\"A like costs 1 bean(s). Go on?\"");
                 b.Do("click SureBtn");
                 b.ShowUntil("Liked, 1 bean(s) spent.");
