@@ -21,7 +21,7 @@ namespace GameServer
     public static class Http
     {
         const string Secret = "YOUR_HTTP_LOGIN_SECRET_KEY";
-        const int FreeLoves = 3, MaxPhotos = 10, MaxFollows = 100, PostGap = 5;
+        const int FreeLoves = 3, MaxPhotos = 10, MaxFollows = 100, PostGap = 5, InviteReward = 2;
         static HttpListener listener;
         static Dictionary<string, ulong> sessions = new Dictionary<string, ulong>();
         static Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
@@ -95,6 +95,8 @@ namespace GameServer
                     return "1";
                 case "/upload":
                     return Upload(q, body, req.ContentType);
+                case "/app":
+                    return App(q);
                 case "/version.txt":
                     return Server.Version;
                 case "/notice/Version.txt":
@@ -110,6 +112,25 @@ namespace GameServer
                 return file;
             }
             return null;
+        }
+
+        // The shared link (ShareTool.CheckShareUrl): a new player opening it counts one invite for
+        // the sharer, whose bbtang and today's and total rewards grow alike.
+        static string App(NameValueCollection q)
+        {
+            Account a = Server.Find(L(q, "id"));
+            if (a != null)
+            {
+                if (a.ShareDay != Server.Today)
+                {
+                    a.ShareDay = Server.Today;
+                    a.DEMoney = 0;
+                }
+                a.EMoney += InviteReward;
+                a.DEMoney += InviteReward;
+                a.HEMoney += InviteReward;
+            }
+            return "<html><body>Ball battle: install the game and play.</body></html>";
         }
 
         static string Json(params object[] kv)
@@ -458,7 +479,12 @@ namespace GameServer
                         {
                             return Err(6);
                         }
-                        me.NewIcon = me.PassIcon = p.Name;
+                        // Others see the photo (PassIcon) only once it has passed review.
+                        me.NewIcon = p.Name;
+                        if (p.State == 1)
+                        {
+                            me.PassIcon = p.Name;
+                        }
                     }
                     else
                     {
@@ -628,7 +654,9 @@ namespace GameServer
                     RetFollowList follows = new RetFollowList();
                     foreach (Account f in u.Follows.OrderByDescending(x => x.Value).Select(x => Server.Find(x.Key)))
                     {
-                        Server.Add(follows.players, f).Msg = f.News;
+                        // The news holds the match's time; the game reads the seconds since then.
+                        string[] news = f.News.Split(new[] { ',' }, 2);
+                        Server.Add(follows.players, f).Msg = news.Length < 2 ? f.News : (Server.Now - uint.Parse(news[0])) + "," + news[1];
                     }
                     return follows;
                 case CMD.CMD_FANSLIST:

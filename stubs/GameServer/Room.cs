@@ -390,6 +390,11 @@ namespace GameServer
                 {
                     w.Watch = null;
                 }
+                // Team-mates drop its arrow before the game forgets the player.
+                if (r.Team != null)
+                {
+                    TeamPos(r);
+                }
                 r.Broadcast(4, new MsgRemovePlayer { id = p.Id });
             }
         }
@@ -828,10 +833,16 @@ namespace GameServer
                 t.Num = (uint)(g.Sum(p => p.Score) / 100);
             }
             r.Broadcast(40, teams);
+            TeamPos(r);
+        }
+
+        // Each real player gets the positions of its living team-mates.
+        static void TeamPos(Room r)
+        {
             foreach (Player to in r.Real.ToList())
             {
                 RetTeamMemPos pos = new RetTeamMemPos();
-                foreach (Player p in alive.Where(x => x.Tname == to.Tname && x != to))
+                foreach (Player p in r.Players.Where(x => x.Balls.Count > 0 && x.Tname == to.Tname && x != to))
                 {
                     Ball b = p.Balls.OrderByDescending(x => x.Score).First();
                     var m = Server.Add(pos.Mems);

@@ -57,7 +57,7 @@ namespace GameServer
         public uint Sex, Age, Icon, IconBox, Level = 1, Stars, MaxLevel = 1, MaxStars, MaxWeight;
         public uint Money = 200, EMoney = 20, DEMoney, HEMoney, Tickets = 2;
         public uint PlayNum, FirstNum, EatNum, KillNum, AudioTime, AudioNum, FreeLoves, Uploads, LastPost;
-        public int LoveDay, TicketDay;
+        public int LoveDay, TicketDay, ShareDay;
         public bool ShowPos, Emulator;
         public List<uint> IconBoxes = new List<uint>();
         public Dictionary<ulong, uint> Follows = new Dictionary<ulong, uint>();
@@ -168,9 +168,16 @@ namespace GameServer
                     EndSeason();
                     break;
                 case "review":
-                    foreach (Photo p in Accounts.Values.SelectMany(x => x.Photos).Where(p => p.Id.ToString() == w[1]))
+                    foreach (Account x in Accounts.Values)
                     {
-                        p.State = uint.Parse(w[2]);
+                        foreach (Photo p in x.Photos.Where(p => p.Id.ToString() == w[1]))
+                        {
+                            p.State = uint.Parse(w[2]);
+                            if (p.State == 1 && x.NewIcon == p.Name)
+                            {
+                                x.PassIcon = p.Name;
+                            }
+                        }
                     }
                     break;
                 case "drop":

@@ -1,7 +1,10 @@
 using System;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml;
+using ProtoBuf;
 using UnityEngine;
+using usercmd;
 using Xunit;
 
 // The personal center (J15-J20) and the settings (J30), run from the Player against the GameServer.
@@ -54,8 +57,9 @@ public class PersonalJobTests
     [Fact]
     public void ABuiltInIconAPhotoAndAnOwnedFrameAreTakenAndTheMenuShowsTheIcon()
     {
+        string guest;
         using (GameServer server = new GameServer())
-        using (Player p = Player.Named("Bob", out _))
+        using (Player p = Player.Named("Bob", out guest))
         {
             server.Command("season");
             p.Do("click Anchor/PersonalCenter", "wait 1.5", "click ChangeIcon");
@@ -70,6 +74,18 @@ public class PersonalJobTests
             p.Do("click PhotoItem(Clone)/NoSelect");
             screen = p.ShowUntil("PhotoItem(Clone)/Select sprite=xuanze");
             Assert.Contains("PersonalData/Context/Icon texture=800x800", screen);
+            // The others see the photo only once it has passed review, a rejected one never.
+            OtherDevice other = new OtherDevice();
+            Func<RetDetailInfo> seen = () => Serializer.Deserialize<RetDetailInfo>(other.Post("cmd=" + (int)CMD.CMD_GETUSERINFO + "&u=" + guest.Substring(5)));
+            string photo = Regex.Match(seen().NewIcon, "photo/(\\d+)").Groups[1].Value;
+            Assert.Equal("", seen().PassIcon);
+            server.Command("review " + photo + " 2");
+            Thread.Sleep(1000);
+            Assert.Equal("", seen().PassIcon);
+            server.Command("review " + photo + " 1");
+            for (int i = 0; i < 40 && seen().PassIcon == ""; i++)
+                Thread.Sleep(250);
+            Assert.Equal("photo/" + photo + ".jpg", seen().PassIcon);
 
             p.Do("click CircleTab", "click Item(Clone)/Bg#2");
             screen = p.ShowUntil("Info/NotGet/Label label=\" not obtained yet.\"");

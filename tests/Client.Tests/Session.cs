@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Text;
 using System.Threading;
@@ -219,5 +221,31 @@ public sealed class Player : ChildProcess
         }
         Assert.True(screen.Contains(text), "no \"" + text + "\" on the screen:\n" + screen + "\nlog:\n" + Log);
         return screen;
+    }
+}
+
+/// <summary>
+/// Another device's guest, logged in to the GameServer over HTTP: for what this client never sends
+/// (presents), and to see a player as the others do.
+/// </summary>
+public sealed class OtherDevice
+{
+    readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+
+    public OtherDevice()
+    {
+        string sign = SecretInfo.ToMd5("1" + Driver.VERSION + "d" + "d" + "YOUR_HTTP_LOGIN_SECRET_KEY");
+        Post("cmd=1&ver=" + Driver.VERSION + "&dev=d&device=d&r=1&sign=" + sign);
+    }
+
+    /// <summary>
+    /// Posts a /msg form and returns the body of the reply's frame (after its 6-byte head).
+    /// </summary>
+    public MemoryStream Post(string form)
+    {
+        HttpResponseMessage reply = http.PostAsync("http://127.0.0.1:18080/msg", new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
+        reply.EnsureSuccessStatusCode();
+        byte[] data = reply.Content.ReadAsByteArrayAsync().Result;
+        return new MemoryStream(data, 6, data.Length - 6);
     }
 }

@@ -1,7 +1,4 @@
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using Config.ConfigObj;
 using UnityEngine;
@@ -104,11 +101,9 @@ public class ShopJobTests
         {
             string id = p.Guest().Substring("guest".Length);
             // Another device's guest buys a skin and gives it: this client sends no presents.
-            HttpClient other = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
-            string sign = SecretInfo.ToMd5("1" + Driver.VERSION + "d" + "d" + "YOUR_HTTP_LOGIN_SECRET_KEY");
-            foreach (string form in new[] { "cmd=1&ver=" + Driver.VERSION + "&dev=d&device=d&r=1&sign=" + sign, "cmd=" + (int)CMD.CMD_BUY + "&id=2002",
-                "cmd=" + (int)CMD.CMD_PRESENT_WIDGET + "&u=" + id + "&id=2002" })
-                other.PostAsync("http://127.0.0.1:18080/msg", new StringContent(form, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.EnsureSuccessStatusCode();
+            OtherDevice other = new OtherDevice();
+            other.Post("cmd=" + (int)CMD.CMD_BUY + "&id=2002");
+            other.Post("cmd=" + (int)CMD.CMD_PRESENT_WIDGET + "&u=" + id + "&id=2002");
 
             p.Do("click Anchor/PersonalCenter", "wait 1", "click TopLeft/GiftRecord");
             string screen = p.ShowUntil("GiftRecord/UIPageIndicator/Num label=\"1/1\"");
@@ -155,11 +150,15 @@ public class ShopJobTests
                 p.LogUntil("Android activity: UpdataPic(Camera//QRShare_" + id + "_1.png)");
                 p.LogUntil("Android activity: PasteBoard(http://127.0.0.1:18080/app?id=" + id + ")");
                 Assert.True(File.Exists(png));
+                // A new player opens the shared link: one invite's reward for the sharer.
+                new System.Net.Http.HttpClient().GetStringAsync("http://127.0.0.1:18080/app?id=" + id).Wait();
                 p.Do("click FindLink", "type FindPanel/Account alice", "type FindPanel/Phone 1380000000", "click FindPanel/Find");
                 p.LogUntil("Phone number must be 11 digits.");
                 p.Do("type FindPanel/Phone 13800000001", "click FindPanel/Find");
-                screen = p.ShowUntil("Money/BBT label=\"40\"");
+                screen = p.ShowUntil("Money/BBT label=\"42\"");
                 Assert.DoesNotContain("FindPanel/Account", screen);
+                Assert.Contains("ShareCoinPopTip(Clone)/Today label=\"2\"", screen);
+                Assert.Contains("ShareCoinPopTip(Clone)/Total label=\"2\"", screen);
             }
         }
     }

@@ -159,13 +159,14 @@ public class SocialJobTests
     [Fact]
     public void J24RelationsFollowByNameFansBadgeAndARowOpensTheHomePage()
     {
-        using (GameServer server = new GameServer())
+        using (GameServer server = new GameServer("--room-seconds 10"))
         {
             string nameA, nameB, path;
             using (Player first = new Player())
             {
                 nameA = first.Guest();
-                first.Do("type InputName Alice");
+                first.Do("type InputName Alice", "click StartGame", "wait 0.5", "click Next", "click Next", "click Next");
+                first.ShowUntil("GameResultRank(Clone)", 30);
                 path = first.DataPath;
             }
             using (Player b = Player.Named("Bob", out nameB))
@@ -177,6 +178,8 @@ public class SocialJobTests
                 b.Do("type InputName " + nameA, "click ChangeName(Clone)/Check");
                 string screen = b.ShowUntil("Item_0/Info/UserName label=\"" + nameA + "\"");
                 Assert.Contains("Info/Page label=\"1/1\"", screen);
+                // The news line tells how long ago the followed player's last match ended.
+                Assert.Matches("Item_0/Info/StateInfo label=\"(Played a match|Ate \\d+ balls in a match) 1 min ago\"", screen);
                 b.Do("click Item_0");
                 b.ShowUntil("hostname label=\"" + nameA + "\"");
             }

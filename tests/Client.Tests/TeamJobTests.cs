@@ -67,6 +67,11 @@ public class TeamJobTests
                 Assert.Contains("Info/Sprite/UILabel_1 label=\"Team weight\"", a.ShowUntil("/Label label=\"[00FF00]Red"));
                 a.ShowUntil("PlayerInGame(Clone)/Arrows/Arrow(Clone)");
                 b.ShowUntil("PlayerInGame(Clone)/Arrows/Arrow(Clone)");
+                // A team-mate who leaves loses its arrow, and the game never looks it up once gone.
+                b.Do("quit");
+                a.Do("wait 1.5");
+                Assert.DoesNotContain("Arrows/Arrow(Clone)", a.Show());
+                Assert.DoesNotContain("KeyNotFoundException", a.Log);
             }
         }
     }
