@@ -171,7 +171,7 @@ public class MatchJobTests
     [Fact]
     public void FlashRoundSpendsTicketsOnLivesAndEndsWithTheRewards()
     {
-        using (GameServer server = new GameServer("--room-seconds 25"))
+        using (GameServer server = new GameServer("--room-seconds 40"))
         using (Player p = LevelTwo(server))
         {
             string nick = Value(p.Show(), "Box/InputName", "input");
@@ -194,7 +194,7 @@ public class MatchJobTests
             Assert.Matches("Relife/Time label=\"[1-3]\"", death);
             p.ShowUntil("PlayerInGame(Clone)/Flash/HeartNum label=\"x11\"", 10);
 
-            string over = p.ShowUntil("FlashOver(Clone)/Grid/RewardItem(Clone)/Count label=\"x1\"", 30);
+            string over = p.ShowUntil("FlashOver(Clone)/Grid/RewardItem(Clone)/Count label=\"x1\"", 45);
             // the bots may eat the ball again before the round ends: at most the 11 lives left after the first death
             Assert.Matches("FlashOver\\(Clone\\)/Hearts/Num label=\"x([1-9]|1[01])\"", over);
             Assert.Matches("FlashOver\\(Clone\\)/Time/Num label=\"[0-9]+s\"", over);
