@@ -19,6 +19,8 @@ public class SocialJobTests
         p.Do("click Anchor/Rank");
         p.Do("click " + Row(p.ShowUntil("UserName label=\"" + name + "\""), name));
         p.ShowUntil("hostname label=\"" + name + "\"");
+        // The follow lists load after the profile; a follow click before them finds no lists.
+        p.Do("wait 1");
     }
 
     [Fact]
