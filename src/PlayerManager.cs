@@ -889,7 +889,7 @@ public class PlayerManager : MonoBehaviour {
 		gameOver(true);
 
 		SelfPlayerResultData = GetPlayerResultData(endroom.UserSelf, 0);
-		UINetData.Instance.EndTop = (int)SelfPlayerResultData.Rank;
+		UINetData.Instance.EndTop = SelfPlayerResultData != null ? (int)SelfPlayerResultData.Rank : 0;
 		int i = 1;
 		string followList = string.Empty;
 

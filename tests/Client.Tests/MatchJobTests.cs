@@ -358,6 +358,51 @@ public class MatchRuleTests
         }
     }
 
+    // The match's managers, awake but not running, and a ball as PlayerManager.NewBall makes it.
+    static ControlBase NewBall<T>(out GameObject[] made) where T : ControlBase
+    {
+        GameObject manager = new GameObject("MatchRulesManagers");
+        manager.AddComponent<PlayerManager>();
+        manager.AddComponent<MicPhoneCenter>();
+        manager.AddComponent<SoundManager>();
+        manager.SetActive(false);
+        GameObject go = ResManager.GetGameObj("BallItem");
+        go.SetActive(false);
+        go.AddComponent<DrawCircle>();
+        made = new[] { manager, go };
+        return go.AddComponent<T>();
+    }
+
+    [Fact]
+    public void EndOfRoomWithoutTheOwnResultStillRanksThePlayers()
+    {
+        UICenter center = OwnClassesTests.NewUICenter();
+        GameObject root = center.gameObject;
+        root.SetActive(false);
+        BaseUIPanel ranks = new GameObject("GameResultRank").AddComponent<BaseUIPanel>();
+        ranks.gameObject.SetActive(false);
+        center.PanelDic.Add(UIPanelType.GameResultRank, ranks);
+        GameObject[] made;
+        NewBall<ControlFood>(out made);
+        bool mic = MicPhoneCenter.isOpenMic;
+        MicPhoneCenter.isOpenMic = false;
+        try
+        {
+            PlayerManager.instance.SelfPlayerID = 7;
+            MsgEndRoom end = new MsgEndRoom();
+            end.players.Add(new EndPlayer { Id = 7, Name = "me", Rank = 1 });
+            PlayerManager.instance.EndRoom(end);
+            Assert.True(Assert.Single(PlayerManager.instance.ResultRankDatas).isPlayer);
+            Assert.True(ranks.gameObject.activeSelf);
+        }
+        finally
+        {
+            MicPhoneCenter.isOpenMic = mic;
+            foreach (GameObject go in made.Concat(new[] { root, ranks.gameObject }))
+                UnityEngine.Object.Destroy(go);
+        }
+    }
+
     [Fact]
     public void SkillButtonsAndKeysSendSplitAndFeedOnlyWithABallAndNotTwiceAFrame()
     {

@@ -44,15 +44,22 @@ public class OwnClassesTests
         }
     }
 
-    [Fact]
-    public void UICenterOpensOnePanelAndDestroysThoseItMustNotKeep()
+    // "UI Root" and its camera, as the scene holds them.
+    internal static UICenter NewUICenter()
     {
         GameObject root = new GameObject("UI Root");
         GameObject camera = new GameObject("Camera");
         camera.transform.parent = root.transform;
         camera.AddComponent<Camera>();
         camera.AddComponent<UICamera>();
-        UICenter center = root.AddComponent<UICenter>();
+        return root.AddComponent<UICenter>();
+    }
+
+    [Fact]
+    public void UICenterOpensOnePanelAndDestroysThoseItMustNotKeep()
+    {
+        UICenter center = NewUICenter();
+        GameObject root = center.gameObject;
         BaseUIPanel Panel(UIPanelType type)
         {
             BaseUIPanel p = new GameObject(type.ToString()).AddComponent<BaseUIPanel>();
