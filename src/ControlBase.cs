@@ -371,6 +371,10 @@ public class ControlBase : MonoBehaviour
             TEffect.gameObject.SetActive(true);
             TEffect.SetEffect(_p.BallEffectID);
         }
+        else if (TEffect != null)
+        {
+            TEffect.gameObject.SetActive(false);
+        }
     }
     public void ShowTW()
     {
@@ -385,6 +389,10 @@ public class ControlBase : MonoBehaviour
             }
             TWScale.gameObject.SetActive(true);
             TWScale.SetEffect(_p.BallTouWeiID);
+        }
+        else if (TWScale != null)
+        {
+            TWScale.gameObject.SetActive(false);
         }
     }
 
@@ -417,6 +425,10 @@ public class ControlBase : MonoBehaviour
             SelfDC.meshRenderer.enabled = false;
             TEquipments.gameObject.SetActive(true);
             TEquipments.Set(_p.BallShengYiID);
+        }
+        else if (TEquipments != null)
+        {
+            TEquipments.gameObject.SetActive(false);
         }
     }
 

@@ -14,9 +14,14 @@ public class ControlPlayerNpc : ControlBase
     protected override void OnEnable()
     {
         base.OnEnable();
-        // Deferred, so the ball may be disabled or its BallInfo cleared by the time this runs.
+        // Deferred, so a ball disabled by the time this runs is skipped; its next OnEnable queues
+        // this again.
         Loom.QueueOnMainThread(() =>
         {
+                    if (!SelfGO.activeInHierarchy)
+                    {
+                        return;
+                    }
                     if (PlayerManager.instance.PlayerDic.ContainsKey(this.PlayerID) && PlayerManager.instance.PlayerDic[this.PlayerID].IconID != 70)
                     {
                         ShowName();

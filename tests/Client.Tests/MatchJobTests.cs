@@ -374,6 +374,60 @@ public class MatchRuleTests
     }
 
     [Fact]
+    public void ABallShowsTheLooksItsPlayerHasNowAndNoneOnceEaten()
+    {
+        ShopConfig shell = new ShopConfig { Id = 77601, Icon = "Shell1", EquipType = 6 }, effect = new ShopConfig { Id = 77201, Icon = "E1", EquipType = 2 };
+        ShopConfig.EquipmentDictionary[shell.Id] = shell;
+        ShopConfig.EquipmentDictionary[effect.Id] = effect;
+        bool types = ShopConfig.EquipTypeDictionary.ContainsKey(2);
+        if (!types) ShopConfig.EquipTypeDictionary[2] = new Dictionary<int, ShopConfig>();
+        ShopConfig.EquipTypeDictionary[2][effect.Id] = effect;
+        GameObject[] made;
+        ControlBase ball = NewBall<ControlPlayerNpc>(out made);
+        PlayerBase x = new PlayerBase(21, "Xavier") { BallShengYiID = shell.Id, BallEffectID = effect.Id }, y = new PlayerBase(22, "Yolanda");
+        PlayerManager.instance.PlayerDic[21] = x;
+        PlayerManager.instance.PlayerDic[22] = y;
+        Func<int> looks = () => ball.GetComponentsInChildren<TargetEquipments>().Length + ball.GetComponentsInChildren<TargetEffectScale>().Length;
+        try
+        {
+            // Added and eaten in one scene, then reused for another player before a frame ran.
+            ball.BallInfo = new MsgBall { id = 1, own = 21, type = 1, score = 1000 };
+            ball.gameObject.SetActive(true);
+            ball.gameObject.SetActive(false);
+            Engine.Frame();
+            ball.BallInfo = new MsgBall { id = 2, own = 22, type = 1, score = 1000 };
+            ball.gameObject.SetActive(true);
+            Engine.Frame();
+            Assert.Empty(x.NameLables);
+            Assert.Equal("Yolanda", Assert.Single(y.NameLables).NameText.text);
+            Assert.Equal(0, looks());
+            Assert.True(ball.SelfDC.meshRenderer.enabled);
+
+            // The player's shell and effect are put on, then taken off.
+            y.BallShengYiID = shell.Id;
+            y.BallEffectID = effect.Id;
+            ball.ShowEffect();
+            ball.ShowEquip();
+            Assert.Equal(2, looks());
+            Assert.False(ball.SelfDC.meshRenderer.enabled);
+            y.BallShengYiID = y.BallEffectID = 0;
+            ball.ShowEffect();
+            ball.ShowEquip();
+            Assert.Equal(0, looks());
+            Assert.True(ball.SelfDC.meshRenderer.enabled);
+        }
+        finally
+        {
+            ShopConfig.EquipmentDictionary.Remove(shell.Id);
+            ShopConfig.EquipmentDictionary.Remove(effect.Id);
+            if (types) ShopConfig.EquipTypeDictionary[2].Remove(effect.Id);
+            else ShopConfig.EquipTypeDictionary.Remove(2);
+            foreach (GameObject go in made)
+                UnityEngine.Object.Destroy(go);
+        }
+    }
+
+    [Fact]
     public void EndOfRoomWithoutTheOwnResultStillRanksThePlayers()
     {
         UICenter center = OwnClassesTests.NewUICenter();
