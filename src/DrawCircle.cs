@@ -93,6 +93,7 @@ public class DrawCircle : MonoBehaviour
 
         Color = 0;
         CurSide = 0;
+        setUV = false;
         Radius = 0;
         // Score is reset through the property so that EatScore and EatProtectScore also return to
         // zero before the object is reused.
@@ -177,8 +178,8 @@ public class DrawCircle : MonoBehaviour
         }
         CurSide = side;
         isDrawing = true;
-        // setUV stays true after the first cached build, so later calls reuse the existing uv
-        // array and the Color captured at that time.
+        // setUV stays true after the first cached build until the object is disabled, so later
+        // calls reuse the existing uv array and the Color captured at that time.
         if (!setUV)
         {
             uv = new Vector2[side + 1];

@@ -428,6 +428,30 @@ public class MatchRuleTests
     }
 
     [Fact]
+    public void FoodTakesTheColourOfEachUse()
+    {
+        GameObject[] made;
+        ControlBase food = NewBall<ControlFood>(out made);
+        try
+        {
+            foreach (float colour in new[] { 0.25f, 0.5f, 0.75f })
+            {
+                // At its drawn size already, so it is drawn without the eating animation.
+                food.transform.localScale = Vector3.one * 0.3f;
+                food.BallInfo = new MsgBall { id = 3, type = 2, score = 100, color = (uint)(colour * 256) };
+                food.gameObject.SetActive(true);
+                Assert.All(food.GetComponent<MeshFilter>().mesh.uv, uv => Assert.Equal(colour, uv.y));
+                food.gameObject.SetActive(false);
+            }
+        }
+        finally
+        {
+            foreach (GameObject go in made)
+                UnityEngine.Object.Destroy(go);
+        }
+    }
+
+    [Fact]
     public void EndOfRoomWithoutTheOwnResultStillRanksThePlayers()
     {
         UICenter center = OwnClassesTests.NewUICenter();
