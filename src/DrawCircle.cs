@@ -475,14 +475,14 @@ public class DrawCircle : MonoBehaviour
             {
                 if (CameraFollow.selfCamera.orthographicSize < 26 || curDrawType==DrawType.Player || curDrawType == DrawType.Protect)
                 {
-                    // Coroutines cannot start on an inactive object, yet animating is still set,
-                    // so an inactive body keeps its old scale.
+                    // Coroutines cannot start on an inactive object, so an inactive body takes
+                    // its new scale at once.
                     if (gameObject.activeInHierarchy)
                     {
                         StopAllCoroutines();
                         StartCoroutine(setRadius(radius));
+                        animating = true;
                     }
-                    animating = true;
                 }
             }
             if (!animating)
