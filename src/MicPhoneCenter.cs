@@ -142,7 +142,8 @@ public class MicPhoneCenter : MonoBehaviour
         aud = gameObject.AddComponent<AudioSource>();
         aud.clip = AudioClip.Create("Mic", Freq * RTime, 1, Freq, false, false);
         isRecord = false;
-        RecordClip = Microphone.Start(Mics[0], true, 1, Freq);;
+        if (Mics.Length > 0)
+            RecordClip = Microphone.Start(Mics[0], true, 1, Freq);;
     }
 
     public float OverTime;
@@ -394,12 +395,14 @@ public class MicPhoneCenter : MonoBehaviour
 
     public void CloseMic()
     {
-        Microphone.End(Mics[0]);
+        if (Mics.Length > 0)
+            Microphone.End(Mics[0]);
     }
 
     public void StartMic()
     {
-        RecordClip = Microphone.Start(Mics[0], true, 1, Freq);
+        if (Mics.Length > 0)
+            RecordClip = Microphone.Start(Mics[0], true, 1, Freq);
     }
 }
 

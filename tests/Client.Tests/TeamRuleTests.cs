@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using usercmd;
@@ -62,6 +63,32 @@ public class TeamRuleTests
         P2PWriteStream stream = new P2PWriteStream();
         stream.WriteProtocal((byte)P2PManager.Protocal.MicDegisterSe2C);
         P2PMessageManager.Instance.SendMessage(stream, null);
+    }
+
+    [Fact]
+    public void ADeviceWithoutAMicrophoneStartsTheVoiceCentreAndNeverAsksForOne()
+    {
+        bool open = MicPhoneCenter.isOpenMic;
+        GameObject go = new GameObject("TeamRulesMic");
+        MicPhoneCenter center = go.AddComponent<MicPhoneCenter>();
+        go.SetActive(false);
+        BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(MicPhoneCenter).GetField("Mics", own).SetValue(center, new string[0]);
+        try
+        {
+            // Start as the engine calls it; the voice intro's page closes and reopens the mic.
+            typeof(MicPhoneCenter).GetMethod("Start", own).Invoke(center, null);
+            Assert.False(center.isTalking);
+            center.CloseMic();
+            center.StartMic();
+            center.StartRecordMic(7);
+            Assert.False(center.isRecord);
+        }
+        finally
+        {
+            MicPhoneCenter.isOpenMic = open;
+            UnityEngine.Object.Destroy(go);
+        }
     }
 
     [Fact]
