@@ -57,7 +57,7 @@ public class PlayerInGameUIPanel : BaseInGameUIPanel
 
         PlayerInGameButton script3 = transform.Find("Info/Sprite/MicButton").gameObject.AddComponent<PlayerInGameButton>();
         script3.Button = PlayerInGameButton.ButtonType.Mic;
-        script2.isPlaySound = false;
+        script3.isPlaySound = false;
         MicButtonGO = script3.gameObject;
 
         PlayerInGameButton script5 = Micing.AddComponent<PlayerInGameButton>();
@@ -65,7 +65,7 @@ public class PlayerInGameUIPanel : BaseInGameUIPanel
 
         // Slot 1 is the right-hand skill set and slot 2 the left-hand set; the left-hand buttons
         // are wired only when these slots are present.
-        if (r != null && r.ObjectList.Count > 1)
+        if (r != null && r.ObjectList.Count > 2)
         {
             RightSkill = r.ObjectList[1];
             LeftSkill = r.ObjectList[2];
