@@ -74,7 +74,7 @@ public class InvidingPanel : BaseUIPopPanel
 
     /// <summary>
     /// If no friends have arrived after half a second, the "no friends" label fades in. A later
-    /// non-empty list sets its alpha back to 0.
+    /// non-empty list stops the fade and sets its alpha back to 0.
     /// </summary>
     IEnumerator delayshowNofirends()
     {
@@ -118,6 +118,7 @@ public class InvidingPanel : BaseUIPopPanel
         if (curlist.Count>0)
         {
             NoFirendsLable.alpha = 0;
+            NoFirendsTween.enabled = false;
         }
     }
 
