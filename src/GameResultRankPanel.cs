@@ -177,10 +177,9 @@ public class GameResultRankPanel : BaseUIPanel
 
 		if (RankItem.Length > _index && RankItem[_index].Data != null&&!Attenionlist.Contains(_index))
 		{
-			NetworkUpdater.instance.HttpAddFollow(AttentionAimation, RankItem[_index].Data.ID);
-			// Only the last tapped row is remembered, so a second tap before the reply arrives
-			// makes the callback animate and record that later row.
-			resultItem = RankItem[_index];
+			// Each reply animates and records the row it was asked for, even after a later tap.
+			ResultUIItem item = RankItem[_index];
+			NetworkUpdater.instance.HttpAddFollow(msg => { resultItem = item; AttentionAimation(msg); }, RankItem[_index].Data.ID);
 		}
 	}
 
@@ -189,8 +188,8 @@ public class GameResultRankPanel : BaseUIPanel
 		Debuger.Log("Praise"+_index);
 		if (RankItem.Length > _index && RankItem[_index].Data != null&&!Praiselist.Contains(_index))
 		{
-			NetworkUpdater.instance.HttpAddStar(PraiseAimation, RankItem[_index].Data.ID);
-			resultItem = RankItem[_index];
+			ResultUIItem item = RankItem[_index];
+			NetworkUpdater.instance.HttpAddStar(msg => { resultItem = item; PraiseAimation(msg); }, RankItem[_index].Data.ID);
 		}
 	}
 
