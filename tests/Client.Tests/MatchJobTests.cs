@@ -241,21 +241,12 @@ public class MatchJobTests
 [Collection("Engine")]
 public class MatchRuleTests
 {
-    // The game's own table, read as ConfigManager reads it. Of ShopConfig only the hearts, and only
-    // while nothing else loaded it: its item tables add up, so a second full load fails.
+    // The game's own table, read as ConfigManager reads it.
     static void Load(string table, Action<XmlNode> parse)
     {
         XmlDocument xml = new XmlDocument();
         xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
-        XmlNode config = xml.SelectSingleNode("Config");
-        if (table == "ShopConfig")
-        {
-            if (ShopConfig.EquipmentDictionary.Count > 0)
-                return;
-            foreach (XmlNode items in config.SelectNodes("*[name()!='HeartCount']"))
-                config.RemoveChild(items);
-        }
-        parse(config);
+        parse(xml.SelectSingleNode("Config"));
     }
 
     static string Text(GameObject view, string path)

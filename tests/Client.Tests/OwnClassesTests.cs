@@ -16,6 +16,13 @@ public class OwnClassesTests
         return xml.SelectSingleNode("Config");
     }
 
+    static XmlNode Shipped(string table)
+    {
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
+        return xml.SelectSingleNode("Config");
+    }
+
     static string Write(string path, string text)
     {
         string file = Path.Combine(Application.dataPath, "Resources", path);
@@ -128,5 +135,29 @@ public class OwnClassesTests
         usercmd.RetSystemMsg msg = new usercmd.RetSystemMsg { Type = usercmd.SystemMsgType.SMKilled };
         msg.Params.AddRange(new[] { "A", "B" });
         Assert.Equal("A ate B", TalkTool.Instance.GetRandomTrend(msg));
+    }
+
+    [Fact]
+    public void ConfigTablesKeepEveryRowAndTheirDefaultTextsAndMayBeParsedAgain()
+    {
+        try
+        {
+            FormulaConfig.Parse(Table("<F Id=\"5\" Icon=\"B1\" Mat1=\"9001\" Num1=\"2\"/>"));
+            Assert.Equal(2, FormulaConfig.FormulaConfigDic[5].FormulaDic[9001]);
+
+            LevelConfig.Parse(Table("<L Id=\"1\" Content=\"3\" Name=\"5001\"/><L Id=\"2\" Content=\"3\" Tips=\"5012\"/>"));
+            Assert.Equal(new[] { "5001", "735", "735", "5012" }, new[] { LevelConfig.GetNameByID(1), LevelConfig.GetTipsByID(1), LevelConfig.GetNameByID(2), LevelConfig.GetTipsByID(2) });
+
+            string shop = "<BallEquipment><I Id=\"60011\" Money=\"0\" EquipType=\"6\"/></BallEquipment>";
+            ShopConfig.Parse(Table(shop));
+            ShopConfig.Parse(Table(shop));
+            Assert.Single(ShopConfig.getDicByType(6));
+            Assert.Single(ShopConfig.EquipLevelDic[6001]);
+        }
+        finally
+        {
+            LevelConfig.Parse(Shipped("LevelConfig"));
+            ShopConfig.Parse(Shipped("ShopConfig"));
+        }
     }
 }

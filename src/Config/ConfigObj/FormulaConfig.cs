@@ -25,6 +25,9 @@ namespace Config.ConfigObj
         public static void Parse(XmlNode node)
         {
 
+            // Recreated on every call.
+            FormulaConfigDic = new Dictionary<int, FormulaConfig>();
+
             if (node != null)
             {
                 XmlNodeList childNodeList = node.ChildNodes;
@@ -66,6 +69,7 @@ namespace Config.ConfigObj
                             int num4 = int.Parse(child.GetAttribute("Num4"));
                             item.FormulaDic.Add(mat4, num4);
                         }
+                        FormulaConfigDic.Add(item.Id, item);
                     }
                 }
             }

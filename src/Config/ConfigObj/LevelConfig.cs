@@ -35,11 +35,11 @@ namespace Config.ConfigObj
                         LevelConfig item = new LevelConfig();
                         item.Id = int.Parse(child.GetAttribute("Id"));
                         item.Content = child.GetAttribute("Content");
-                        if (child.GetAttribute("Name") != null)
+                        if (child.HasAttribute("Name"))
                         {
                             item.Name = child.GetAttribute("Name");
                         }
-                        if (child.GetAttribute("Tips") != null)
+                        if (child.HasAttribute("Tips"))
                         {
                             item.Tips = child.GetAttribute("Tips");
                         }

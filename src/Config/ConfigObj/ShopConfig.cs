@@ -12,8 +12,7 @@ namespace Config.ConfigObj
 	public class ShopConfig
 	{
 		/// <summary>
-		/// Heart bands are appended on every Parse and never cleared, so parsing twice makes
-		/// duplicate bands, and the first match wins.
+		/// Heart bands, rebuilt on every Parse; the first match wins.
 		/// </summary>
 		private static List<HeartConfig> HeartList = new List<HeartConfig>();
 		public static readonly string urlKey = "ShopConfig";
@@ -44,8 +43,7 @@ namespace Config.ConfigObj
 		public static Dictionary<int, ShopConfig> EquipmentDictionary       = new Dictionary<int, ShopConfig>();
 
         /// <summary>
-        /// Keyed by EquipType and then by Id. It is never reset, so a second Parse throws on the
-        /// duplicate Id.
+        /// Keyed by EquipType and then by Id.
         /// </summary>
         public static Dictionary<int, Dictionary<int, ShopConfig>> EquipTypeDictionary = new Dictionary<int, Dictionary<int, ShopConfig>>();
 
@@ -61,9 +59,11 @@ namespace Config.ConfigObj
         { 
             if (node != null)
             {
-                // Only the id table is rebuilt here. The type and level tables keep their old
-                // entries.
+                // Every table is rebuilt here, so a second Parse replaces the first.
                 EquipmentDictionary		= new Dictionary<int, ShopConfig>();
+                EquipTypeDictionary		= new Dictionary<int, Dictionary<int, ShopConfig>>();
+                EquipLevelDic			= new Dictionary<int, Dictionary<int, ShopConfig>>();
+                HeartList				= new List<HeartConfig>();
 
                 XmlNodeList _xmlNodeList = node.ChildNodes;
                 if (_xmlNodeList != null && _xmlNodeList.Count > 0)
