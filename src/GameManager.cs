@@ -57,6 +57,8 @@ public class Loom : MonoBehaviour
         }
     }
     private static bool initialized;
+    // Time.time of the latest frame, kept for threads that may not read the engine clock.
+    private static float frameTime;
     private int count;
     public struct DelayedQueueItem
     {
@@ -96,7 +98,7 @@ public class Loom : MonoBehaviour
         {
             lock (Current._delayed)
             {
-                Current._delayed.Add(new DelayedQueueItem { time = Time.time + time, action = action });
+                Current._delayed.Add(new DelayedQueueItem { time = frameTime + time, action = action });
             }
         }
         else
@@ -126,8 +128,9 @@ public class Loom : MonoBehaviour
         {
             ((System.Action)action)();
         }
-        catch
+        catch (Exception e)
         {
+            Debug.LogException(e);
         }
         finally
         {
@@ -149,12 +152,14 @@ public class Loom : MonoBehaviour
         if (_current == this)
         {
             _current = null;
+            initialized = false;
         }
     }
 
     // Update is called once per frame
     void Update()
     {
+        frameTime = Time.time;
         if (_actions.Count > 0)
         {
             lock (_actions)

@@ -160,4 +160,16 @@ public class OwnClassesTests
             ShopConfig.Parse(Shipped("ShopConfig"));
         }
     }
+
+    [Fact]
+    public void LoomMakesANewObjectForWorkQueuedAfterItsObjectIsDestroyed()
+    {
+        Loom.Initialize();
+        UnityEngine.Object.Destroy(Loom.Current.gameObject);
+        UnityHost.Engine.Frame();
+        bool ran = false;
+        Loom.QueueOnMainThread(() => ran = true);
+        UnityHost.Engine.Frame();
+        Assert.True(ran);
+    }
 }
