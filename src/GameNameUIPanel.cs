@@ -57,7 +57,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
 
         // The indexed path reads ObjectList entries up to 19, so the check for more than one entry
         // does not guarantee those indices exist. The else branch looks children up by path
-        // instead, and leaves FlashButton, the sprites, PersonredObj and the player widgets unset.
+        // instead, and leaves the player widgets unset.
         if (ref_obj != null && ref_obj.ObjectList.Count>1)
         {           
             Box = ref_obj.ObjectList[4].transform;
@@ -152,7 +152,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
             // data.
             PlayerInfo(null);
             UINetData.Instance.OnSelfPlayerDetailInfoRefresh += PlayerInfo;
-            
+            ref_obj.ObjectList[17].AddComponent<GameNameButton>().Button = GameNameButton.ButtonType.Story;
         }
         else
         {
@@ -165,21 +165,25 @@ public class GameNameUIPanel : BaseGameNameUIPanel
             invide.Button = GameNameButton.ButtonType.Invide;
             InvideButton = invide.gameObject;
             InvideButton.SetActive(true);
+            GameNameButton flash = transform.Find("Box/Flash").gameObject.AddComponent<GameNameButton>();
+            flash.Button = GameNameButton.ButtonType.Flash;
+            FlashButton = flash.gameObject;
+            FlashButton.SetActive(true);
+            InvideSprite = InvideButton.GetComponent<UISprite>();
+            FlashSprite = FlashButton.GetComponent<UISprite>();
             transform.Find("Anchor/PersonalCenter").gameObject.AddComponent<GameNameButton>().Button = GameNameButton.ButtonType.PersonalCenter;
             transform.Find("Anchor/Relation").gameObject.AddComponent<GameNameButton>().Button = GameNameButton.ButtonType.Relation;
             transform.Find("Anchor/Rank").gameObject.AddComponent<GameNameButton>().Button = GameNameButton.ButtonType.Rank;
             redObj = Get("Anchor/Relation/Red").gameObject;
             redNum = Get<UILabel>(Get(redObj.transform, ("UILabel")));
+            PersonredObj = Get("Anchor/PersonalCenter/Red").gameObject;
+            transform.Find("Anchor/Story").gameObject.AddComponent<GameNameButton>().Button = GameNameButton.ButtonType.Story;
         }
         
         // Runs after both branches, so popList must already be assigned by whichever branch ran.
         SetPopList();  
         PlayerHandle.Instance.OnRelationInGameName = CheckRedNum;
         PlayerHandle.Instance.OnSelfDetailInfo = CheckPersonRedNum;
-
-        // Uses ref_obj with no null check, so this line throws when the else branch was taken
-        // because ref_obj was null.
-        ref_obj.ObjectList[17].AddComponent<GameNameButton>().Button = GameNameButton.ButtonType.Story;
     }
 
     /// <summary>

@@ -172,4 +172,27 @@ public class OwnClassesTests
         UnityHost.Engine.Frame();
         Assert.True(ran);
     }
+
+    [Fact]
+    public void TheMenuFoundByPathsHasItsStoryAndFlashButtonsAndOpens()
+    {
+        GameObject view = ResManager.GetGameObj("GameName");
+        UnityEngine.Object.Destroy(view.GetComponent<UIReference>());
+        UnityHost.Engine.Frame();
+        try
+        {
+            GameNameUIPanel panel = view.AddComponent<GameNameUIPanel>();
+            Assert.Equal(GameNameButton.ButtonType.Story, view.transform.Find("Anchor/Story").GetComponent<GameNameButton>().Button);
+            LocalDataManager.PlayerName = "Ann";
+            panel.Open();
+            Assert.Equal("Ann", panel.inputlabel.value);
+            Assert.Equal(GameNameButton.ButtonType.Flash, view.transform.Find("Box/Flash").GetComponent<GameNameButton>().Button);
+        }
+        finally
+        {
+            Loom.Clear();
+            UnityEngine.Object.Destroy(view);
+            UnityHost.Engine.Frame();
+        }
+    }
 }
