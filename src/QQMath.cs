@@ -228,8 +228,8 @@ public class QQMath
             time = 0;
         }
         string text = string.Empty;
-        text = text + (time / 3600).ToString("#00") + ":";
-        text = text + (time % 3600 / 100).ToString("#00") + ".";
+        text = text + (time / 6000).ToString("#00") + ":";
+        text = text + (time % 6000 / 100).ToString("#00") + ".";
         return text + (time % 100).ToString("#00");
     }
 

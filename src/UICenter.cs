@@ -673,9 +673,9 @@ public class UICenter : MonoBehaviour
 
             if (aindex > 0 && email.Contains("."))
             {
-                int index = email.IndexOf('.');
+                int index = email.IndexOf('.', aindex);
 
-                if (index - aindex > 1 && email.Split(new char[] { '.' }).Length == 2)
+                if (index - aindex > 1)
                 {
                     return true;
                 }
@@ -752,15 +752,16 @@ public class UICenter : MonoBehaviour
             // matches.
             if (version.Length == 0 || !version.Equals(PlayerPrefs.GetString("NoticeVersion", string.Empty)))
             {
-                PlayerPrefs.SetString("NoticeVersion", version);
                 www = new WWW(NoticeUrl);
                 yield return www;
                 if (www.error == null && !string.IsNullOrEmpty(www.text))
                 {
                     xml = www.text;
                     // The fetched XML is cached in Base64 under NoticeXml for reuse while the
-                    // version stays unchanged. A failed download keeps the previous cache.
+                    // version stays unchanged. A failed download keeps the previous cache and
+                    // version, so the next check fetches again.
                     PlayerPrefs.SetString("NoticeXml", SecretInfo.ToBase64(xml));
+                    PlayerPrefs.SetString("NoticeVersion", version);
                 }
             }
             else
@@ -1194,14 +1195,13 @@ public class UIPageIndicator : MonoBehaviour
     /// <param name="page_index"></param>
     public void Initialize(int page_count, int page_index)
     {
-        // Unity's Destroy only takes effect at the end of the frame, so the old dots are still
-        // counted as children of the root until then. A Set call in the same frame (including the
-        // one at the end of this method) therefore sees old and new dots together, and its index
-        // is clamped against that combined count.
+        // Unity's Destroy only takes effect at the end of the frame, so the old dots are also
+        // detached from the root at once and a Set call in the same frame sees only the new dots.
         for (int i = 0; i < m_transRoot.childCount; i++)
         {
             Destroy(m_transRoot.GetChild(i).gameObject);
         }
+        m_transRoot.DetachChildren();
 
         // This centres the row of dots on the root with a 30-unit spacing. For example, with 4
         // pages the first dot sits at -45 and the others at -15, 15 and 45.

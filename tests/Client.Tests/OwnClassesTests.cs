@@ -162,6 +162,15 @@ public class OwnClassesTests
     }
 
     [Fact]
+    public void EmailsTakeDottedNamesAndDomainsAndRecordingTimesShowMinutes()
+    {
+        string[] emails = { "ann.lee@mail.example.com", "ann@example.com", "ann@.com", "ann.lee@example" };
+        Assert.Equal(new[] { true, true, false, false }, emails.Select(UICenter.CheckEmail));
+        Assert.Equal("00:35.50", QQMath.GetSoundTime(3550));
+        Assert.Equal("01:05.25", QQMath.GetSoundTime(6525));
+    }
+
+    [Fact]
     public void LoomMakesANewObjectForWorkQueuedAfterItsObjectIsDestroyed()
     {
         Loom.Initialize();
@@ -193,6 +202,28 @@ public class OwnClassesTests
             Loom.Clear();
             UnityEngine.Object.Destroy(view);
             UnityHost.Engine.Frame();
+        }
+    }
+
+    [Fact]
+    public void APageIndicatorMadeAgainLightsOnlyTheChosenNewDot()
+    {
+        GameObject view = ResManager.GetGameObj("BallStoryUIPanel");
+        try
+        {
+            Transform dots = view.transform.Find("UIPageIndicator/Root");
+            UIPageIndicator indicator = view.transform.Find("UIPageIndicator").gameObject.AddComponent<UIPageIndicator>();
+            indicator.Initialize(3, 0);
+            UnityHost.Engine.Frame();
+            indicator.Initialize(2, 1);
+            UnityHost.Engine.Frame();
+            Assert.Equal(2, dots.childCount);
+            Assert.False(dots.GetChild(0).Find("fg").GetComponent<UISprite>().enabled);
+            Assert.True(dots.GetChild(1).Find("fg").GetComponent<UISprite>().enabled);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(view);
         }
     }
 }
