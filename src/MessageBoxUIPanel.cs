@@ -14,6 +14,7 @@ public class MessageBoxUIPanel : BaseUIPanel
     private UnityAction OKFunc;   /// 确定Btn的回调
     private UnityAction NOFunc;   /// 取消Btn的回调
     private bool isForced = false;   /// 是否强制必须点击
+    private int openCount;   /// Open的次数，回调里又打开的提示框不被关闭
 
     /// <summary>获取本面板的实例</summary>
     public static MessageBoxUIPanel instance
@@ -98,6 +99,7 @@ public class MessageBoxUIPanel : BaseUIPanel
         // A forced box stays open after OK or cancel, and keeps its callbacks, so a caller can
         // repeat them.
         isForced = _isForced;
+        openCount++;
         instance.CenterText.text = string.Empty;
         instance.CenterText.text = text;
         if (btnText != null)
@@ -134,10 +136,12 @@ public class MessageBoxUIPanel : BaseUIPanel
     }
     public void OKClick()
     {
-        // The callback runs before Close, so it can still read the checkbox state in bIsSelect.
+        // The callback runs before Close, so it can still read the checkbox state in bIsSelect. A
+        // callback that opens the next box on this panel keeps it open.
+        int opened = openCount;
         if (OKFunc != null)
             OKFunc();
-        if (!isForced)
+        if (!isForced && openCount == opened)
         {
             OKFunc = null;
             Close();
@@ -145,9 +149,10 @@ public class MessageBoxUIPanel : BaseUIPanel
     }
     public void NOClick()
     {
+        int opened = openCount;
         if (NOFunc != null)
             NOFunc();
-        if (!isForced)
+        if (!isForced && openCount == opened)
         {
             NOFunc = null;
             Close();

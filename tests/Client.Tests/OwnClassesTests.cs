@@ -226,4 +226,29 @@ public class OwnClassesTests
             UnityEngine.Object.Destroy(view);
         }
     }
+
+    [Fact]
+    public void AMessageBoxOpenedByTheLastOnesOkStaysOpen()
+    {
+        GameObject root = new GameObject("UI Root");
+        new GameObject("Camera").transform.parent = root.transform;
+        try
+        {
+            bool second = false;
+            MessageBoxUIPanel.instance.Open("first", () => MessageBoxUIPanel.instance.Open("second", () => second = true));
+            MessageBoxUIPanel.instance.OKClick();
+            UnityHost.Engine.Frame();
+            Assert.True(MessageBoxUIPanel.minstance != null);
+            Assert.Equal("second", MessageBoxUIPanel.minstance.CenterText.text);
+            MessageBoxUIPanel.instance.OKClick();
+            UnityHost.Engine.Frame();
+            Assert.True(second);
+            Assert.True(MessageBoxUIPanel.minstance == null);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(root);
+            UnityHost.Engine.Frame();
+        }
+    }
 }
