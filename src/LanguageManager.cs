@@ -24,7 +24,7 @@ public class LanguageManager
         {
             System.Type t = lConfig.GetType();
             var p = t.GetProperty(currLanguage.ToString());
-            if (p == null)
+            if (p == null || string.IsNullOrEmpty((string)p.GetValue(lConfig, null)))
                 p = t.GetProperty(SystemLanguage.English.ToString());
             if (p != null)
                 key = (string)p.GetValue(lConfig, null);

@@ -21,22 +21,23 @@ public class OPLogicBase
     //赋值面板UI根节点
     public void SetPanelRoot(GameObject objRoot)
     {
-        // Replacing the root does not clear _objDic, so names cached under the old root still
-        // resolve to the old objects.
+        // Replacing the root clears _objDic, so names are looked up again under the new root.
         m_gameObj = objRoot; //获取类内部对象。
+        _objDic.Clear();
     }
 
     //添加到列表，管理
     private void _OnCheckInit(string name, GameObject obj)
     {
         // Only a cache miss reaches here. The key can still exist when its cached object was
-        // destroyed, because Unity's null check treats a destroyed object as null.
-        if (_objDic.ContainsKey(name)) //包含这个name字符串
+        // destroyed, because Unity's null check treats a destroyed object as null; that entry is
+        // replaced.
+        if (_objDic.ContainsKey(name) && _objDic[name] != null) //包含这个name字符串
         {
             Debug.LogError("[OPLogicBase:] : the same uigameobject named == " + name);
             return;
         }
-        _objDic.Add(name, obj); //没有包含就添加一组对象
+        _objDic[name] = obj; //没有包含就添加一组对象
     }
 
     //使用字符串，获取对象。

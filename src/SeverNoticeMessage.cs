@@ -65,7 +65,7 @@ public class SeverNoticeMessage : MonoBehaviour {
             lasttime = Time.time;
             int totalSeconds = (int)(OverTime - System.DateTime.Now).TotalSeconds;
             TimeLable.text = QQMath.GetDefualtTime(totalSeconds);
-            if (totalSeconds == 0) {
+            if (totalSeconds <= 0) {
                 Destroy(gameObject);
                 minstance = null;
             }

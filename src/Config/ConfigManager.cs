@@ -104,9 +104,10 @@ namespace Config
                 catch (Exception e)
                 {
                     // Rethrown only when a BuglyScripts component is on the driver; otherwise the
-                    // failed table is skipped and the loop goes on.
+                    // failed table is logged and skipped and the loop goes on.
                     if (Driver.Instance.gameObject.GetComponent<BuglyScripts>() != null)
                         throw new Exception(pair.Key.ToString() + " Parse Error!" + e);
+                    Debug.LogError(pair.Key.ToString() + " Parse Error!" + e);
                 }
 
             }
