@@ -16,6 +16,13 @@ public class OwnClassesTests
         return xml.SelectSingleNode("Config");
     }
 
+    static XmlNode Shipped(string table)
+    {
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
+        return xml.SelectSingleNode("Config");
+    }
+
     static string Write(string path, string text)
     {
         string file = Path.Combine(Application.dataPath, "Resources", path);
@@ -135,5 +142,120 @@ public class OwnClassesTests
         usercmd.RetSystemMsg msg = new usercmd.RetSystemMsg { Type = usercmd.SystemMsgType.SMKilled };
         msg.Params.AddRange(new[] { "A", "B" });
         Assert.Equal("A ate B", TalkTool.Instance.GetRandomTrend(msg));
+    }
+
+    [Fact]
+    public void ConfigTablesKeepEveryRowAndTheirDefaultTextsAndMayBeParsedAgain()
+    {
+        try
+        {
+            FormulaConfig.Parse(Table("<F Id=\"5\" Icon=\"B1\" Mat1=\"9001\" Num1=\"2\"/>"));
+            Assert.Equal(2, FormulaConfig.FormulaConfigDic[5].FormulaDic[9001]);
+
+            LevelConfig.Parse(Table("<L Id=\"1\" Content=\"3\" Name=\"5001\"/><L Id=\"2\" Content=\"3\" Tips=\"5012\"/>"));
+            Assert.Equal(new[] { "5001", "735", "735", "5012" }, new[] { LevelConfig.GetNameByID(1), LevelConfig.GetTipsByID(1), LevelConfig.GetNameByID(2), LevelConfig.GetTipsByID(2) });
+
+            string shop = "<BallEquipment><I Id=\"60011\" Money=\"0\" EquipType=\"6\"/></BallEquipment>";
+            ShopConfig.Parse(Table(shop));
+            ShopConfig.Parse(Table(shop));
+            Assert.Single(ShopConfig.getDicByType(6));
+            Assert.Single(ShopConfig.EquipLevelDic[6001]);
+        }
+        finally
+        {
+            LevelConfig.Parse(Shipped("LevelConfig"));
+            ShopConfig.Parse(Shipped("ShopConfig"));
+        }
+    }
+
+    [Fact]
+    public void EmailsTakeDottedNamesAndDomainsAndRecordingTimesShowMinutes()
+    {
+        string[] emails = { "ann.lee@mail.example.com", "ann@example.com", "ann@.com", "ann.lee@example" };
+        Assert.Equal(new[] { true, true, false, false }, emails.Select(UICenter.CheckEmail));
+        Assert.Equal("00:35.50", QQMath.GetSoundTime(3550));
+        Assert.Equal("01:05.25", QQMath.GetSoundTime(6525));
+    }
+
+    [Fact]
+    public void LoomMakesANewObjectForWorkQueuedAfterItsObjectIsDestroyed()
+    {
+        Loom.Initialize();
+        UnityEngine.Object.Destroy(Loom.Current.gameObject);
+        UnityHost.Engine.Frame();
+        bool ran = false;
+        Loom.QueueOnMainThread(() => ran = true);
+        UnityHost.Engine.Frame();
+        Assert.True(ran);
+    }
+
+    [Fact]
+    public void TheMenuFoundByPathsHasItsStoryAndFlashButtonsAndOpens()
+    {
+        GameObject view = ResManager.GetGameObj("GameName");
+        UnityEngine.Object.Destroy(view.GetComponent<UIReference>());
+        UnityHost.Engine.Frame();
+        try
+        {
+            GameNameUIPanel panel = view.AddComponent<GameNameUIPanel>();
+            Assert.Equal(GameNameButton.ButtonType.Story, view.transform.Find("Anchor/Story").GetComponent<GameNameButton>().Button);
+            LocalDataManager.PlayerName = "Ann";
+            panel.Open();
+            Assert.Equal("Ann", panel.inputlabel.value);
+            Assert.Equal(GameNameButton.ButtonType.Flash, view.transform.Find("Box/Flash").GetComponent<GameNameButton>().Button);
+        }
+        finally
+        {
+            Loom.Clear();
+            UnityEngine.Object.Destroy(view);
+            UnityHost.Engine.Frame();
+        }
+    }
+
+    [Fact]
+    public void APageIndicatorMadeAgainLightsOnlyTheChosenNewDot()
+    {
+        GameObject view = ResManager.GetGameObj("BallStoryUIPanel");
+        try
+        {
+            Transform dots = view.transform.Find("UIPageIndicator/Root");
+            UIPageIndicator indicator = view.transform.Find("UIPageIndicator").gameObject.AddComponent<UIPageIndicator>();
+            indicator.Initialize(3, 0);
+            UnityHost.Engine.Frame();
+            indicator.Initialize(2, 1);
+            UnityHost.Engine.Frame();
+            Assert.Equal(2, dots.childCount);
+            Assert.False(dots.GetChild(0).Find("fg").GetComponent<UISprite>().enabled);
+            Assert.True(dots.GetChild(1).Find("fg").GetComponent<UISprite>().enabled);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(view);
+        }
+    }
+
+    [Fact]
+    public void AMessageBoxOpenedByTheLastOnesOkStaysOpen()
+    {
+        GameObject root = new GameObject("UI Root");
+        new GameObject("Camera").transform.parent = root.transform;
+        try
+        {
+            bool second = false;
+            MessageBoxUIPanel.instance.Open("first", () => MessageBoxUIPanel.instance.Open("second", () => second = true));
+            MessageBoxUIPanel.instance.OKClick();
+            UnityHost.Engine.Frame();
+            Assert.True(MessageBoxUIPanel.minstance != null);
+            Assert.Equal("second", MessageBoxUIPanel.minstance.CenterText.text);
+            MessageBoxUIPanel.instance.OKClick();
+            UnityHost.Engine.Frame();
+            Assert.True(second);
+            Assert.True(MessageBoxUIPanel.minstance == null);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(root);
+            UnityHost.Engine.Frame();
+        }
     }
 }
