@@ -68,7 +68,7 @@ public class LocalDataManager
         set
         {
             attentionNum = value;
-            PlayerPrefs.SetInt(LocalDataManager.Attention, 0);
+            PlayerPrefs.SetInt(LocalDataManager.Attention, attentionNum);
         }
     }
 
@@ -81,7 +81,7 @@ public class LocalDataManager
         set
         {
             fansNum = value;
-            PlayerPrefs.SetInt(LocalDataManager.Fans, 0);
+            PlayerPrefs.SetInt(LocalDataManager.Fans, fansNum);
         }
     }
 
@@ -92,7 +92,7 @@ public class LocalDataManager
     {
         get { return enemyNum; }
         set { enemyNum = value;
-        PlayerPrefs.SetInt(LocalDataManager.Enemy, 0);
+        PlayerPrefs.SetInt(LocalDataManager.Enemy, enemyNum);
         }
     }
     /// <summary>
@@ -102,7 +102,7 @@ public class LocalDataManager
     {
         get { return praiseNum; }
         set { praiseNum = value;
-        PlayerPrefs.SetInt(LocalDataManager.Praise, 0);
+        PlayerPrefs.SetInt(LocalDataManager.Praise, praiseNum);
         }
     }
     public static bool IsFirstGame
@@ -175,7 +175,7 @@ public class LocalDataManager
             string acc = accountBuild(id, account, pass);
             string ids = id + ',';
             string accs = System.Uri.UnescapeDataString(PlayerPrefs.GetString(PlayerAccountListKey, string.Empty));
-            if (!accs.Contains(ids))
+            if (!(':' + accs).Contains(':' + ids))
             {
                 if (accs.Length > 0)
                 {
@@ -189,12 +189,12 @@ public class LocalDataManager
             else
             {
             string[] accountsArray =accs.Split(':');
-                    foreach(string item in accountsArray)
+                    for (int i = 0; i < accountsArray.Length; i++)
                     {
-                        if(item.Contains(ids))
+                        if(accountsArray[i].StartsWith(ids))
                         {
-                            accs = accs.Replace(item,acc);
-                            PlayerPrefs.SetString(PlayerAccountListKey, System.Uri.EscapeDataString(accs));
+                            accountsArray[i] = acc;
+                            PlayerPrefs.SetString(PlayerAccountListKey, System.Uri.EscapeDataString(string.Join(":", accountsArray)));
                             break;
                         }
                     }

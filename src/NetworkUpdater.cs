@@ -164,7 +164,7 @@ public class NetworkUpdater : MonoBehaviour
                 PlayerHandle.Instance.OnRecordIDAndAccount(login, err);
                 if (err == null)
                 {
-                    RequestLogin(playername, model, oid);
+                    RequestLogin(playername, model, oid, tickets);
                 }
             };
             instance.HttpReqLogo(OnDataOK);
@@ -225,9 +225,25 @@ public class NetworkUpdater : MonoBehaviour
         StartCoroutine(CheckHttpRequestLogining(url, onOk));
         Loom.RunAsync(() =>
         {
-            var resp = CreateGetHttpResponse(url);
+            HttpWebResponse resp;
+            try
+            {
+                resp = CreateGetHttpResponse(url);
+            }
+            catch (WebException e)
+            {
+                // An error status comes with the exception; without a response the server was not
+                // reached, and only this try's waiting overlay is taken down.
+                resp = e.Response as HttpWebResponse;
+                if (resp == null)
+                {
+                    Loom.QueueOnMainThread(() => UICenter.instance.ShowHideWaiting(false));
+                    return;
+                }
+            }
             if (curLoginKey != key)
             {
+                resp.Close();
                 return;
             }
 
@@ -250,6 +266,7 @@ public class NetworkUpdater : MonoBehaviour
                 {
                     PopMessageUIItem.Show("StatusCode：" + resp.StatusCode.ToString(), PopMessageUIItem.PopType.Success, false);
                 }
+                resp.Close();
             });
         });
     }
@@ -1904,7 +1921,7 @@ public class NetworkUpdater : MonoBehaviour
             "a", account,
             "tel" ,phone,
             "code",code,
-            "a",password
+            "p",SecretInfo.ToMd5(password)
             );
     }
 

@@ -145,6 +145,10 @@ public class MenuJobTests
             p.Do("wait 1");
             p.Show();
             Assert.Equal(logins + 1, Count(p.Log, "Account:"));
+            // With the server gone, each try of the next login fails and takes its waiting overlay down.
+            server.Dispose();
+            p.Do("click StartGame", "wait 6");
+            Assert.DoesNotContain("WaitNet", p.Show());
             p.Do("key Escape");
             p.ShowUntil("PopItem(Clone)/Label label=\"Press back again to quit.\"");
             p.Do("key Escape", "wait 0.5");

@@ -1,6 +1,9 @@
 using System;
+using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using ProtoBuf;
 using UnityEngine;
@@ -271,8 +274,61 @@ public class PersonalRuleTests
         Assert.Equal(new[] { "10001,alice,md5a", "10002,carol,md5c" }, LocalDataManager.GetAccountList());
         LocalDataManager.AddAccount("10003", "", "x");
         Assert.Equal(2, LocalDataManager.GetAccountList().Length);
+        // An id that ends another id is an account of its own.
+        LocalDataManager.AddAccount("1", "dave", "md5d");
+        LocalDataManager.AddAccount("1", "dave", "md5e");
+        Assert.Equal(new[] { "10001,alice,md5a", "10002,carol,md5c", "1,dave,md5e" }, LocalDataManager.GetAccountList());
         PlayerPrefs.DeleteKey("PlayerAccountList");
         Assert.Empty(LocalDataManager.GetAccountList());
+    }
+
+    [Fact]
+    public void TheFriendsBadgeCountsAreKeptForTheNextStart()
+    {
+        LocalDataManager.PlayerName = "Bob";
+        LocalDataManager.AttentionNum = 1;
+        LocalDataManager.FansNum = 2;
+        LocalDataManager.EnemyNum = 3;
+        LocalDataManager.PraiseNum = 4;
+        LocalDataManager.Init();
+        Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { LocalDataManager.AttentionNum, LocalDataManager.FansNum, LocalDataManager.EnemyNum, LocalDataManager.PraiseNum });
+        LocalDataManager.AttentionNum = LocalDataManager.FansNum = LocalDataManager.EnemyNum = LocalDataManager.PraiseNum = 0;
+    }
+
+    [Fact]
+    public void APasswordResetSendsTheAccountOnceAndTheNewPasswordAsItsHash()
+    {
+        HttpListener http = LocalHttp.Start(out string url);
+        string server = NetworkUpdater.LoginServer;
+        NetworkUpdater.LoginServer = url;
+        NetworkUpdater net = new GameObject("Net").AddComponent<NetworkUpdater>();
+        net.gameObject.SetActive(false);
+        try
+        {
+            Task<HttpListenerContext> request = http.GetContextAsync();
+            RetErrorMsg reply = null;
+            NetManager.instance.NeedLoading = false;
+            net.ToChangeNewPassword(msg => reply = msg, "alice", "13800000001", "123456", "newpass9");
+            Assert.True(request.Wait(5000));
+            HttpListenerContext ctx = request.Result;
+            Assert.Equal("/passwd", ctx.Request.Url.AbsolutePath);
+            Assert.Equal("cmd=0&a=alice&tel=13800000001&code=123456&p=" + SecretInfo.ToMd5("newpass9"), new StreamReader(ctx.Request.InputStream).ReadToEnd());
+            byte[] ok = UnityNetwork.MessageParse.Write(new UnityNetwork.NetPacketSend(0, new RetErrorMsg()));
+            ctx.Response.OutputStream.Write(ok, 0, ok.Length);
+            ctx.Response.Close();
+            for (int i = 0; i < 500 && reply == null; i++)
+            {
+                Thread.Sleep(10);
+                NetManager.instance.Update();
+            }
+            Assert.Equal(0u, reply.RetCode);
+        }
+        finally
+        {
+            NetworkUpdater.LoginServer = server;
+            UnityEngine.Object.Destroy(net.gameObject);
+            http.Stop();
+        }
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -221,6 +222,25 @@ public sealed class Player : ChildProcess
         }
         Assert.True(screen.Contains(text), "no \"" + text + "\" on the screen:\n" + screen + "\nlog:\n" + Log);
         return screen;
+    }
+}
+
+/// <summary>
+/// An HTTP listener on a free loopback port, for in-process tests that play a server; url has no
+/// trailing slash.
+/// </summary>
+public static class LocalHttp
+{
+    public static HttpListener Start(out string url)
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        HttpListener http = new HttpListener();
+        http.Prefixes.Add(url + "/");
+        http.Start();
+        return http;
     }
 }
 
