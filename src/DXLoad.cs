@@ -149,11 +149,12 @@ public class DXLoad : MonoBehaviour
         WWW www = new WWW(NetworkUpdater.DownloadURL + "/" + nameurl);
         yield return www;
         // The caller and the cache get the texture even when the name fails the folder check; only
-        // the disk copy is skipped.
-        if (www.error == null && www.texture != null)
+        // the disk copy is skipped. Each read of www.texture makes a new texture, so it is read once.
+        Texture2D texture = www.error == null ? www.texture : null;
+        if (texture != null)
         {
-            onOK(www.texture);
-            CacheTexture(nameurl, www.texture);
+            onOK(texture);
+            CacheTexture(nameurl, texture);
             byte[] data = www.bytes;
             if (!IsInsideFolder(PhotoPath, path))
             {

@@ -62,13 +62,12 @@ public class DXUpload : MonoBehaviour
         Debug.Log(NetworkUpdater.UploadTextureURL);
         UploadProgressUI.Show(www);
         yield return www;
-        // onOk fires only when the reply parses as JSON and ErrCode is 0. A non-JSON body throws,
-        // which skips the steps below.
+        // onOk fires only when the reply parses as JSON and ErrCode is 0; any other body counts as
+        // a failed upload, and the steps below still run.
         if (www.error == null && www.text != null)
         {
             Debuger.Log(www.text);
-            JsonData json = JsonMapper.ToObject(www.text);
-            if (onOk != null && int.Parse(json["ErrCode"].ToString()) == 0)
+            if (onOk != null && ReadErrCode(www.text) == 0)
             {
                 Debuger.Log("图片上传成功！");
                 onOk(www.text);
@@ -100,8 +99,7 @@ public class DXUpload : MonoBehaviour
         if (www.error == null && www.text != null)
         {
             Debuger.Log(www.text);
-            JsonData json = JsonMapper.ToObject(www.text);
-            if (onOk != null && int.Parse(json["ErrCode"].ToString()) == 0)
+            if (onOk != null && ReadErrCode(www.text) == 0)
             {
                 Debuger.Log("音频上传成功！");
                 onOk(www.text);
@@ -115,5 +113,19 @@ public class DXUpload : MonoBehaviour
         }
     }
 
-
+    /// <summary>
+    /// The reply's ErrCode, or -1 when the reply is not JSON or has none.
+    /// </summary>
+    static int ReadErrCode(string text)
+    {
+        try
+        {
+            return int.Parse(JsonMapper.ToObject(text)["ErrCode"].ToString());
+        }
+        catch (Exception e)
+        {
+            Debuger.Log(e.Message);
+            return -1;
+        }
+    }
 }

@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
 using System.Xml;
 using Config.ConfigObj;
 using UnityEngine;
@@ -110,6 +113,43 @@ public class OwnClassesTests
         finally
         {
             UnityEngine.Object.Destroy(go);
+        }
+    }
+
+    [Fact]
+    public void ADownloadedPhotoIsTheTextureTheCacheHandsOutLater()
+    {
+        HttpListener http = LocalHttp.Start(out string url);
+        byte[] png = new Texture2D(4, 4).EncodeToPNG();
+        http.BeginGetContext(r =>
+        {
+            HttpListenerContext ctx = http.EndGetContext(r);
+            ctx.Response.OutputStream.Write(png, 0, png.Length);
+            ctx.Response.Close();
+        }, null);
+        FieldInfo download = typeof(NetworkUpdater).GetField("mDownloadURL", BindingFlags.NonPublic | BindingFlags.Static);
+        object old = download.GetValue(null);
+        download.SetValue(null, url);
+        GameObject go = new GameObject("Load");
+        DXLoad load = go.AddComponent<DXLoad>();
+        try
+        {
+            Texture2D first = null, again = null;
+            load.DownLoadTexture("own-test.png", t => first = t);
+            for (int i = 0; i < 300 && first == null; i++)
+            {
+                Thread.Sleep(10);
+                UnityHost.Engine.Frame();
+            }
+            load.DownLoadTexture("own-test.png", t => again = t);
+            Assert.Equal(4, first.width);
+            Assert.Same(first, again);
+        }
+        finally
+        {
+            download.SetValue(null, old);
+            Object.Destroy(go);
+            http.Stop();
         }
     }
 
