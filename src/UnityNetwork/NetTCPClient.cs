@@ -67,17 +67,19 @@ namespace UnityNetwork {
             else {
                 _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 IPEndPoint ipep = new IPEndPoint(IPAddress.Parse(ip), port);
-                _socket.BeginConnect(ipep, ConnectionCallback, null);
+                _socket.BeginConnect(ipep, ConnectionCallback, _socket);
             }
             return true;
         }
 
         private void ConnectionCallback(IAsyncResult ar) {
-            // A failed connect changes no state: isConnected stays false.
+            // A failed connect closes the socket it was begun on and changes no other state:
+            // isConnected stays false.
             try {
                 _socket.EndConnect(ar);
             }
             catch (Exception) {
+                ((Socket)ar.AsyncState).Close();
                 return;
             }
             //清空以前的
@@ -174,7 +176,8 @@ namespace UnityNetwork {
                     // While connected the sender waits on the pool's event. It waits on _sendEvent
                     // only while disconnected.
                     curNetPool.sendEvent.WaitOne();
-                    if (_socket == null || _socket.Connected == false) {
+                    Socket socket = _socket;
+                    if (socket == null || socket.Connected == false) {
                         //出错
                         this.Close();
                     }
@@ -187,10 +190,13 @@ namespace UnityNetwork {
                                 // Blocking send. A failed Write was already skipped above; a
                                 // failed send closes the connection.
                                 try {
-                                    _socket.Send(sendData);
+                                    socket.Send(sendData);
                                 }
                                 catch (Exception) {
-                                    this.Close();
+                                    // A send that ends after Close belongs to the old socket, so a newer connection stays open.
+                                    if (socket == _socket) {
+                                        this.Close();
+                                    }
                                     break;
                                 }
                             }
@@ -230,7 +236,7 @@ namespace UnityNetwork {
         public void Close() {
             if (_isConnected) {
                 _isConnected = false;
-                if (_socket != null && _socket.Connected) {
+                if (_socket != null) {
                     _socket.Close();
                 }
                 _socket = null;

@@ -170,6 +170,19 @@ public class NetworkTests
     }
 
     [Fact]
+    public void ARefusedConnectClosesItsSocket()
+    {
+        NetManager net = new NetManager();
+        net.Connect("127.0.0.1", FreePort());
+        System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        object tcp = typeof(NetManager).GetField("tcp", own).GetValue(net);
+        Socket refused = (Socket)typeof(NetTCPClient).GetField("_socket", own).GetValue(tcp);
+        Assert.True(SpinWait.SpinUntil(() => refused.SafeHandle.IsClosed, 3000));
+        Assert.False(net.isConnected);
+        net.Destory();
+    }
+
+    [Fact]
     public void LoginSignIsTheLowerHexMd5OfTheUtf8Fields()
     {
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", SecretInfo.ToMd5("abc"));
