@@ -84,9 +84,9 @@ public class ShopShellItem : MonoBehaviour
 				RenderQueue queue = mFxInUseObj.GetComponent<RenderQueue>();
 				if (panel != null && queue != null)
 				{
-					// Sets the effect's queue from the panel's sorting order so it draws in order
+					// Sets the effect's queue from the panel's render queue so it draws in order
 					// with this panel.
-					int q = panel.sortingOrder;
+					int q = panel.startingRenderQueue;
 					queue.renderQueue = q;
 				}
 			}

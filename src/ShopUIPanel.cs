@@ -194,9 +194,12 @@ public class ShopUIPanel : BaseUIPanel
 				{
 					MyWidgetDic.Add((int)node.Id, node);
 					// Equip type 6 items are also indexed under id / 10, e.g. id 60013 is stored
-					// as 6001 in MyShellDic.
+					// as 6001 in MyShellDic; of two levels of one shell the higher is kept.
 					if ((ShopConfig.getEquip((int)node.Id).EquipType) == 6) {
-						MyShellDic.Add ((int)node.Id / 10, node);
+						RetWidgetShop.WidNode shell;
+						if (!MyShellDic.TryGetValue((int)node.Id / 10, out shell) || shell.Id < node.Id) {
+							MyShellDic[(int)node.Id / 10] = node;
+						}
 					}
 				}
 				else

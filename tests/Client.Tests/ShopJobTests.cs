@@ -51,7 +51,7 @@ public class ShopJobTests
         using (GameServer server = new GameServer())
         using (Player p = Player.Named("Bob", out _))
         {
-            Shop(server, p, "9001 5", "9002 2");
+            string account = Shop(server, p, "9001 5", "9002 2");
             p.Do("click Title/Shell", "click Item(Clone)/Up", "click ComposePop(Clone)/Compose");
             p.LogUntil("Not enough materials.");
             p.Do("click Row2/7001", "click RoadMap/Compose");
@@ -63,12 +63,16 @@ public class ShopJobTests
             p.Do("click Item(Clone)/View");
             Assert.Contains("State label=\"Uses today: 8\"", p.ShowUntil("ShellPopUIPanel(Clone)/Scroll/Center/Item(Clone)/Name label=\"Max level\""));
 
+            // A higher level of the same shell, as a reward gives it, is the one the shell tab shows.
+            server.Command("give " + account + " 60013 1");
             p.Do("click ShellPopUIPanel(Clone)/Close", "click Title/Box", "click Box1/Open");
             Assert.Matches("RewardPop\\(Clone\\)/Box/Name label=\"(Pearl|Coral)x[1-3]\"", p.ShowUntil("RewardPop(Clone)/Box/Name"));
             p.Do("click RewardPop(Clone)/OK");
             p.ShowUntil("Box1/Count label=\"Owned: 0\"");
             p.Do("click Box1/Open");
             p.LogUntil("You have no box.");
+            p.Do("click Title/Shell");
+            p.ShowUntil("Item(Clone)/State label=\"Level 3\"");
         }
     }
 
