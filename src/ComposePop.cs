@@ -308,8 +308,11 @@ public class ComposePop : BaseUIPopPanel
     {
         for (int i = 0; i < mNodeFxList.Count; i++)
         {
-            // This loop does no null check, unlike ResetFxNode, so a failed load throws here.
-            mNodeFxList[i].SetActive(false);
+            // A failed load left null, which is skipped as in ResetFxNode.
+            if (mNodeFxList[i] != null)
+            {
+                mNodeFxList[i].SetActive(false);
+            }
         }
 
         // A key outside 1 to 4 throws KeyNotFoundException.

@@ -118,9 +118,9 @@ public class RecyclePopPanel : BaseUIPopPanel
             node.Initialize(m_currentListItems[i]);
             m_listRecycleNode.Add(node);
         }
-        // Destroy takes effect only at the end of the frame, so the old children still count here
-        // and the empty label can stay hidden after a refresh to an empty list.
-        m_lbEmpty.enabled = m_transRoot.childCount <= 0;
+        // Destroy takes effect only at the end of the frame, so the old children still count in
+        // childCount; the rows just made are counted instead.
+        m_lbEmpty.enabled = m_listRecycleNode.Count <= 0;
         m_transRoot.GetComponent<UIGrid>().repositionNow = true;
         uiScrollView.ResetPosition();
 

@@ -57,9 +57,9 @@ public class ShopItem : BaseUIItem
 	{
 		isshowTime = false;
 		curState = state;
-		curType = sc.EquipType - 1;
 		curconfig = sc;
 		if (curconfig != null) {
+			curType = sc.EquipType - 1;
 
 			// The buy button shows only for unowned paid items; MoneyType 0 marks a free item,
 			// which shows a state label instead.

@@ -113,8 +113,7 @@ public class UIRecycleNode : MonoBehaviour
             }
             if (ts.Minutes > 0)
             {
-                // Minutes use the same language key as hours.
-                str += string.Format(LanguageManager.GetLanguage("145"), ts.Minutes);
+                str += string.Format(LanguageManager.GetLanguage("146"), ts.Minutes);
             }
             m_lbValidTime.text = str;
         }
