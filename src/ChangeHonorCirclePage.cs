@@ -185,9 +185,9 @@ public class ChangeHonorCirclePage : BasePanel
             {
                 this.mItemList[i].RefreshItem(i + (this.mPageIndex - 1) * 3, this.mConfigList[index]);
                 this.mItemList[i].UpdateStatus(iconID);
-                // IBoxList is only assigned in Open when the detail info has a list, so
-                // RefreshItem assumes it is already set.
-                this.mItemList[i].UpdateIconStatus(IBoxList.Contains((uint)mConfigList[index].Id));
+                // IBoxList is only assigned in Open when the detail info has a list; until then no
+                // circle shows as owned.
+                this.mItemList[i].UpdateIconStatus(IBoxList != null && IBoxList.Contains((uint)mConfigList[index].Id));
             }
         }
         this.mPageCountLabel.text = this.mPageIndex + "/" + this.mPageCount;

@@ -275,6 +275,32 @@ public class PersonalRuleTests
         Assert.Empty(LocalDataManager.GetAccountList());
     }
 
+    static void Parse(string table, Action<XmlNode> parse)
+    {
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
+        parse(xml.SelectSingleNode("Config"));
+    }
+
+    [Fact]
+    public void TheFramePageOpensOnItsFirstPageBeforeTheDetailInfoHasCome()
+    {
+        Parse("HonorConfig", Config.ConfigObj.HonorConfig.Parse);
+        RetDetailInfo kept = UINetData.Instance.SelfPlayerDetailInfo;
+        GameObject view = ResManager.GetGameObj("ChangeHeadProp");
+        try
+        {
+            UINetData.Instance.SelfPlayerDetailInfo = null;
+            view.transform.Find("CirclePage").gameObject.AddComponent<ChangeHonorCirclePage>().Open();
+            Assert.Equal("1/2", view.transform.Find("CirclePage/Arrows/Page").GetComponent<UILabel>().text);
+        }
+        finally
+        {
+            UINetData.Instance.SelfPlayerDetailInfo = kept;
+            UnityEngine.Object.Destroy(view);
+        }
+    }
+
     [Fact]
     public void TheLevelBadgeDrawsTheConfiguredStarsAndPastTheLastLevelACount()
     {
