@@ -122,11 +122,10 @@ public class HonorPage : BaseUIPanel
 
     }
 
-    void Destroy()
+    void OnDestroy()
     {
-        // This adds the handlers again rather than removing them.
-        uiScrollView.onDragStarted += onDragStarted;
-        uiScrollView.onStoppedMoving += onStoppedMoving;
+        uiScrollView.onDragStarted -= onDragStarted;
+        uiScrollView.onStoppedMoving -= onStoppedMoving;
     }
 
     /// <summary>
@@ -182,13 +181,13 @@ public class HonorPage : BaseUIPanel
 
         uiScrollView.ResetPosition();
 
-        // Integer division, so 5 items give 1 page and 2 items give 0 pages.
-        int pageCount = honorItems.Length / 3;
+        // Ceiling division, so 5 items give 2 pages and 2 items give 1 page.
+        int pageCount = (honorItems.Length + 2) / 3;
         uiPageIndicator.Initialize(pageCount, 0);
         
-        // Read in the same frame as the deferred destroys, so old children still counted here can
-        // keep the empty label hidden.
-        m_lbEmpty.enabled = (transRoot.childCount==0)?true:false;
+        // Old children still count in childCount until the deferred destroys, so the new list's
+        // length decides.
+        m_lbEmpty.enabled = (honorItems.Length==0)?true:false;
 
 
     }

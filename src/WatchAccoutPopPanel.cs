@@ -101,7 +101,7 @@ public class WatchAccoutPopPanel : BaseUIPopPanel
         //赠送记录
         Add<WatchAccoutButton>(Get("Group/GiftRecord").gameObject).Button = WatchAccoutButton.ButtonType.GiftRecord;
         m_lbGiftRecord = Get<UILabel>(Get("Group/GiftRecord"));
-        giftRecordStr = LanguageManager.GetLanguage("");
+        giftRecordStr = LanguageManager.GetLanguage("1743");
         giftRecordPage = Add<GiftRecordPage>(Get("Group/GiftRecord/GiftRecord"));        
     }
 

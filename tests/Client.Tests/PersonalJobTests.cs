@@ -302,6 +302,44 @@ public class PersonalRuleTests
     }
 
     [Fact]
+    public void AnotherPlayersProfileTitlesItsGiftTabAndAnEmptiedHonourListShowsTheEmptyLabel()
+    {
+        Parse("LanguageConfig", Config.ConfigObj.LanguageConfig.Parse);
+        RetHonorList keptHonor = UINetData.Instance.OtherHonor;
+        RetGiftList keptGift = UINetData.Instance.OtherGift;
+        GameObject root = new GameObject("UI Root"), camera = new GameObject("Camera");
+        camera.transform.parent = root.transform;
+        camera.AddComponent<Camera>();
+        camera.AddComponent<UICamera>();
+        root.AddComponent<UICenter>();
+        GameObject view = ResManager.GetGameObj("WatchAccout");
+        try
+        {
+            UINetData.Instance.OtherGift = new RetGiftList();
+            WatchAccoutPopPanel panel = view.AddComponent<WatchAccoutPopPanel>();
+            panel.DoomTxt(WatchAccoutButton.ButtonType.GiftRecord);
+            Assert.Equal("[u]Gifts[/u]", view.transform.Find("Group/GiftRecord").GetComponent<UILabel>().text);
+
+            UINetData.Instance.OtherHonor = new RetHonorList();
+            UINetData.Instance.OtherHonor.Honors.Add(new RetHonorList.HonorUser { Season = 1, Medal = 1 });
+            panel.DoomTxt(WatchAccoutButton.ButtonType.Honor);
+            UILabel empty = view.transform.Find("Group/Honor/Honor/Empty").GetComponent<UILabel>();
+            Assert.False(empty.enabled);
+            UINetData.Instance.OtherHonor = new RetHonorList();
+            panel.DoomTxt(WatchAccoutButton.ButtonType.Honor);
+            Assert.True(empty.enabled);
+        }
+        finally
+        {
+            UINetData.Instance.OtherHonor = keptHonor;
+            UINetData.Instance.OtherGift = keptGift;
+            root.SetActive(false);
+            UnityEngine.Object.Destroy(root);
+            UnityEngine.Object.Destroy(view);
+        }
+    }
+
+    [Fact]
     public void TheLevelBadgeDrawsTheConfiguredStarsAndPastTheLastLevelACount()
     {
         XmlDocument table = new XmlDocument();
