@@ -175,7 +175,11 @@ public class ClipTextureUIPanel : BasePanel
         // Crops larger than CutSize are downsampled to CutSize x CutSize before they are handed
         // on.
         if (so > CutSize)
+        {
+            Texture2D full = TargetTex;
             TargetTex = ResizeTex(CutSize, CutSize, TargetTex);
+            Destroy(full);
+        }
         if (OnOk != null)
         {
             OnOk(TargetTex);
@@ -198,7 +202,7 @@ public class ClipTextureUIPanel : BasePanel
         {
             for (int j = 0; j < width; ++j)
             {
-                colors[i * width + j] = texture.GetPixelBilinear((float)(j) / texture.width, (float)(i) / texture.height);
+                colors[i * width + j] = texture.GetPixelBilinear((float)(j) / width, (float)(i) / height);
             }
         }
         Texture2D newtexture = new Texture2D(width, height, TextureFormat.RGB24, false);

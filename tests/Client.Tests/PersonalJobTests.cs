@@ -340,6 +340,29 @@ public class PersonalRuleTests
     }
 
     [Fact]
+    public void ACropLargerThanTheCutSizeIsScaledWholeNotCut()
+    {
+        Texture2D source = new Texture2D(100, 100);
+        for (int y = 0; y < 100; y++)
+            for (int x = 0; x < 100; x++)
+                source.SetPixel(x, y, new Color(x / 99f, y / 99f, 0));
+        GameObject go = new GameObject("Clip");
+        go.SetActive(false);
+        try
+        {
+            ClipTextureUIPanel clip = go.AddComponent<ClipTextureUIPanel>();
+            Texture2D small = (Texture2D)typeof(ClipTextureUIPanel).GetMethod("ResizeTex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(clip, new object[] { 10, 10, source });
+            Color corner = small.GetPixel(9, 9);
+            Assert.True(corner.r > 0.8f && corner.g > 0.8f, corner.ToString());
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(go);
+        }
+    }
+
+    [Fact]
     public void TheLevelBadgeDrawsTheConfiguredStarsAndPastTheLastLevelACount()
     {
         XmlDocument table = new XmlDocument();
