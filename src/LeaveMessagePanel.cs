@@ -138,6 +138,9 @@ public class LeaveMessagePanel : BasePanel
             go.transform.parent = ScrollView.transform;
             go.transform.localScale = Vector3.one;
             go.SetActive(true);
+            // A clone does not carry the template's delegates, so its drag-end handlers are added
+            // again.
+            AddDragOver(go.GetComponentsInChildren<BoxCollider>(true));
             return go.GetComponent<LeaveMessageItem>();
         }
     }
@@ -277,8 +280,14 @@ public class LeaveMessagePanel : BasePanel
     {
         EndItemLable.text = LanguageManager.GetLanguage("1792");
         // Pages older posts using the last loaded MId as a cursor; an empty string asks for the
-        // first page.
-        NetworkUpdater.instance.RetRecentMessage(OnRequestNormal, PlayerID, ItemList.Count > 0 ? ItemList[ItemList.Count - 1].curInfo.MId : string.Empty);
+        // first page. A reply whose cursor is no longer the last item (a second tap on the end
+        // marker) is dropped, so a page is not added twice.
+        string mid = ItemList.Count > 0 ? ItemList[ItemList.Count - 1].curInfo.MId : string.Empty;
+        NetworkUpdater.instance.RetRecentMessage((ret, msg) =>
+        {
+            if (mid == (ItemList.Count > 0 ? ItemList[ItemList.Count - 1].curInfo.MId : string.Empty))
+                OnRequestNormal(ret, msg);
+        }, PlayerID, mid);
     }
 
     void OnRequestNormal(RetRecentMessages ret, RetErrorMsg msg)
@@ -481,17 +490,17 @@ public class LeaveMessagePanel : BasePanel
     {
         if (curMsg != null)
         {
+            // The id is kept here, since ClearInput may drop curMsg before the server answers.
+            string mid = curMsg.MId;
             NetworkUpdater.instance.RetDeleteMessage((err) =>
             {
                 if (err.RetCode == 0)
                 {
                     PopMessageUIItem.Show(LanguageManager.GetLanguage("242"), PopMessageUIItem.PopType.Success, false);
-                    // curMsg is read when the server answers; if ClearInput ran first, this would
-                    // dereference null.
-                    DeleteItem(curMsg.MId);
+                    DeleteItem(mid);
                     CancelDelete(null);
                 }
-            }, curMsg.MId);
+            }, mid);
         }
     }
 

@@ -153,8 +153,17 @@ public class SocialJobTests
             a.ShowUntil("Item/PraiseNum label=\"1\"");
             a.Do("click Item/Back", "click DeleteRoot/Reply", "type Input thanks", "click Send");
             a.ShowUntil("Reach Silver to leave messages.");
-            a.Do("click Item/Back", "click DeleteRoot/Delete");
-            Assert.DoesNotContain("Hello Alice", a.ShowUntil("Num label=\"(0)\""));
+            // Two players post meanwhile; the emptied board loads them, the second into a row cloned from the first.
+            foreach (string text in new[] { "Morning", "Evening" })
+                new OtherDevice().Post("cmd=" + (int)CMD.CMD_ADD_MESSAGE + "&u=" + nameA.Substring(5) + "&t=" + text);
+            // A cancel right after the delete drops the chosen message before the server answers.
+            a.Do("click Item/Back", "click DeleteRoot/Delete", "click DeleteRoot/Cancel");
+            string screen = a.ShowUntil("Item(Clone)/MainText label=\"Morning\"");
+            Assert.DoesNotContain("Hello Alice", screen);
+            Assert.Contains("Num label=\"(2)\"", screen);
+            // A drag that ends on the cloned row is seen as one on the first row is.
+            a.Do("drag Item(Clone)/Back 0 -200");
+            a.LogUntil("DragOver");
         }
     }
 
