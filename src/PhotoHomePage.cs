@@ -252,7 +252,7 @@ public class PhotoHomePage : BasePanel
                         if (err.RetCode == 0)
                         {
                             Request();
-                            LanguageManager.GetLanguage(1829);
+                            PopMessageUIItem.Show(LanguageManager.GetLanguage(1829), PopMessageUIItem.PopType.Success, false);
                         }
                     }, MainInfo.Id);
                 }
@@ -284,12 +284,15 @@ public class PhotoHomePage : BasePanel
             // Counts one view of this photo when the viewer is not the owner.
             LookClick(null);
 
+            // A download that ends after another photo was chosen is not shown.
             DXLoad.instance.DownLoadTexture(info.Thumb198, delegate(Texture2D tex)
             {
+                if (MainInfo != info) return;
                 MainPhoto.mainTexture = tex;
                 curPagelable.text = RefreshSelect(info.Id) + "";
                 DXLoad.instance.DownLoadTexture(info.UploadUrl, delegate(Texture2D tex2)
                 {
+                    if (MainInfo != info) return;
                     MainPhoto.mainTexture = tex2;
                     curPagelable.text = RefreshSelect(info.Id) + "";
                     Resources.UnloadUnusedAssets();
@@ -358,14 +361,16 @@ public class PhotoHomePage : BasePanel
         {
             return;
         }
+        // The liked photo is kept, since another may be chosen before the server answers.
+        usercmd.RetPhotoList.PhotoInfo info = MainInfo;
         if (MainInfo.IsPraise)
         {
             NetworkUpdater.instance.DelPraisePhoto(delegate(usercmd.RetErrorMsg err)
             {
                 if (err.RetCode == 0)
                 {
-                    MainInfo.IsPraise = false;
-                    MainInfo.LaudNum--;
+                    info.IsPraise = false;
+                    info.LaudNum--;
                     RefreshLike(MainInfo);
                 }
             }, MainInfo.Id);
@@ -376,8 +381,8 @@ public class PhotoHomePage : BasePanel
             {
                 if (err.RetCode == 0)
                 {
-                    MainInfo.IsPraise = true;
-                    MainInfo.LaudNum++;
+                    info.IsPraise = true;
+                    info.LaudNum++;
                     RefreshLike(MainInfo);
                     ZanPlay.Play(true);
                 }
@@ -405,12 +410,13 @@ public class PhotoHomePage : BasePanel
             return;
         }
 
+        usercmd.RetPhotoList.PhotoInfo info = MainInfo;
         NetworkUpdater.instance.ShowPhoto(delegate(usercmd.RetErrorMsg err)
         {
             if (err.RetCode == 0)
             {
-                MainInfo.IsShow = true;
-                MainInfo.ShowNum++;
+                info.IsShow = true;
+                info.ShowNum++;
                 RefreshLike(MainInfo);
             }
         }, MainInfo.Id);

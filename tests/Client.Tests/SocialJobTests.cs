@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
+using UnityEngine;
 using usercmd;
 using Xunit;
 
@@ -239,6 +241,7 @@ public class SocialJobTests
 }
 
 // Rules the social jobs rest on.
+[Collection("Engine")]
 public class SocialRuleTests
 {
     static RetFollowList Follows(params ulong[] ids)
@@ -275,6 +278,46 @@ public class SocialRuleTests
         Assert.Equal(new ulong[] { 8, 7 }, history);
         Assert.Equal(7UL, PersonalHomePage.m_playerID);
         history.Clear();
+    }
+
+    [Fact]
+    public void APhotoChosenWhileAnotherStillLoadsKeepsItsOwnPicture()
+    {
+        GameObject root = new GameObject("UI Root"), camera = new GameObject("Camera"), dx = new GameObject("DXLoad");
+        camera.transform.parent = root.transform;
+        camera.AddComponent<Camera>();
+        camera.AddComponent<UICamera>();
+        root.AddComponent<UICenter>();
+        GameObject view = ResManager.GetGameObj("lt_zhuyebt");
+        DXLoad load = dx.AddComponent<DXLoad>();
+        string late = Path.Combine(DXLoad.PhotoPath, "late.png");
+        try
+        {
+            // The first photo loads from its file over some frames, the second is in memory already.
+            File.WriteAllBytes(late, new Texture2D(10, 10).EncodeToPNG());
+            load.CacheDic["quick.png"] = new Texture2D(20, 20);
+            GameObject page = view.transform.Find("PhotoPage").gameObject;
+            page.SetActive(true);
+            PhotoHomePage photos = page.AddComponent<PhotoHomePage>();
+            photos.playerid = LocalDataManager.ID;
+            photos.SetMainIcon(new RetPhotoList.PhotoInfo { Id = "1", Thumb198 = "late.png", UploadUrl = "late.png", State = 1 });
+            photos.SetMainIcon(new RetPhotoList.PhotoInfo { Id = "2", Thumb198 = "quick.png", UploadUrl = "quick.png", State = 1 });
+            for (int i = 0; i < 300 && !load.CacheDic.ContainsKey("late.png"); i++)
+            {
+                UnityHost.Engine.Frame();
+                Thread.Sleep(10);
+            }
+            Assert.True(load.CacheDic.ContainsKey("late.png"));
+            Assert.Equal(20, photos.MainPhoto.mainTexture.width);
+        }
+        finally
+        {
+            root.SetActive(false);
+            UnityEngine.Object.Destroy(root);
+            UnityEngine.Object.Destroy(view);
+            UnityEngine.Object.Destroy(dx);
+            File.Delete(late);
+        }
     }
 
     [Fact]
