@@ -170,9 +170,16 @@ public class GameHomePage
 		}	
 		
 		
+		// Every row is hidden first, so rows beyond a shorter or missing list stay hidden.
+		for(int i = 0; i < Max_RaceRecord; i ++)
+		{
+			MatchHomePageItem item = m_lstMatchHomePageItem[i];
+			item.m_obj.SetActive(false);
+		}			
+		
 		if( UINetData.Instance.MatchList != null  && UINetData.Instance.MatchList.Datas != null)
 		{
-			// maxShowRecord is not read. The loop below stops at Max_RaceRecord itself.
+			// The rows show the last maxShowRecord records of the sorted list, the most recent ones.
 			int maxShowRecord = Math.Min(UINetData.Instance.MatchList.Datas.Count,Max_RaceRecord);
 			
 			List<usercmd.RetMatchList.MatchData> tmpList = UINetData.Instance.MatchList.Datas;
@@ -181,18 +188,11 @@ public class GameHomePage
 			// this order.
 			tmpList.Sort(Compare);
 			
-			// Every row is hidden first, so rows beyond a shorter list stay hidden.
-			for(int i = 0; i < Max_RaceRecord; i ++)
-			{
-				MatchHomePageItem item = m_lstMatchHomePageItem[i];
-				item.m_obj.SetActive(false);
-			}			
-			
 			for(int i = 0; i < tmpList.Count; i ++)
 			{
 				if(i < Max_RaceRecord)
 				{
-					usercmd.RetMatchList.MatchData matchdata = tmpList[i];
+					usercmd.RetMatchList.MatchData matchdata = tmpList[tmpList.Count - maxShowRecord + i];
 					
 					MatchHomePageItem item = m_lstMatchHomePageItem[i];					
 					
