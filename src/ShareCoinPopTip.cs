@@ -117,6 +117,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		if (!VersionTool.Instance.CheckVersion("2.7.1"))
 		{
 			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784", new object[0]));
+			return;
 		}
 		// Writes straight to the Android camera folder, so this only works on Android with storage
 		// access.
@@ -152,6 +153,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		if (!VersionTool.Instance.CheckVersion("2.7.1"))
 		{
 			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784", new object[0]));
+			return;
 		}
 		string text = this.UrlLabel.text;
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
