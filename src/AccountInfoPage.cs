@@ -221,11 +221,11 @@ public class AccountInfoPage : BaseUIPanel {
         DrawSprite(drawArea, isDrawArea);
     }
     public void SelectWoman() {
-        isMan = !isMan;
+        isMan = false;
         SetSex(isMan);
     }
     public void SelectMan() {
-        isMan = !isMan;
+        isMan = true;
         SetSex(isMan);
     }
 

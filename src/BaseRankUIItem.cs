@@ -91,7 +91,8 @@ public class BaseRankUIItem
 			// download key.
 			DXLoad.instance.DownLoadTexture(!string.IsNullOrEmpty(data.PassIcon) ? data.PassIcon : data.Icon.ToString(), (tex)=>
 			                                {
-				NIcon.mainTexture=tex;
+				// A row given other data meanwhile keeps that player's icon.
+				if(_data == data) NIcon.mainTexture=tex;
 			});	
 			NIcon.width=NIcon.height=60;
 
