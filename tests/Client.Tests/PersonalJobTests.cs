@@ -282,6 +282,93 @@ public class PersonalRuleTests
         Assert.Empty(LocalDataManager.GetAccountList());
     }
 
+    static void Parse(string table, Action<XmlNode> parse)
+    {
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
+        parse(xml.SelectSingleNode("Config"));
+    }
+
+    [Fact]
+    public void TheFramePageOpensOnItsFirstPageBeforeTheDetailInfoHasCome()
+    {
+        Parse("HonorConfig", Config.ConfigObj.HonorConfig.Parse);
+        RetDetailInfo kept = UINetData.Instance.SelfPlayerDetailInfo;
+        GameObject view = ResManager.GetGameObj("ChangeHeadProp");
+        try
+        {
+            UINetData.Instance.SelfPlayerDetailInfo = null;
+            view.transform.Find("CirclePage").gameObject.AddComponent<ChangeHonorCirclePage>().Open();
+            Assert.Equal("1/2", view.transform.Find("CirclePage/Arrows/Page").GetComponent<UILabel>().text);
+        }
+        finally
+        {
+            UINetData.Instance.SelfPlayerDetailInfo = kept;
+            UnityEngine.Object.Destroy(view);
+        }
+    }
+
+    [Fact]
+    public void AnotherPlayersProfileTitlesItsGiftTabAndAnEmptiedHonourListShowsTheEmptyLabel()
+    {
+        Parse("LanguageConfig", Config.ConfigObj.LanguageConfig.Parse);
+        RetHonorList keptHonor = UINetData.Instance.OtherHonor;
+        RetGiftList keptGift = UINetData.Instance.OtherGift;
+        GameObject root = new GameObject("UI Root"), camera = new GameObject("Camera");
+        camera.transform.parent = root.transform;
+        camera.AddComponent<Camera>();
+        camera.AddComponent<UICamera>();
+        root.AddComponent<UICenter>();
+        GameObject view = ResManager.GetGameObj("WatchAccout");
+        try
+        {
+            UINetData.Instance.OtherGift = new RetGiftList();
+            WatchAccoutPopPanel panel = view.AddComponent<WatchAccoutPopPanel>();
+            panel.DoomTxt(WatchAccoutButton.ButtonType.GiftRecord);
+            Assert.Equal("[u]Gifts[/u]", view.transform.Find("Group/GiftRecord").GetComponent<UILabel>().text);
+
+            UINetData.Instance.OtherHonor = new RetHonorList();
+            UINetData.Instance.OtherHonor.Honors.Add(new RetHonorList.HonorUser { Season = 1, Medal = 1 });
+            panel.DoomTxt(WatchAccoutButton.ButtonType.Honor);
+            UILabel empty = view.transform.Find("Group/Honor/Honor/Empty").GetComponent<UILabel>();
+            Assert.False(empty.enabled);
+            UINetData.Instance.OtherHonor = new RetHonorList();
+            panel.DoomTxt(WatchAccoutButton.ButtonType.Honor);
+            Assert.True(empty.enabled);
+        }
+        finally
+        {
+            UINetData.Instance.OtherHonor = keptHonor;
+            UINetData.Instance.OtherGift = keptGift;
+            root.SetActive(false);
+            UnityEngine.Object.Destroy(root);
+            UnityEngine.Object.Destroy(view);
+        }
+    }
+
+    [Fact]
+    public void ACropLargerThanTheCutSizeIsScaledWholeNotCut()
+    {
+        Texture2D source = new Texture2D(100, 100);
+        for (int y = 0; y < 100; y++)
+            for (int x = 0; x < 100; x++)
+                source.SetPixel(x, y, new Color(x / 99f, y / 99f, 0));
+        GameObject go = new GameObject("Clip");
+        go.SetActive(false);
+        try
+        {
+            ClipTextureUIPanel clip = go.AddComponent<ClipTextureUIPanel>();
+            Texture2D small = (Texture2D)typeof(ClipTextureUIPanel).GetMethod("ResizeTex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(clip, new object[] { 10, 10, source });
+            Color corner = small.GetPixel(9, 9);
+            Assert.True(corner.r > 0.8f && corner.g > 0.8f, corner.ToString());
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(go);
+        }
+    }
+
     [Fact]
     public void TheFriendsBadgeCountsAreKeptForTheNextStart()
     {
