@@ -66,7 +66,7 @@ public class GiftRecordPage : BaseUIPanel {
         m_transRoot.GetComponent<UIGrid>().repositionNow = true;
 
         m_lbPage.text = "1/" + this.PageCount;
-        m_lbEmpty.text = (m_transRoot.childCount > 0) ? string.Empty : "Empty";
+        m_lbEmpty.text = (listGift.Count > 0) ? string.Empty : "Empty";
 
         uiScrollView.ResetPosition();
     }

@@ -114,7 +114,8 @@ public class RankUserUIItem : BaseItem {
             DXLoad.instance.DownLoadTexture(!string.IsNullOrEmpty(userData.PassIcon) ? userData.PassIcon : userData.Icon.ToString(),
             (tex) =>
             {
-                NIcon.mainTexture = tex;
+                // A row given another player meanwhile keeps that player's icon.
+                if (Data == value) NIcon.mainTexture = tex;
             });
             UserName.text = UICenter.Trim(userData.UserName);
             Rank.text = userData.Rank.ToString();

@@ -244,9 +244,7 @@ public class MatchRuleTests
     // The game's own table, read as ConfigManager reads it.
     static void Load(string table, Action<XmlNode> parse)
     {
-        XmlDocument xml = new XmlDocument();
-        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
-        parse(xml.SelectSingleNode("Config"));
+        parse(OwnClassesTests.Shipped(table));
     }
 
     static string Text(GameObject view, string path)

@@ -19,7 +19,8 @@ public class OwnClassesTests
         return xml.SelectSingleNode("Config");
     }
 
-    static XmlNode Shipped(string table)
+    // A table as the game ships it, read as ConfigManager reads it.
+    internal static XmlNode Shipped(string table)
     {
         XmlDocument xml = new XmlDocument();
         xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);

@@ -282,17 +282,10 @@ public class PersonalRuleTests
         Assert.Empty(LocalDataManager.GetAccountList());
     }
 
-    static void Parse(string table, Action<XmlNode> parse)
-    {
-        XmlDocument xml = new XmlDocument();
-        xml.LoadXml(ResManager.GetResouse<TextAsset>(table).text);
-        parse(xml.SelectSingleNode("Config"));
-    }
-
     [Fact]
     public void TheFramePageOpensOnItsFirstPageBeforeTheDetailInfoHasCome()
     {
-        Parse("HonorConfig", Config.ConfigObj.HonorConfig.Parse);
+        Config.ConfigObj.HonorConfig.Parse(OwnClassesTests.Shipped("HonorConfig"));
         RetDetailInfo kept = UINetData.Instance.SelfPlayerDetailInfo;
         GameObject view = ResManager.GetGameObj("ChangeHeadProp");
         try
@@ -309,23 +302,23 @@ public class PersonalRuleTests
     }
 
     [Fact]
-    public void AnotherPlayersProfileTitlesItsGiftTabAndAnEmptiedHonourListShowsTheEmptyLabel()
+    public void AnotherPlayersProfileTitlesItsGiftTabAndEmptiedGiftAndHonourListsShowTheEmptyLabel()
     {
-        Parse("LanguageConfig", Config.ConfigObj.LanguageConfig.Parse);
+        Config.ConfigObj.LanguageConfig.Parse(OwnClassesTests.Shipped("LanguageConfig"));
         RetHonorList keptHonor = UINetData.Instance.OtherHonor;
         RetGiftList keptGift = UINetData.Instance.OtherGift;
-        GameObject root = new GameObject("UI Root"), camera = new GameObject("Camera");
-        camera.transform.parent = root.transform;
-        camera.AddComponent<Camera>();
-        camera.AddComponent<UICamera>();
-        root.AddComponent<UICenter>();
+        GameObject root = OwnClassesTests.NewUICenter().gameObject;
         GameObject view = ResManager.GetGameObj("WatchAccout");
         try
         {
             UINetData.Instance.OtherGift = new RetGiftList();
+            UINetData.Instance.OtherGift.Gifts.Add(new RetGiftList.GiftNode { WidgetId = 2002, Account = "ann" });
             WatchAccoutPopPanel panel = view.AddComponent<WatchAccoutPopPanel>();
             panel.DoomTxt(WatchAccoutButton.ButtonType.GiftRecord);
             Assert.Equal("[u]Gifts[/u]", view.transform.Find("Group/GiftRecord").GetComponent<UILabel>().text);
+            UINetData.Instance.OtherGift = new RetGiftList();
+            panel.DoomTxt(WatchAccoutButton.ButtonType.GiftRecord);
+            Assert.Equal("Empty", view.transform.Find("Group/GiftRecord/GiftRecord/Empty").GetComponent<UILabel>().text);
 
             UINetData.Instance.OtherHonor = new RetHonorList();
             UINetData.Instance.OtherHonor.Honors.Add(new RetHonorList.HonorUser { Season = 1, Medal = 1 });
@@ -343,6 +336,7 @@ public class PersonalRuleTests
             root.SetActive(false);
             UnityEngine.Object.Destroy(root);
             UnityEngine.Object.Destroy(view);
+            UnityHost.Engine.Frame();
         }
     }
 

@@ -283,11 +283,7 @@ public class SocialRuleTests
     [Fact]
     public void APhotoChosenWhileAnotherStillLoadsKeepsItsOwnPicture()
     {
-        GameObject root = new GameObject("UI Root"), camera = new GameObject("Camera"), dx = new GameObject("DXLoad");
-        camera.transform.parent = root.transform;
-        camera.AddComponent<Camera>();
-        camera.AddComponent<UICamera>();
-        root.AddComponent<UICenter>();
+        GameObject root = OwnClassesTests.NewUICenter().gameObject, dx = new GameObject("DXLoad");
         GameObject view = ResManager.GetGameObj("lt_zhuyebt");
         DXLoad load = dx.AddComponent<DXLoad>();
         string late = Path.Combine(DXLoad.PhotoPath, "late.png");
@@ -317,6 +313,7 @@ public class SocialRuleTests
             UnityEngine.Object.Destroy(view);
             UnityEngine.Object.Destroy(dx);
             File.Delete(late);
+            UnityHost.Engine.Frame();
         }
     }
 
