@@ -18,7 +18,7 @@ public class NetworkTests
     static void OnMatchList(RetMatchList msg) { matchList = msg; }
     static void OnMsgLogin(MsgLogin msg) { }
 
-    static void Until(NetManager net, Func<bool> done)
+    internal static void Until(NetManager net, Func<bool> done)
     {
         for (int i = 0; i < 500 && !done(); i++)
         {
@@ -26,15 +26,6 @@ public class NetworkTests
             net.Update();
         }
         Assert.True(done());
-    }
-
-    static int FreePort()
-    {
-        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
     }
 
     [Fact]
@@ -91,10 +82,7 @@ public class NetworkTests
     [Fact]
     public void HttpReplyGoesToTheCallbackTypeOrAsRetErrorMsgToTheErrorCallbacks()
     {
-        string url = "http://127.0.0.1:" + FreePort() + "/";
-        HttpListener http = new HttpListener();
-        http.Prefixes.Add(url);
-        http.Start();
+        HttpListener http = LocalHttp.Start(out string url);
         List<string> forms = new List<string>();
         new Thread(() =>
         {
@@ -173,7 +161,7 @@ public class NetworkTests
     public void ARefusedConnectClosesItsSocket()
     {
         NetManager net = new NetManager();
-        net.Connect("127.0.0.1", FreePort());
+        net.Connect("127.0.0.1", LocalHttp.FreePort());
         System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
         object tcp = typeof(NetManager).GetField("tcp", own).GetValue(net);
         Socket refused = (Socket)typeof(NetTCPClient).GetField("_socket", own).GetValue(tcp);

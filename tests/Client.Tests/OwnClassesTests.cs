@@ -27,6 +27,17 @@ public class OwnClassesTests
         return xml.SelectSingleNode("Config");
     }
 
+    // Runs frames, as the device would, until the work on other threads is done.
+    internal static void FramesUntil(System.Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Thread.Sleep(10);
+            UnityHost.Engine.Frame();
+        }
+        Assert.True(done());
+    }
+
     static string Write(string path, string text)
     {
         string file = Path.Combine(Application.dataPath, "Resources", path);
@@ -151,11 +162,7 @@ public class OwnClassesTests
         {
             Texture2D first = null, again = null;
             load.DownLoadTexture("own-test.png", t => first = t);
-            for (int i = 0; i < 300 && first == null; i++)
-            {
-                Thread.Sleep(10);
-                UnityHost.Engine.Frame();
-            }
+            FramesUntil(() => first != null);
             load.DownLoadTexture("own-test.png", t => again = t);
             Assert.Equal(4, first.width);
             Assert.Same(first, again);

@@ -397,11 +397,7 @@ public class PersonalRuleTests
             byte[] ok = UnityNetwork.MessageParse.Write(new UnityNetwork.NetPacketSend(0, new RetErrorMsg()));
             ctx.Response.OutputStream.Write(ok, 0, ok.Length);
             ctx.Response.Close();
-            for (int i = 0; i < 500 && reply == null; i++)
-            {
-                Thread.Sleep(10);
-                NetManager.instance.Update();
-            }
+            NetworkTests.Until(NetManager.instance, () => reply != null);
             Assert.Equal(0u, reply.RetCode);
         }
         finally

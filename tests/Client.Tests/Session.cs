@@ -226,17 +226,25 @@ public sealed class Player : ChildProcess
 }
 
 /// <summary>
-/// An HTTP listener on a free loopback port, for in-process tests that play a server; url has no
-/// trailing slash.
+/// Free loopback ports, and an HTTP listener on one, for in-process tests that play a server.
 /// </summary>
 public static class LocalHttp
 {
-    public static HttpListener Start(out string url)
+    public static int FreePort()
     {
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
-        url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
+        return port;
+    }
+
+    /// <summary>
+    /// A started listener; url has no trailing slash.
+    /// </summary>
+    public static HttpListener Start(out string url)
+    {
+        url = "http://127.0.0.1:" + FreePort();
         HttpListener http = new HttpListener();
         http.Prefixes.Add(url + "/");
         http.Start();

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Threading;
 using UnityEngine;
 using usercmd;
 using Xunit;
@@ -298,12 +297,7 @@ public class SocialRuleTests
             photos.playerid = LocalDataManager.ID;
             photos.SetMainIcon(new RetPhotoList.PhotoInfo { Id = "1", Thumb198 = "late.png", UploadUrl = "late.png", State = 1 });
             photos.SetMainIcon(new RetPhotoList.PhotoInfo { Id = "2", Thumb198 = "quick.png", UploadUrl = "quick.png", State = 1 });
-            for (int i = 0; i < 300 && !load.CacheDic.ContainsKey("late.png"); i++)
-            {
-                UnityHost.Engine.Frame();
-                Thread.Sleep(10);
-            }
-            Assert.True(load.CacheDic.ContainsKey("late.png"));
+            OwnClassesTests.FramesUntil(() => load.CacheDic.ContainsKey("late.png"));
             Assert.Equal(20, photos.MainPhoto.mainTexture.width);
         }
         finally
