@@ -98,7 +98,8 @@ public class MatchJobTests
             Start(p);
             string hud = p.ShowUntil("rank/Label 5/Label label=");
             Assert.Contains("Info/Sprite/UILabel_1 label=\"Weight\"", hud);
-            Assert.Contains("Info/Sprite/SelfWight label=\"10g\"", hud);
+            // 10g at birth, more if the ball was born on food
+            Assert.Matches("Info/Sprite/SelfWight label=\"[1-9][0-9]g\"", hud);
             Assert.Matches("Info/Count label=\"00:[0-5][0-9]\"", hud);
             Assert.Matches("rank/Label [1-5]/Label label=\"" + nick + "\"", hud);
             Assert.Contains("rank/Label 1/Label label=\"Bot", hud);
@@ -145,7 +146,10 @@ public class MatchJobTests
         using (Player b = new Player())
         {
             string[] me = Menu(a);
-            string other = Menu(b)[0];
+            // the random nicknames may meet: the other device takes its own
+            string other = "Rival";
+            Menu(b);
+            b.Do("type InputName " + other);
             server.Command("stars " + me[1] + " 1");
             Start(a, b);
             string rank = a.ShowUntil("LevelUpPanel(Clone)/Close", 40);
