@@ -7,7 +7,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Xml;
 using Config.ConfigObj;
 using UnityEngine;
 using UnityHost;
@@ -245,12 +244,6 @@ public class MatchJobTests
 [Collection("Engine")]
 public class MatchRuleTests
 {
-    // The game's own table, read as ConfigManager reads it.
-    static void Load(string table, Action<XmlNode> parse)
-    {
-        parse(OwnClassesTests.Shipped(table));
-    }
-
     static string Text(GameObject view, string path)
     {
         return view.transform.Find(path).GetComponent<UILabel>().text;
@@ -259,7 +252,7 @@ public class MatchRuleTests
     [Fact]
     public void FlashStartSpendsOneToTenTicketsAndShowsTheirHeartsAsSpritesOrACount()
     {
-        Load("ShopConfig", ShopConfig.Parse);
+        ShopConfig.Parse(OwnClassesTests.Shipped("ShopConfig"));
         UINetData.Instance.TicketCount = 4;
         GameObject view = ResManager.GetGameObj("FlashStart");
         FlashStartUIPopPanel panel = view.AddComponent<FlashStartUIPopPanel>();
@@ -293,8 +286,8 @@ public class MatchRuleTests
     [Fact]
     public void LevelUpLightsTheStarsOfTheLevelAndCountsThemBeyondTheLastLevel()
     {
-        Load("LevelConfig", LevelConfig.Parse);
-        Load("LanguageConfig", LanguageConfig.Parse);
+        LevelConfig.Parse(OwnClassesTests.Shipped("LevelConfig"));
+        LanguageConfig.Parse(OwnClassesTests.Shipped("LanguageConfig"));
         GameObject view = ResManager.GetGameObj("LevelUpPanel");
         LevelUpPanel panel = view.AddComponent<LevelUpPanel>();
         try
