@@ -176,7 +176,6 @@ public class MainGamePage//对个人主页中对局面板的封装
         m_btnWatchGame.SetActive(false);
         // Join, watch and refresh use PersonalHomePage.m_playerID, not m_info.Id or this class's
         // own m_playerID.
-        m_startTween.Play(true);
         if (LocalDataManager.ID != PersonalHomePage.m_playerID)
         {
             m_btnJoinGame.SetActive(true);
@@ -220,7 +219,7 @@ public class MainGamePage//对个人主页中对局面板的封装
         // The open tween plays only when the panel was hidden, so reopening an open panel does not
         // play it again.
         if (!showFirst)
-            m_startTween.Play(false);
+            m_startTween.Play(true);
         DoRefresh();
         PersonalHomePage.Instance.m_HomePageType = PersonalHomePage.HomePageType.GameDataMain;
     }
