@@ -282,10 +282,11 @@ public class LeaveMessagePanel : BasePanel
         // Pages older posts using the last loaded MId as a cursor; an empty string asks for the
         // first page. A reply whose cursor is no longer the last item (a second tap on the end
         // marker) is dropped, so a page is not added twice.
-        string mid = ItemList.Count > 0 ? ItemList[ItemList.Count - 1].curInfo.MId : string.Empty;
+        string LastMId() => ItemList.Count > 0 ? ItemList[ItemList.Count - 1].curInfo.MId : string.Empty;
+        string mid = LastMId();
         NetworkUpdater.instance.RetRecentMessage((ret, msg) =>
         {
-            if (mid == (ItemList.Count > 0 ? ItemList[ItemList.Count - 1].curInfo.MId : string.Empty))
+            if (mid == LastMId())
                 OnRequestNormal(ret, msg);
         }, PlayerID, mid);
     }
