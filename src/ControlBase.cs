@@ -62,7 +62,7 @@ public class ControlBase : MonoBehaviour
         SelfTF.position = GameData.ToVec3(BallInfo.x, BallInfo.y);
         SetNetMovePos(GameData.ToVec3(BallInfo.x, BallInfo.y));
         // Score is divided by 100 and color by 256 to give the values passed to DrawCircle.Set.
-        SelfDC.Set(((float)BallInfo.score) / 100f, ((float)BallInfo.color) / 256f);
+        SelfDC.Set(BallInfo.score / 100f, BallInfo.color / 256f);
         if (BallInfo.nx == 0 && BallInfo.ny == 0)
         {
             SetNetSpeed(Vector3.zero);
