@@ -82,7 +82,7 @@ public class PlayerManager : MonoBehaviour {
 	private float timeoffset, lastMsgTime;
 
 
-	ControlBase sta;
+	ControlBase addedBall;
 	int ballcount;
 	int curSkillCount = 0;
 
@@ -500,42 +500,42 @@ public class PlayerManager : MonoBehaviour {
 			Debuger.Log("AddBallXXXXXXXXXXXXXXXXXXXXX ID=id" + ball.id);
 			return;
 		}
-		sta = null;
+		addedBall = null;
 		switch ((DrawCircle.DrawType)ball.type)
 		{
 			case DrawCircle.DrawType.Normal:
-				sta = NewBall<ControlFood>(ControlType.controlFood);
+				addedBall = NewBall<ControlFood>(ControlType.controlFood);
 				ball.score = 100;
 				ball.color = (uint)UnityEngine.Random.Range(0, 255);
 				break;
 			case DrawCircle.DrawType.Protect:
-				sta = NewBall<ControlProtect>(ControlType.controlProtect);
+				addedBall = NewBall<ControlProtect>(ControlType.controlProtect);
 				break;
 			case DrawCircle.DrawType.Player:
 				if (ball.own == SelfPlayerID)
 				{
-					sta = NewBall<ControlPlayer>(ControlType.controlPlayer);
+					addedBall = NewBall<ControlPlayer>(ControlType.controlPlayer);
 					SelfPlayers.Add(ball.id);
 					Debuger.Log("---------------------------" + ball.id + "     " + ball.own);
 
 				}
 				else
 				{
-					sta = NewBall<ControlPlayerNpc>(ControlType.controlPlayerNpc);
+					addedBall = NewBall<ControlPlayerNpc>(ControlType.controlPlayerNpc);
 				}
 				break;
 			case DrawCircle.DrawType.NormalMove:
-				sta = NewBall<ControlStaticMove>(ControlType.controlStaticMove);
+				addedBall = NewBall<ControlStaticMove>(ControlType.controlStaticMove);
 				ball.score = 1400;
 				break;
 			default:
 				break;
 		}
-		if (sta != null)
+		if (addedBall != null)
 		{
-			sta.BallInfo = ball;
-			sta.gameObject.SetActive(true);
-			BallDic.Add(ball.id, sta);
+			addedBall.BallInfo = ball;
+			addedBall.gameObject.SetActive(true);
+			BallDic.Add(ball.id, addedBall);
 		}
 	}
 
@@ -1255,9 +1255,9 @@ public class PlayerManager : MonoBehaviour {
 		NetworkUpdater.instance.HttpRetFriendsList(OnHttpGetFriendList);
 	}
 
-	private void OnHttpGetFriendList(RetFriendIdList list, RetErrorMsg msy)
+	private void OnHttpGetFriendList(RetFriendIdList list, RetErrorMsg msg)
 	{
-		if (msy == null)
+		if (msg == null)
 		{
 			FriendList = list.Players;
 		}
