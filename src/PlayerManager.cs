@@ -1172,7 +1172,7 @@ public class PlayerManager : MonoBehaviour {
 	{
 		// Deactivated balls are pushed into EatedBallDic by control type, so that NewBall can
 		// reuse them instead of instantiating new ones.
-		Action action = new Action(() =>
+		Action action = () =>
 		{
 			if (ball.PlayerID == SelfPlayerID)
 			{
@@ -1193,7 +1193,7 @@ public class PlayerManager : MonoBehaviour {
 				EatedBallDic[ball.curControlType] = new Queue<ControlBase>();
 				EatedBallDic[ball.curControlType].Enqueue(ball);
 			}
-		});
+		};
 		// Balls are recycled at once when there is no eater, when they are not food, or when the
 		// camera is zoomed out past 25. Otherwise food first plays its move toward the eater.
 		if (sourse == null ||
