@@ -570,7 +570,7 @@ public class PlayerManager : MonoBehaviour {
 		}
 		foreach (var msg in PreBallList)
 		{
-			if (msg.own == pid && msg.type == 1)
+			if (msg.own == pid && msg.type == (int)DrawCircle.DrawType.Player)
 			{
 				list.Add(msg.id);
 			}
@@ -620,7 +620,7 @@ public class PlayerManager : MonoBehaviour {
 		}
 		else if (PreBallDic.ContainsKey(eat.target))
 		{
-			isPlayer = PreBallDic[eat.target].type == 1;
+			isPlayer = PreBallDic[eat.target].type == (int)DrawCircle.DrawType.Player;
 			// Queued balls keep the raw network score, which is 100 times the displayed score used
 			// by live balls; dividing brings both sources to the same scale.
 			targetscore = PreBallDic[eat.target].score / 100f;
