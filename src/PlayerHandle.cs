@@ -391,8 +391,8 @@ public class PlayerHandle
     //关注玩家从详细信息预览中 
     public void OnAttention(usercmd.RetErrorMsg msg)
     {
-        // RetCode 0 is success. Only then is the cached follow flag changed.
-        if (msg != null && msg.RetCode == 0)
+        // Only a successful reply changes the cached follow flag.
+        if (msg != null && (ResultCode)msg.RetCode == ResultCode.ErrorCodeOkay)
         {
             UINetData.Instance.OtherPlayerDetailInfo.IsFollow = true;
 
@@ -404,7 +404,7 @@ public class PlayerHandle
     //取消关注玩家
     public void OnCancelAttention(usercmd.RetErrorMsg msg)
     {
-        if (msg != null && msg.RetCode == 0)
+        if (msg != null && (ResultCode)msg.RetCode == ResultCode.ErrorCodeOkay)
         {
             UINetData.Instance.OtherPlayerDetailInfo.IsFollow = false;
             WatchAccoutPopPanel.Instance.RefreshAttent();

@@ -1363,14 +1363,14 @@ public class PlayerManager : MonoBehaviour {
 			}
 			// After about 31 one-second samples with 5 or fewer distinct readings, the server is
 			// told via SetEmulator; the flag is set locally only when the server answers with
-			// RetCode 0.
+			// ErrorCodeOkay.
 			if (checkAccelerationTime < 0)
 			{
 				if (accelerationList.Count <= 5)
 				{
 					NetworkUpdater.instance.SetEmulator((err) =>
 					{
-						if (err.RetCode == 0)
+						if ((ResultCode)err.RetCode == ResultCode.ErrorCodeOkay)
 						{
 							LocalDataManager.IsEmulator = 1;
 						}
