@@ -541,11 +541,11 @@ public class PlayerHandle
     #endregion
     #region 返回个人首页生涯信息
 
-    public void PersonalHome(usercmd.RetRelationStat sart, usercmd.RetErrorMsg msg)
+    public void PersonalHome(usercmd.RetRelationStat stat, usercmd.RetErrorMsg msg)
     {
-        if (msg == null && sart != null)
+        if (msg == null && stat != null)
         {
-            UINetData.Instance.RelationStat = sart;
+            UINetData.Instance.RelationStat = stat;
             PersonalHomePage.Instance.SetStat();
         }
 
