@@ -174,13 +174,13 @@ public class PlayerBase
         {
             switch (Config.ConfigObj.ShopConfig.getEquip((int) item).EquipType)
             {
-                case 2:
+                case (int)EquipmentType.Effect:
                     BallEffectID = (int)item;
                     break;
                 case 3:
                     FoodIconID = (int)item;
                     break;
-                case 4:
+                case (int)EquipmentType.TouWei:
                     BallTouWeiID = (int)item;
                     break;
                 case 5:
