@@ -73,45 +73,45 @@ public class GameResultRankPanel : BaseUIPanel
 	//刷新面板
 	private void RefreshPanel()
 	{
-		PlayerResultData top10data = null;
+		PlayerResultData top1data = null;
 		PlayerResultData top2data = null;
 		PlayerResultData selfdata = PlayerManager.instance.SelfPlayerResultData;
 
 		Attenionlist.Clear();
 		Praiselist.Clear();
 		string CityandCountry = string.Empty;
-		int islist = PlayerManager.instance.ResultRankDatas.Count;
-		int  nums= Math.Min(islist, MAX_ITEMNUM);
-		if (islist > 0)
+		int rankCount = PlayerManager.instance.ResultRankDatas.Count;
+		int  rowCount= Math.Min(rankCount, MAX_ITEMNUM);
+		if (rankCount > 0)
 		{
-			top10data = PlayerManager.instance.ResultRankDatas[0];
-			top2data = islist >= 2 ? PlayerManager.instance.ResultRankDatas[1] : null;
-			CityandCountry = top10data.CountryId+" "+ top10data.CityId;
-			string name = TalkTool.Instance.GetRandomChampin(top10data, top2data);
+			top1data = PlayerManager.instance.ResultRankDatas[0];
+			top2data = rankCount >= 2 ? PlayerManager.instance.ResultRankDatas[1] : null;
+			CityandCountry = top1data.CountryId+" "+ top1data.CityId;
+			string championKey = TalkTool.Instance.GetRandomChampin(top1data, top2data);
 			// Both ids set gives country plus city, only the country gives the country, and
 			// anything else falls back to the city name, including a city with no country.
-			if (top10data.CountryId > 0 && top10data.CityId > 0)
+			if (top1data.CountryId > 0 && top1data.CityId > 0)
 			{
-				CityandCountry = LanguageManager.GetLanguage(QQMath.GetCountryName((int)top10data.CountryId))+LanguageManager.GetLanguage(QQMath.GetCityStr((int)top10data.CityId))+"";
+				CityandCountry = LanguageManager.GetLanguage(QQMath.GetCountryName((int)top1data.CountryId))+LanguageManager.GetLanguage(QQMath.GetCityStr((int)top1data.CityId))+"";
 			}
-			else if(top10data.CountryId>0 && top10data.CityId ==0)
+			else if(top1data.CountryId>0 && top1data.CityId ==0)
 			{
-				CityandCountry = LanguageManager.GetLanguage(QQMath.GetCountryName((int)top10data.CountryId));
+				CityandCountry = LanguageManager.GetLanguage(QQMath.GetCountryName((int)top1data.CountryId));
 			}
 			else 
 			{
-				CityandCountry = LanguageManager.GetLanguage(QQMath.GetCityStr((int)top10data.CityId))+"";
+				CityandCountry = LanguageManager.GetLanguage(QQMath.GetCityStr((int)top1data.CityId))+"";
 			}
 			// A team winner uses headline 719 with the team name. Otherwise the random champion
 			// text key is used.
-			if(top10data.TeamID>0)
+			if(top1data.TeamID>0)
 			{			
 				TopInfo.text = LanguageManager.GetLanguage("719",
-				                                           CityandCountry, NGUIText.StripSymbols(top10data.CurName),LanguageManager.GetLanguage(top10data.TeamID.ToString()));
+				                                           CityandCountry, NGUIText.StripSymbols(top1data.CurName),LanguageManager.GetLanguage(top1data.TeamID.ToString()));
 			}
 			else
 			{
-				TopInfo.text = LanguageManager.GetLanguage(name, CityandCountry, NGUIText.StripSymbols(top10data.CurName));
+				TopInfo.text = LanguageManager.GetLanguage(championKey, CityandCountry, NGUIText.StripSymbols(top1data.CurName));
 			}
 
 		}
@@ -121,7 +121,7 @@ public class GameResultRankPanel : BaseUIPanel
 		}
 		for (int i = 0; i < MAX_ITEMNUM; i++) 
 		{
-			if( nums> i)
+			if( rowCount> i)
 			{	
 				RankItem[i].SetRankData(PlayerManager.instance.ResultRankDatas[i]);
 				// If the manager has no self data, the first ranked row flagged as the player is
