@@ -8,9 +8,9 @@ public class ResultUIItem : BaseRankUIItem
     GameObject Praise;
     public UISprite AddAttention;
     public UISprite AddPriase;
-    public UIPlayTween startTween;
+    public UIPlayTween starTween;
     public UIPlayTween attentionTween;
-    UITweener[] startTweens;
+    UITweener[] starTweens;
     UITweener[] attentionTweens;
     UILabel AttentionLabel;
 
@@ -33,29 +33,29 @@ public class ResultUIItem : BaseRankUIItem
         }
         AddAttention = Attention.GetComponent<UISprite>();
         // The index tags each button so a click can be matched to this rank row.
-        GameResultRankButton temp = Attention.AddComponent<GameResultRankButton>();
-        temp.Button = GameResultRankButton.ButtonType.Attention;
-        temp.SetIndex(index);
+        GameResultRankButton attentionButton = Attention.AddComponent<GameResultRankButton>();
+        attentionButton.Button = GameResultRankButton.ButtonType.Attention;
+        attentionButton.SetIndex(index);
 
         Praise = Info.Find("Praise").gameObject;
-        startTween = Praise.GetComponentInChildren<UIPlayTween>();
-        startTweens = Praise.GetComponentsInChildren<UITweener>();
-        if(startTween != null)
+        starTween = Praise.GetComponentInChildren<UIPlayTween>();
+        starTweens = Praise.GetComponentsInChildren<UITweener>();
+        if(starTween != null)
         {
-            startTween.onFinished.Add(new EventDelegate(OnFinishStar));
+            starTween.onFinished.Add(new EventDelegate(OnFinishStar));
         }
         AddPriase = Praise.GetComponent<UISprite>();
-        GameResultRankButton temp2 = Praise.AddComponent<GameResultRankButton>();
-        temp2.Button = GameResultRankButton.ButtonType.Praise;
-        temp2.SetIndex(index);
+        GameResultRankButton praiseButton = Praise.AddComponent<GameResultRankButton>();
+        praiseButton.Button = GameResultRankButton.ButtonType.Praise;
+        praiseButton.SetIndex(index);
     }
 
     public void PlayStar()
     {
-        Debuger.Log("PlayStar"+(startTween!=null));
-        if(startTween != null)
+        Debuger.Log("PlayStar"+(starTween!=null));
+        if(starTween != null)
         {
-            startTween.Play(true);
+            starTween.Play(true);
         }
     }
 
@@ -108,7 +108,7 @@ public class ResultUIItem : BaseRankUIItem
     {
         base.SetRankData(data);
         ResetTween(attentionTweens);
-        ResetTween(startTweens);
+        ResetTween(starTweens);
         if(data != null)
         {
             // The local player's own row gets no follow or praise buttons.
