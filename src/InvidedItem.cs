@@ -11,8 +11,8 @@ public class InvidedItem : BaseUIItem
     public UISprite Back;
     public UIInput NameInput;
 
-    public static Color color1 = new Color(0.5176471f, 0.60784316f, 0.44705883f);
-    public static Color color2 = new Color(0.7490196f, 0.8901961f, 0.6313726f);
+    public static Color selfRowColor = new Color(0.5176471f, 0.60784316f, 0.44705883f);
+    public static Color otherRowColor = new Color(0.7490196f, 0.8901961f, 0.6313726f);
     public static Color color3 = new Color(0.7490196f, 0.8901961f, 0.6313726f);
 
     public override void Awake()
@@ -37,16 +37,16 @@ public class InvidedItem : BaseUIItem
         // it and is the only one with the name input shown.
         Back.spriteName = index % 2 == 0 ? "liebiao3" : "liebiao2";
         Account.color = Color.white;
-        NameTitle.color = Name.color = color2;
+        NameTitle.color = Name.color = otherRowColor;
         NameInput.gameObject.SetActive(false);
         // Colours and input visibility are reset first, since reused rows may last have shown the
         // local player.
         if (data.Id == LocalDataManager.ID)
         {
             Back.spriteName = "duiwudi";
-            Account.color = color1;
+            Account.color = selfRowColor;
             Name.color = Color.white;
-            NameTitle.color = color1;
+            NameTitle.color = selfRowColor;
             NameInput.gameObject.SetActive(true);
         }
         DXLoad.instance.DownLoadTexture(string.IsNullOrEmpty(data.PassIcon) ? data.Icon.ToString() : data.PassIcon, (tex) =>
