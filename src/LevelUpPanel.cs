@@ -124,7 +124,7 @@ public class LevelUpPanel : BaseUIPopPanel
             }
             // Rotates the star row by 15 degrees per star beyond one, e.g. 5 stars turn it 60
             // degrees.
-            StarRoot.localEulerAngles = Vector3.forward  * ((float)(count-1)/2f)*30;
+            StarRoot.localEulerAngles = Vector3.forward  * ((count-1)/2f)*30;
             return score;
         }
         else
