@@ -147,9 +147,9 @@ public class LevelUpPanel : BaseUIPopPanel
         // s.
         if (reference != null&&reference.ObjectList.Count>14)
         {
-            GameObject Bar = Instantiate(isup ? reference.ObjectList[14]:reference.ObjectList[13], Stars[index - 1].transform.position, Quaternion.identity) as GameObject;
-            Bar.SetActive(true);
-            Destroy(Bar, 0.6f);
+            GameObject effect = Instantiate(isup ? reference.ObjectList[14]:reference.ObjectList[13], Stars[index - 1].transform.position, Quaternion.identity) as GameObject;
+            effect.SetActive(true);
+            Destroy(effect, 0.6f);
         }
     }
 
