@@ -250,9 +250,9 @@ public class MicPhoneCenter : MonoBehaviour
     public float GetVolume(float[] samples)
     {
         float maxvol = 0;
-        int num = 0;
-        for (num = 0; num < 30 && num < samples.Length; num++)
-            if (maxvol < Mathf.Abs(samples[num])) maxvol = Mathf.Abs(samples[num]);
+        int i = 0;
+        for (i = 0; i < 30 && i < samples.Length; i++)
+            if (maxvol < Mathf.Abs(samples[i])) maxvol = Mathf.Abs(samples[i]);
         return maxvol;
     }
 
