@@ -143,7 +143,7 @@ public class MicPhoneCenter : MonoBehaviour
         aud.clip = AudioClip.Create("Mic", Freq * RTime, 1, Freq, false, false);
         isRecord = false;
         if (Mics.Length > 0)
-            RecordClip = Microphone.Start(Mics[0], true, 1, Freq);;
+            RecordClip = Microphone.Start(Mics[0], true, 1, Freq);
     }
 
     public float OverTime;

@@ -47,7 +47,7 @@ public class TargetEffectScale : MonoBehaviour {
             {
                 curP.transform.parent = SelfTF;
                 // Pulled slightly toward the camera along -z so it draws in front of the ball.
-                curP.transform.localPosition = Vector3.zero - Vector3.forward * 0.005f; ;
+                curP.transform.localPosition = Vector3.zero - Vector3.forward * 0.005f;
                 curP.transform.localScale = Vector3.one * 3.25f;
             }
         }

@@ -19,7 +19,7 @@ public class TargetFriendsScale : MonoBehaviour {
     private void Update()
     {
         // Example: Size 10, Key 0.002, ball scale 2 gives 0.01, inside the 0.001 to 0.017 range.
-        transform.localScale = Vector3.one * Mathf.Clamp(CameraFollow.Size * Key / Parent.localScale.x, 0.001f, 0.017f); ;
+        transform.localScale = Vector3.one * Mathf.Clamp(CameraFollow.Size * Key / Parent.localScale.x, 0.001f, 0.017f);
         if (transform.parent.localScale.x > 1.2f)
         {
             widget.alpha = 1;

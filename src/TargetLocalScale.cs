@@ -58,7 +58,7 @@ public class TargetLocalScale : MonoBehaviour
 
     void Update()
     {
-        transform.localScale = Vector3.one * Mathf.Clamp(CameraFollow.Size * Key / Parent.localScale.x, 0.001f, 0.017f); ;
+        transform.localScale = Vector3.one * Mathf.Clamp(CameraFollow.Size * Key / Parent.localScale.x, 0.001f, 0.017f);
         if (transform.parent.localScale.x > 1.2f)
         {
             widget.alpha = 1;
