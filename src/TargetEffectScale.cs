@@ -7,7 +7,7 @@ public class TargetEffectScale : MonoBehaviour {
 
     Transform SelfTF;
     DrawCircle selfDraw;
-    GameObject curP;
+    GameObject curEffect;
     int curid = 0;
     public Transform[] Children = new Transform[2];
 
@@ -17,11 +17,11 @@ public class TargetEffectScale : MonoBehaviour {
         go.transform.parent = Parent;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
-        TargetEffectScale tf = go.AddComponent<TargetEffectScale>();
-        tf.selfDraw = dc;
-        tf.SelfTF = go.transform;
+        TargetEffectScale targetEffect = go.AddComponent<TargetEffectScale>();
+        targetEffect.selfDraw = dc;
+        targetEffect.SelfTF = go.transform;
 
-        return tf;
+        return targetEffect;
     }
 
     /// <summary>
@@ -29,26 +29,26 @@ public class TargetEffectScale : MonoBehaviour {
     /// </summary>
     public void SetEffect( int id)
     {
-        if (curP != null)
+        if (curEffect != null)
         {
             if (curid != id)
             {
-                Destroy(curP);
-                curP = null;
+                Destroy(curEffect);
+                curEffect = null;
             }
         }
-        if (curP == null)
+        if (curEffect == null)
         {
             // The effect prefab is the equipment icon name with "p" added, and it may not load, so
-            // curP can stay null.
-            curP = ResManager.GetGameObj(Config.ConfigObj.ShopConfig.getEquip(id).Icon + "p");
+            // curEffect can stay null.
+            curEffect = ResManager.GetGameObj(Config.ConfigObj.ShopConfig.getEquip(id).Icon + "p");
             curid = id;
-            if (curP != null)
+            if (curEffect != null)
             {
-                curP.transform.parent = SelfTF;
+                curEffect.transform.parent = SelfTF;
                 // Pulled slightly toward the camera along -z so it draws in front of the ball.
-                curP.transform.localPosition = Vector3.zero - Vector3.forward * 0.005f;
-                curP.transform.localScale = Vector3.one * 3.25f;
+                curEffect.transform.localPosition = Vector3.zero - Vector3.forward * 0.005f;
+                curEffect.transform.localScale = Vector3.one * 3.25f;
             }
         }
     }
@@ -56,20 +56,20 @@ public class TargetEffectScale : MonoBehaviour {
 
     void LateUpdate()
     {
-        if (curP != null)
+        if (curEffect != null)
         {
             if (selfDraw.Score >= 281f)
             {
-                if (!curP.activeInHierarchy)
+                if (!curEffect.activeInHierarchy)
                 {
-                    curP.SetActive(true);
+                    curEffect.SetActive(true);
                 }
             }
             else
             {
-                if (curP.activeInHierarchy)
+                if (curEffect.activeInHierarchy)
                 {
-                    curP.SetActive(false);
+                    curEffect.SetActive(false);
                 }
             }
         }

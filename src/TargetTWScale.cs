@@ -9,7 +9,7 @@ public class TargetTWScale : MonoBehaviour {
 
     Transform SelfTF;
     ControlBase selfCB;
-    GameObject curP;
+    GameObject curEffect;
     int curid = 0;
 
     public static TargetTWScale Create(ControlBase  cb)
@@ -19,9 +19,9 @@ public class TargetTWScale : MonoBehaviour {
         go.transform.parent = cb.SelfTF;
         go.transform.localPosition =    Vector3.zero;
         go.transform.localScale = Vector3.one;
-        TargetTWScale tf = go.AddComponent<TargetTWScale>();
-        tf.selfCB = cb;
-        return tf;
+        TargetTWScale targetTW = go.AddComponent<TargetTWScale>();
+        targetTW.selfCB = cb;
+        return targetTW;
     }
 
     void Awake()
@@ -31,27 +31,27 @@ public class TargetTWScale : MonoBehaviour {
 
     public void SetEffect( int id)
     {
-        if (curP != null)
+        if (curEffect != null)
         {
             if (curid != id)
             {
-                Destroy(curP);
-                curP = null;
+                Destroy(curEffect);
+                curEffect = null;
             }
         }
-        if (curP == null)
+        if (curEffect == null)
         {
-            curP = ResManager.GetGameObj(Config.ConfigObj.ShopConfig.getEquip(id).Icon);
+            curEffect = ResManager.GetGameObj(Config.ConfigObj.ShopConfig.getEquip(id).Icon);
             curid = id;
-            if (curP != null)
+            if (curEffect != null)
             {
-                curP.transform.parent = SelfTF;
-                curP.transform.localPosition = Vector3.zero;
+                curEffect.transform.parent = SelfTF;
+                curEffect.transform.localPosition = Vector3.zero;
                 // The effect is placed at 2.4 times size with no rotation so the turning below
                 // starts from a known state.
-                curP.transform.localScale = Vector3.one * 2.4f;
-                curP.transform.localRotation = Quaternion.identity;
-                UICenter.ResetShader(curP);
+                curEffect.transform.localScale = Vector3.one * 2.4f;
+                curEffect.transform.localRotation = Quaternion.identity;
+                UICenter.ResetShader(curEffect);
             }
         }
     }
@@ -59,13 +59,13 @@ public class TargetTWScale : MonoBehaviour {
 
     void LateUpdate()
     {
-        if (curP != null)
+        if (curEffect != null)
         {
             if (selfCB.SelfDC.Score >= 281f)
             {
-                if (!curP.activeInHierarchy)
+                if (!curEffect.activeInHierarchy)
                 {
-                    curP.SetActive(true);
+                    curEffect.SetActive(true);
                 }
                 // Very small velocities are skipped, because turning toward a near-zero vector
                 // would give an unsteady heading.
@@ -74,9 +74,9 @@ public class TargetTWScale : MonoBehaviour {
             }
             else
             {
-                if (curP.activeInHierarchy)
+                if (curEffect.activeInHierarchy)
                 {
-                    curP.SetActive(false);
+                    curEffect.SetActive(false);
                 }
             }
         }
