@@ -32,11 +32,11 @@ public class PlayerInGameUIPanel : BaseInGameUIPanel
 	{
         base.AddScript();
         this.Add<PlayerInGameButton>(Get("Info/Rank")).Button = PlayerInGameButton.ButtonType.Hide;
-        UITouchControl script = transform.Find("Mask").gameObject.AddComponent<UITouchControl>();
-		script.StickTF = transform.Find ("TouchControl/Stick");
-        script.mUIPanel = transform.Find("TouchControl").GetComponent<UIPanel>();
+        UITouchControl touchControl = transform.Find("Mask").gameObject.AddComponent<UITouchControl>();
+		touchControl.StickTF = transform.Find ("TouchControl/Stick");
+        touchControl.mUIPanel = transform.Find("TouchControl").GetComponent<UIPanel>();
 		// Largest distance the stick may move from its centre.
-		script.MaxLength = 90f;
+		touchControl.MaxLength = 90f;
 
         MicSprite = transform.Find("Info/Sprite/MicButton/MicSprite").GetComponent<UISprite>();
         MicTimeLable = transform.Find("Info/Sprite/MicButton/MicTime").GetComponent<UILabel>();
@@ -47,21 +47,21 @@ public class PlayerInGameUIPanel : BaseInGameUIPanel
 
         // The object named DevideButton gets the Spit action and the one named SpitButtion gets
         // Devide; the left-hand set below is mapped the same way.
-        PlayerInGameButton script1= transform.Find("Skills/DevideButton").gameObject.AddComponent<PlayerInGameButton>();
-        script1.Button = PlayerInGameButton.ButtonType.Spit;
-        script1.isPlaySound = false;
+        PlayerInGameButton devideButton= transform.Find("Skills/DevideButton").gameObject.AddComponent<PlayerInGameButton>();
+        devideButton.Button = PlayerInGameButton.ButtonType.Spit;
+        devideButton.isPlaySound = false;
 
-        PlayerInGameButton script2 = transform.Find("Skills/SpitButtion").gameObject.AddComponent<PlayerInGameButton>();
-        script2.Button = PlayerInGameButton.ButtonType.Devide;
-        script2.isPlaySound = false;
+        PlayerInGameButton spitButton = transform.Find("Skills/SpitButtion").gameObject.AddComponent<PlayerInGameButton>();
+        spitButton.Button = PlayerInGameButton.ButtonType.Devide;
+        spitButton.isPlaySound = false;
 
-        PlayerInGameButton script3 = transform.Find("Info/Sprite/MicButton").gameObject.AddComponent<PlayerInGameButton>();
-        script3.Button = PlayerInGameButton.ButtonType.Mic;
-        script3.isPlaySound = false;
-        MicButtonGO = script3.gameObject;
+        PlayerInGameButton micButton = transform.Find("Info/Sprite/MicButton").gameObject.AddComponent<PlayerInGameButton>();
+        micButton.Button = PlayerInGameButton.ButtonType.Mic;
+        micButton.isPlaySound = false;
+        MicButtonGO = micButton.gameObject;
 
-        PlayerInGameButton script5 = Micing.AddComponent<PlayerInGameButton>();
-        script5.Button = PlayerInGameButton.ButtonType.NotMic;
+        PlayerInGameButton notMicButton = Micing.AddComponent<PlayerInGameButton>();
+        notMicButton.Button = PlayerInGameButton.ButtonType.NotMic;
 
         // Slot 1 is the right-hand skill set and slot 2 the left-hand set; the left-hand buttons
         // are wired only when these slots are present.
@@ -69,13 +69,13 @@ public class PlayerInGameUIPanel : BaseInGameUIPanel
         {
             RightSkill = r.ObjectList[1];
             LeftSkill = r.ObjectList[2];
-            PlayerInGameButton leftScript1 = transform.Find("SkillsL/DevideButton").gameObject.AddComponent<PlayerInGameButton>();
-            leftScript1.Button = PlayerInGameButton.ButtonType.Spit;
-            leftScript1.isPlaySound = false;
+            PlayerInGameButton leftDevideButton = transform.Find("SkillsL/DevideButton").gameObject.AddComponent<PlayerInGameButton>();
+            leftDevideButton.Button = PlayerInGameButton.ButtonType.Spit;
+            leftDevideButton.isPlaySound = false;
 
-            PlayerInGameButton leftScript2 = transform.Find("SkillsL/SpitButtion").gameObject.AddComponent<PlayerInGameButton>();
-            leftScript2.Button = PlayerInGameButton.ButtonType.Devide;
-            leftScript2.isPlaySound = false;
+            PlayerInGameButton leftSpitButton = transform.Find("SkillsL/SpitButtion").gameObject.AddComponent<PlayerInGameButton>();
+            leftSpitButton.Button = PlayerInGameButton.ButtonType.Devide;
+            leftSpitButton.isPlaySound = false;
 
         }
 	}
