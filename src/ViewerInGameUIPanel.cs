@@ -21,16 +21,16 @@ public class ViewerInGameUIPanel : BaseInGameUIPanel
 	{
 		base.AddScript ();
 		//跳出观看
-		ViewerInGameButton script1 = transform.Find ("Skills/ExitWatch").gameObject.AddComponent<ViewerInGameButton>();
-		script1.Button = ViewerInGameButton.ButtonType.ExitWatch;
+		ViewerInGameButton exitWatchButton = transform.Find ("Skills/ExitWatch").gameObject.AddComponent<ViewerInGameButton>();
+		exitWatchButton.Button = ViewerInGameButton.ButtonType.ExitWatch;
 
 		//重新加入游戏
-		ViewerInGameButton script2 = transform.Find ("Skills/JoinGame").gameObject.AddComponent<ViewerInGameButton>();
-        script2.Button = ViewerInGameButton.ButtonType.JoinGame;
+		ViewerInGameButton joinGameButton = transform.Find ("Skills/JoinGame").gameObject.AddComponent<ViewerInGameButton>();
+        joinGameButton.Button = ViewerInGameButton.ButtonType.JoinGame;
 
 		// Tapping the talking indicator toggles mute.
-		ViewerInGameButton script3 = Micing.AddComponent<ViewerInGameButton>();
-		script3.Button = ViewerInGameButton.ButtonType.NotMic;
+		ViewerInGameButton notMicButton = Micing.AddComponent<ViewerInGameButton>();
+		notMicButton.Button = ViewerInGameButton.ButtonType.NotMic;
 
 	} 
 }
