@@ -13,6 +13,6 @@ public class SelfResultUIItem : BaseRankUIItem
     {
         base.SetRankData(data);
         // The "not ranked" label shows only when there is no result data.
-        NORankObj.SetActive(data == null? true:false);
+        NORankObj.SetActive(data == null);
     }
 }
