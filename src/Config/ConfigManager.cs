@@ -83,7 +83,7 @@ namespace Config
             {
                 try
                 {
-                    TextAsset asset = ResManager.GetResouse<TextAsset>(pair.Key.ToString());
+                    TextAsset asset = ResManager.GetResouse<TextAsset>(pair.Key);
                     // A missing resource skips the table, leaving its static dictionary unset.
                     if (asset != null)
                     {
@@ -106,8 +106,8 @@ namespace Config
                     // Rethrown only when a BuglyScripts component is on the driver; otherwise the
                     // failed table is logged and skipped and the loop goes on.
                     if (Driver.Instance.gameObject.GetComponent<BuglyScripts>() != null)
-                        throw new Exception(pair.Key.ToString() + " Parse Error!" + e);
-                    Debug.LogError(pair.Key.ToString() + " Parse Error!" + e);
+                        throw new Exception(pair.Key + " Parse Error!" + e);
+                    Debug.LogError(pair.Key + " Parse Error!" + e);
                 }
 
             }
