@@ -42,11 +42,11 @@ namespace Config.ConfigObj
         /// <summary>
         /// Null for an unknown name or before Parse.
         /// </summary>
-        public static GameConfig Get(string id)
+        public static GameConfig Get(string name)
         {
-            if (Dictionary != null && Dictionary.ContainsKey(id))
+            if (Dictionary != null && Dictionary.ContainsKey(name))
             {
-                return Dictionary[id];
+                return Dictionary[name];
             }
             return null;
         }

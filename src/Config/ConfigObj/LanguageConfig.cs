@@ -152,11 +152,11 @@ namespace Config.ConfigObj
         /// <summary>
         /// Null for an unknown key or before Parse. A null key makes ContainsKey throw.
         /// </summary>
-        public static LanguageConfig Get(string id)
+        public static LanguageConfig Get(string key)
         {
-            if (Dictionary != null && Dictionary.ContainsKey(id))
+            if (Dictionary != null && Dictionary.ContainsKey(key))
             {
-                return Dictionary[id];
+                return Dictionary[key];
             }
             return null;
         }

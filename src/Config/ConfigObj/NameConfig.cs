@@ -45,11 +45,11 @@ namespace Config.ConfigObj
         /// <summary>
         /// Null for an unknown type or before Parse. A null argument makes ContainsKey throw.
         /// </summary>
-        public static NameConfig Get(string id)
+        public static NameConfig Get(string type)
         {
-            if (Dictionary != null && Dictionary.ContainsKey(id))
+            if (Dictionary != null && Dictionary.ContainsKey(type))
             {
-                return Dictionary[id];
+                return Dictionary[type];
             }
             return null;
         }

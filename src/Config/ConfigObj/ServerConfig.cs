@@ -49,11 +49,11 @@ namespace Config.ConfigObj
         /// <summary>
         /// Null for an unknown key or before Parse. A null key makes ContainsKey throw.
         /// </summary>
-        public static ServerConfig Get(string id)
+        public static ServerConfig Get(string key)
         {
-            if (Dictionary != null && Dictionary.ContainsKey(id))
+            if (Dictionary != null && Dictionary.ContainsKey(key))
             {
-                return Dictionary[id];
+                return Dictionary[key];
             }
             return null;
         }
