@@ -39,16 +39,16 @@ namespace Config.ConfigObj
                         {
                             // Nested children must all be elements with a numeric Id unique within
                             // their own group.
-                            foreach (XmlElement child2 in child.ChildNodes)
+                            foreach (XmlElement entry in child.ChildNodes)
                             {
                                 HonorConfig item = new HonorConfig();
-                                item.Id = int.Parse(child2.GetAttribute("Id"));
-                                item.Name = child2.GetAttribute("Name");
-                                item.Icon = child2.GetAttribute("Icon");
+                                item.Id = int.Parse(entry.GetAttribute("Id"));
+                                item.Name = entry.GetAttribute("Name");
+                                item.Icon = entry.GetAttribute("Icon");
 
                                 if (child.GetAttribute("Name") != null)
                                 {
-                                    item.Name = child2.GetAttribute("Name");
+                                    item.Name = entry.GetAttribute("Name");
                                 }
                                 HonorDictionary.Add(item.Id, item);
                             }
@@ -56,18 +56,18 @@ namespace Config.ConfigObj
 
                         if (child.Name == "Circle")
                         {
-                            foreach (XmlElement child2 in child.ChildNodes)
+                            foreach (XmlElement entry in child.ChildNodes)
                             {
                                 HonorConfig item = new HonorConfig();
-                                item.Id = int.Parse(child2.GetAttribute("Id"));
-                                item.Name = child2.GetAttribute("Name");
-                                item.Icon = child2.GetAttribute("Icon");
+                                item.Id = int.Parse(entry.GetAttribute("Id"));
+                                item.Name = entry.GetAttribute("Name");
+                                item.Icon = entry.GetAttribute("Icon");
                                 // Only circle entries read Descript; honor entries keep the empty
                                 // default.
-                                item.Descript = child2.GetAttribute("Descript");
+                                item.Descript = entry.GetAttribute("Descript");
                                 if (child.GetAttribute("Name") != null)
                                 {
-                                    item.Name = child2.GetAttribute("Name");
+                                    item.Name = entry.GetAttribute("Name");
                                 }
                                 CircleDictionary.Add(item.Id, item);
                             }
