@@ -86,10 +86,10 @@ namespace Config.ConfigObj
                         }
                         else if (_xmlNode.Name == "BallEquipment")
                         {
-                            XmlNodeList _xmlNodeList2 = _xmlNode.ChildNodes;
-                            if (_xmlNodeList2 != null)
+                            XmlNodeList _equipNodeList = _xmlNode.ChildNodes;
+                            if (_equipNodeList != null)
                             {
-                                foreach (XmlElement _xmlElement in _xmlNodeList2)
+                                foreach (XmlElement _xmlElement in _equipNodeList)
                                 {
                                     ShopConfig item = new ShopConfig();
                                     item.Id         = int.Parse(_xmlElement.GetAttribute("Id"));
