@@ -130,7 +130,7 @@ public class ShopUIPanel : BaseUIPanel
 			mFxBlendOkObj = ResManager.GetGameObj("ShellEffect_BlendOk");
 			if(mFxBlendOkObj != null)
 			{
-				mFxBlendOkObj.transform.parent = transform as Transform;
+				mFxBlendOkObj.transform.parent = transform;
 				mFxBlendOkObj.transform.localPosition = Vector3.zero;
 				mFxBlendOkObj.transform.localScale = Vector3.one;
 				mFxBlendOkObj.transform.localEulerAngles = Vector3.zero;
@@ -269,7 +269,7 @@ public class ShopUIPanel : BaseUIPanel
 					go.transform.parent = SkinScroll.transform;
 					// Items sit 272 units apart starting at x = -408, e.g. index 2 lands at x =
 					// 136.
-					go.transform.localPosition = new Vector3(-408f,0f, 0f) + Vector3.right * 272f * (float)i;
+					go.transform.localPosition = new Vector3(-408f,0f, 0f) + Vector3.right * 272f * i;
 					go.transform.localScale = Vector3.one;
 				}
 			}
@@ -679,8 +679,7 @@ public class ShopUIPanel : BaseUIPanel
 		float LocalValue = 0;
 		float MaxValue = 0;	
 		ShopConfig config = ShopConfig.getEquip (id);
-		Dictionary<int,int> MaxF = config.BaseFormula;
-		foreach(KeyValuePair<int,int> info in MaxF)
+		foreach(KeyValuePair<int,int> info in config.BaseFormula)
 		{
 			MaxValue += info.Value;
 		}
@@ -696,20 +695,20 @@ public class ShopUIPanel : BaseUIPanel
 		{
 			Mine.Add((int)node.Id, (int)node.Num);
 		}
-		bool flag = true;
+		bool changed = true;
 		// Each pass removes or expands at most one entry and then breaks, because CurF cannot
 		// change while the foreach runs. The loop stops once a pass finds no owned part and no
 		// craftable part.
-		while(flag)
+		while(changed)
 		{
-			flag = false;
+			changed = false;
 			int i =0;
 			foreach(KeyValuePair<int,int> info in CurF)
 			{
 				int count = 0;
 				if(Mine.ContainsKey(info.Key))
 				{
-					flag = true;
+					changed = true;
 					//剩余个数
 					if(info.Value >= Mine[info.Key])
 					{
@@ -724,14 +723,14 @@ public class ShopUIPanel : BaseUIPanel
 				}
 				else if(ShopConfig.getEquip(info.Key).Formula.Count > 0)
 				{
-					flag = true;
+					changed = true;
 					//图纸未满足
 					count = info.Value;
 				}
 				
-				// flag is already true here whenever count > 0, so any owned or craftable entry is
+				// changed is already true here whenever count > 0, so any owned or craftable entry is
 				// removed this pass.
-				if(count > 0 || flag)
+				if(count > 0 || changed)
 				{
 					CurF.RemoveAt(i);
 					if(count > 0)
