@@ -66,11 +66,7 @@ public class ShopBoxUIPage : BasePanel
     // 加载特效
     private GameObject LoadFxPrefabs(string name)
     {
-        GameObject fxObj = null;
-
-        fxObj = ResManager.GetGameObj(name);
-
-        return fxObj;
+        return ResManager.GetGameObj(name);
     }
 
     public override void Open()
@@ -130,7 +126,7 @@ public class ShopBoxUIPage : BasePanel
         {
             if (Box1Count > 0)
             {
-                NetworkUpdater.instance.RetOpenBox(OnOk, (int)8001);
+                NetworkUpdater.instance.RetOpenBox(OnOk, 8001);
                 isOk = false;
 
                 // 关箱子上的特效也跟着关掉
@@ -152,7 +148,7 @@ public class ShopBoxUIPage : BasePanel
         {
             if (Box2Count > 0)
             {
-                NetworkUpdater.instance.RetOpenBox(OnOk, (int)8002);
+                NetworkUpdater.instance.RetOpenBox(OnOk, 8002);
                 isOk = false;
 
                 // 关箱子上的特效也跟着关掉
