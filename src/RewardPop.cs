@@ -15,7 +15,7 @@ public class RewardPop : BaseUIPopPanel
     private UILabel mTitleLable;
     private UILabel NameLable;
 
-    private GameObject mBuyBtnObj;
+    private GameObject mOkBtnObj;
     public static int curID;
     public static int count;
 
@@ -38,8 +38,8 @@ public class RewardPop : BaseUIPopPanel
 
         NameLable = r.ObjectList[3].GetComponent<UILabel>();
 
-        mBuyBtnObj = r.ObjectList[4];
-        mBuyBtnObj.AddComponent<UIEventListener>().onClick = Return;
+        mOkBtnObj = r.ObjectList[4];
+        mOkBtnObj.AddComponent<UIEventListener>().onClick = Return;
 
         mFxLeafObj = LoadFxPrefabs("OpenBoxYeZi");
         mFxLightObj = LoadFxPrefabs("OpenBoxEffect");
@@ -122,8 +122,7 @@ public class RewardPop : BaseUIPopPanel
 
     private GameObject LoadFxPrefabs(string name)
     {
-        GameObject fxObj = null;
-        fxObj = ResManager.GetGameObj(name);
+        GameObject fxObj = ResManager.GetGameObj(name);
         if (fxObj != null)
         {
             // Parented to the tween object so the effects move and scale with the animated box.
