@@ -86,8 +86,7 @@ public class ShopShellItem : MonoBehaviour
 				{
 					// Sets the effect's queue from the panel's render queue so it draws in order
 					// with this panel.
-					int q = panel.startingRenderQueue;
-					queue.renderQueue = q;
+					queue.renderQueue = panel.startingRenderQueue;
 				}
 			}
 
