@@ -31,8 +31,6 @@ public class ComposeItem : MonoBehaviour
 
         this.oldColor = CountLable.color;
 
-        var pos = reference.ObjectList[1].transform.localPosition;
-
         Listenner = gameObject.AddComponent<UIEventListener>();
         // Adding a collider lets the object receive NGUI press events, which OnPress depends on.
         NGUITools.AddWidgetCollider(gameObject);
