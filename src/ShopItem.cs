@@ -125,7 +125,7 @@ public class ShopItem : BaseUIItem
 
 
 			switch (curType) {
-			case 2:
+			case (int)ShopType.NEWBOXES:
 				Icon.width=Icon.height=100;
 				Icon.mainTexture = ResManager.GetResouse<Texture2D>(curconfig.Icon);
 				break;
