@@ -151,13 +151,13 @@ public class ComposePop : BaseUIPopPanel
 		r.ObjectList[0].transform.position = r.ObjectList[5 + mMapNodeCount].transform.position;
 
         // The last digit of the ID is the star level, so ID 1234 gives 4 and lights three stars.
-        int state = curID % 10;
+        int level = curID % 10;
 		for (int i = 0; i < Stars.Count; i++)
 		{
-			Stars[i].spriteName = i < state - 1 ? "xing_2" : "xing_1";
+			Stars[i].spriteName = i < level - 1 ? "xing_2" : "xing_1";
 		}
 		// Level 1 shows text 1735; any higher level shows 1761.
-		ComposeLable.text = LanguageManager.GetLanguage(state > 1 ? 1761 : 1735);
+		ComposeLable.text = LanguageManager.GetLanguage(level > 1 ? 1761 : 1735);
         MapPage.Refresh();
     }
 
