@@ -45,16 +45,16 @@ public class ShellPopItem : BasePanel
 		ShellItem.transform.localScale = new Vector3(1000, 1000, 20);
 		ShellItem.SetActive(true);
 		
-		int state = ID % 10;
+		int level = ID % 10;
 		for (int i = 0; i < 5; i++)
 		{
-			Stars[i].spriteName = i < state - 1 ? "xing_2" : "xing_1";
+			Stars[i].spriteName = i < level - 1 ? "xing_2" : "xing_1";
 		}
 		// Below the max, text 1757 is shown with the level; at the max, text 1758.
-		NameLable.text = state < maxlevel ? LanguageManager.GetLanguage("1757", state) : LanguageManager.GetLanguage(1758);
+		NameLable.text = level < maxlevel ? LanguageManager.GetLanguage("1757", level) : LanguageManager.GetLanguage(1758);
 		// Indexed by level, not level - 1, so there must be an entry for each level this card can
 		// show.
-		int count = Config.ConfigObj.ShopConfig.EquipLevelDic[ID / 10][state].UseTimesByDay;
+		int count = Config.ConfigObj.ShopConfig.EquipLevelDic[ID / 10][level].UseTimesByDay;
 		// Zero or less shows text 1808 in place of a number.
 		if(count > 0)
 		{
