@@ -6,10 +6,6 @@ using Config.ConfigObj;
 
 public class QQMath
 {
-    public QQMath()
-    {
-    }
-
     /// <summary>
     /// Shows data to the sixth power over 100000, divided by a larger factor in each higher band.
     /// For example, data 10 gives "10" plus the text of key "136".
@@ -17,38 +13,38 @@ public class QQMath
     public static string GetWight(float data)
     {
         string text = string.Empty;
-        double num = data * data * data;
+        double cube = data * data * data;
         if (data >= 14677f)
         {
-            text = (num / 100000.0 / 1E+18 * num).ToString("#0") + LanguageManager.GetLanguage("141");
+            text = (cube / 100000.0 / 1E+18 * cube).ToString("#0") + LanguageManager.GetLanguage("141");
         }
         else
         {
             if (data >= 2154f)
             {
-                text = (num / 100000.0 / 1E+13 * num).ToString("#0") + LanguageManager.GetLanguage("140");
+                text = (cube / 100000.0 / 1E+13 * cube).ToString("#0") + LanguageManager.GetLanguage("140");
             }
             else
             {
                 if (data >= 464f)
                 {
-                    text = (num / 100000.0 / 1000000000.0 * num).ToString("#0") + LanguageManager.GetLanguage("139");
+                    text = (cube / 100000.0 / 1000000000.0 * cube).ToString("#0") + LanguageManager.GetLanguage("139");
                 }
                 else
                 {
                     if (data >= 100f)
                     {
-                        text = (num / 100000.0 / 1000000.0 * num).ToString("#0") + LanguageManager.GetLanguage("138");
+                        text = (cube / 100000.0 / 1000000.0 * cube).ToString("#0") + LanguageManager.GetLanguage("138");
                     }
                     else
                     {
                         if (data >= 31f)
                         {
-                            text = (num / 100000.0 / 1000.0 * num).ToString("#0") + LanguageManager.GetLanguage("137");
+                            text = (cube / 100000.0 / 1000.0 * cube).ToString("#0") + LanguageManager.GetLanguage("137");
                         }
                         else
                         {
-                            text = (num / 100000.0 * num).ToString("#0") + LanguageManager.GetLanguage("136");
+                            text = (cube / 100000.0 * cube).ToString("#0") + LanguageManager.GetLanguage("136");
                         }
                     }
                 }
@@ -63,30 +59,23 @@ public class QQMath
     /// </summary>
     public static string GetTime(uint time)
     {
-        uint num = 0u;
-        uint num2 = 0u;
+        uint minutes = 0u;
+        uint seconds = 0u;
         if (time >= 60u)
         {
-            num = time / 60u;
+            minutes = time / 60u;
         }
         time %= 60u;
-        num2 = time;
-        if (num > 0u && num2 == 0u)
+        seconds = time;
+        if (minutes > 0u && seconds == 0u)
         {
-            return LanguageManager.GetLanguage("146", new object[] { 
-			num
-		});
+            return LanguageManager.GetLanguage("146", minutes);
         }
-        if (num == 0u && num2 > 0u)
+        if (minutes == 0u && seconds > 0u)
         {
-            return LanguageManager.GetLanguage("147", new object[] { 
-			num2
-		});
+            return LanguageManager.GetLanguage("147", seconds);
         }
-        return LanguageManager.GetLanguage("187", new object[] { 
-		num, 
-		num2
-	});
+        return LanguageManager.GetLanguage("187", minutes, seconds);
     }
 
     /// <summary>
@@ -95,30 +84,21 @@ public class QQMath
     /// </summary>
     public static string GetChinaTime(int times)
     {
-        int num = 0;
-        int num2 = 0;
-        int num3 = 0;
-        num = times / 3600;
-        num2 = (times - num * 3600) / 60;
-        num3 = times - num * 3600 - num2 * 60;
-        if (num > 0)
+        int hours = 0;
+        int minutes = 0;
+        int seconds = 0;
+        hours = times / 3600;
+        minutes = (times - hours * 3600) / 60;
+        seconds = times - hours * 3600 - minutes * 60;
+        if (hours > 0)
         {
-            return LanguageManager.GetLanguage("1755", new object[] { 
-			num, 
-			num2, 
-			num3
-		});
+            return LanguageManager.GetLanguage("1755", hours, minutes, seconds);
         }
-        if (num2 > 0)
+        if (minutes > 0)
         {
-            return LanguageManager.GetLanguage("187", new object[] { 
-			num2, 
-			num3
-		});
+            return LanguageManager.GetLanguage("187", minutes, seconds);
         }
-        return LanguageManager.GetLanguage("147", new object[] { 
-		num3
-	});
+        return LanguageManager.GetLanguage("147", seconds);
     }
 
     /// <summary>
@@ -155,31 +135,21 @@ public class QQMath
     {
         if (time >= 2592000u)
         {
-            return LanguageManager.GetLanguage("900", new object[] { 
-			(time / 2592000u).ToString()
-		});
+            return LanguageManager.GetLanguage("900", (time / 2592000u).ToString());
         }
         if (time >= 86400u)
         {
-            return LanguageManager.GetLanguage("899", new object[] { 
-			(time / 86400u).ToString()
-		});
+            return LanguageManager.GetLanguage("899", (time / 86400u).ToString());
         }
         if (time >= 3600u)
         {
-            return LanguageManager.GetLanguage("898", new object[] { 
-			(time / 3600u).ToString()
-		});
+            return LanguageManager.GetLanguage("898", (time / 3600u).ToString());
         }
         if (time >= 60u)
         {
-            return LanguageManager.GetLanguage("897", new object[] { 
-			(time / 60u).ToString()
-		});
+            return LanguageManager.GetLanguage("897", (time / 60u).ToString());
         }
-        return LanguageManager.GetLanguage("897", new object[] { 
-		"1"
-	});
+        return LanguageManager.GetLanguage("897", "1");
     }
 
     /// <summary>
@@ -190,8 +160,8 @@ public class QQMath
     {
         // The epoch is shifted to local time, so results show in the device's zone.
         DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long num = long.Parse(timeStamp + "0000000");
-        TimeSpan value = new TimeSpan(num);
+        long ticks = long.Parse(timeStamp + "0000000");
+        TimeSpan value = new TimeSpan(ticks);
         dateTime = dateTime.Add(value);
         // Under 30 days gives relative text. Older times show month-day hour:minute, with the year
         // added only outside the current year.
@@ -240,17 +210,17 @@ public class QQMath
     public static string FormatUnixTime(string timeStamp)
     {
         DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long num = long.Parse(timeStamp + "0000000");
-        TimeSpan value = new TimeSpan(num);
-        DateTime dateTime2 = dateTime.Add(value);
-        return dateTime2.Year + "/" + dateTime2.Month + "/" + dateTime2.Day;
+        long ticks = long.Parse(timeStamp + "0000000");
+        TimeSpan value = new TimeSpan(ticks);
+        DateTime date = dateTime.Add(value);
+        return date.Year + "/" + date.Month + "/" + date.Day;
     }
 
     public static string FormatUnix(string timeStamp)
     {
         DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long num = long.Parse(timeStamp + "0000000");
-        TimeSpan value = new TimeSpan(num);
+        long ticks = long.Parse(timeStamp + "0000000");
+        TimeSpan value = new TimeSpan(ticks);
         dateTime = dateTime.Add(value);
         if (DateTime.Now.Year == dateTime.Year)
         {
@@ -272,8 +242,8 @@ public class QQMath
     public static string FormatUnixTimeHourAndMin(string timeStamp)
     {
         DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        long num = long.Parse(timeStamp + "0000000");
-        TimeSpan value = new TimeSpan(num);
+        long ticks = long.Parse(timeStamp + "0000000");
+        TimeSpan value = new TimeSpan(ticks);
         dateTime = dateTime.Add(value);
         return dateTime.Hour.ToString("#00") + ":" + dateTime.Minute.ToString("#00");
     }
@@ -315,26 +285,24 @@ public class QQMath
     /// </summary>
     public static Vector3 String2Vector3(string str)
     {
-        Vector3 zero = Vector3.zero;
+        Vector3 vec3 = Vector3.zero;
         if (string.IsNullOrEmpty(str))
         {
-            return zero;
+            return vec3;
         }
-        string[] array = str.Split(new char[] {
-		','
-	});
-        if (array.Length > 0)
+        string[] parts = str.Split(',');
+        if (parts.Length > 0)
         {
-            zero.x = float.Parse(array[0]);
+            vec3.x = float.Parse(parts[0]);
         }
-        if (array.Length > 1)
+        if (parts.Length > 1)
         {
-            zero.y = float.Parse(array[1]);
+            vec3.y = float.Parse(parts[1]);
         }
-        if (array.Length > 2)
+        if (parts.Length > 2)
         {
-            zero.z = float.Parse(array[2]);
+            vec3.z = float.Parse(parts[2]);
         }
-        return zero;
+        return vec3;
     }
 }
