@@ -38,28 +38,28 @@ public class SettingPopPanel : BaseUIPopPanel
 		base.Add<SettingButton>(base.Get("MusicToggle")).Button = SettingButton.ButtonType.MusicToggle;
 		base.Add<SettingButton>(base.Get("CloseBtn")).Button = SettingButton.ButtonType.Close;
 		base.Add<SettingButton>(base.Get("Collider")).Button = SettingButton.ButtonType.Close;
-		Transform transform = base.Get("BallQuality");
-		base.Add<SettingButton>(base.Get(transform, "High")).Button = SettingButton.ButtonType.High;
-		base.Add<SettingButton>(base.Get(transform, "Middle")).Button = SettingButton.ButtonType.Middle;
-		base.Add<SettingButton>(base.Get(transform, "Low")).Button = SettingButton.ButtonType.Low;
+		Transform ballQuality = base.Get("BallQuality");
+		base.Add<SettingButton>(base.Get(ballQuality, "High")).Button = SettingButton.ButtonType.High;
+		base.Add<SettingButton>(base.Get(ballQuality, "Middle")).Button = SettingButton.ButtonType.Middle;
+		base.Add<SettingButton>(base.Get(ballQuality, "Low")).Button = SettingButton.ButtonType.Low;
 		this.SoundTog = base.Get<UIToggle>(base.Get("SoundToggle"));
 		this.MusicTog = base.Get<UIToggle>(base.Get("MusicToggle"));
-		this.HighTog = base.Get<UIToggle>(base.Get(transform, "High"));
-		this.MiddleTog = base.Get<UIToggle>(base.Get(transform, "Middle"));
-		this.LowTog = base.Get<UIToggle>(base.Get(transform, "Low"));
+		this.HighTog = base.Get<UIToggle>(base.Get(ballQuality, "High"));
+		this.MiddleTog = base.Get<UIToggle>(base.Get(ballQuality, "Middle"));
+		this.LowTog = base.Get<UIToggle>(base.Get(ballQuality, "Low"));
 		this.MicPopup = base.Get<UIPopupList>(base.Get("Mic"));
 		// Clear first so the list holds exactly three entries whose data values 0, 1 and 2 match
 		// the indices used on the next line.
 		this.MicPopup.Clear();
-		this.MicPopup.AddItem(LanguageManager.GetLanguage("728", new object[0]), 0);
-		this.MicPopup.AddItem(LanguageManager.GetLanguage("729", new object[0]), 1);
-		this.MicPopup.AddItem(LanguageManager.GetLanguage("730", new object[0]), 2);
+		this.MicPopup.AddItem(LanguageManager.GetLanguage("728"), 0);
+		this.MicPopup.AddItem(LanguageManager.GetLanguage("729"), 1);
+		this.MicPopup.AddItem(LanguageManager.GetLanguage("730"), 2);
 		// The stored "TalkON" value indexes items directly, defaulting to 2; anything outside 0..2
 		// throws here.
 		this.MicPopup.value = this.MicPopup.items[PlayerPrefs.GetInt("TalkON", 2)];
 		// The handler is attached after the initial value is set so that showing the saved choice
 		// does not call SetTalk.
-		this.MicPopup.onChange.Add(new EventDelegate(new EventDelegate.Callback(this.OnMicSet)));
+		this.MicPopup.onChange.Add(new EventDelegate(this.OnMicSet));
 	}
 
 	public override void Start()
@@ -88,16 +88,16 @@ public class SettingPopPanel : BaseUIPopPanel
 	/// </summary>
 	public void MusicToggle()
 	{
-		bool flag = !LocalDataManager.IsMusicON;
-		LocalDataManager.IsMusicON = flag;
-		this.MusicTog.value = flag;
+		bool musicOn = !LocalDataManager.IsMusicON;
+		LocalDataManager.IsMusicON = musicOn;
+		this.MusicTog.value = musicOn;
 	}
 
 	public void SoundToggle()
 	{
-		bool flag = !LocalDataManager.IsSoundON;
-		LocalDataManager.IsSoundON = flag;
-		this.SoundTog.value = flag;
+		bool soundOn = !LocalDataManager.IsSoundON;
+		LocalDataManager.IsSoundON = soundOn;
+		this.SoundTog.value = soundOn;
 	}
 
 	public void High()
