@@ -56,30 +56,30 @@ public class SettingPopPanel817 : BaseUIPopPanel
 		// SettingButton.SelfPanel.
 		base.Add<SettingButton>(base.Get("CloseBtn")).Button = SettingButton.ButtonType.Close;
 		base.Add<SettingButton817>(base.Get("Collider")).Button = SettingButton817.ButtonType.Close;
-		Transform transform = base.Get("Ordinary/BallQuality");
-		base.Add<SettingButton817>(base.Get(transform, "High")).Button = SettingButton817.ButtonType.High;
-		base.Add<SettingButton817>(base.Get(transform, "Middle")).Button = SettingButton817.ButtonType.Middle;
-		base.Add<SettingButton817>(base.Get(transform, "Low")).Button = SettingButton817.ButtonType.Low;
+		Transform ballQuality = base.Get("Ordinary/BallQuality");
+		base.Add<SettingButton817>(base.Get(ballQuality, "High")).Button = SettingButton817.ButtonType.High;
+		base.Add<SettingButton817>(base.Get(ballQuality, "Middle")).Button = SettingButton817.ButtonType.Middle;
+		base.Add<SettingButton817>(base.Get(ballQuality, "Low")).Button = SettingButton817.ButtonType.Low;
 		this.SoundTog = base.Get<UIToggle>(base.Get("Ordinary/SoundToggle"));
 		this.MusicTog = base.Get<UIToggle>(base.Get("Ordinary/MusicToggle"));
-		this.HighTog = base.Get<UIToggle>(base.Get(transform, "High"));
-		this.MiddleTog = base.Get<UIToggle>(base.Get(transform, "Middle"));
-		this.LowTog = base.Get<UIToggle>(base.Get(transform, "Low"));
+		this.HighTog = base.Get<UIToggle>(base.Get(ballQuality, "High"));
+		this.MiddleTog = base.Get<UIToggle>(base.Get(ballQuality, "Middle"));
+		this.LowTog = base.Get<UIToggle>(base.Get(ballQuality, "Low"));
 		this.MicPopup = base.Get<UIPopupList>(base.Get("Ordinary/Mic"));
 		this.MicPopup.Clear();
-		this.MicPopup.AddItem(LanguageManager.GetLanguage("728", new object[0]), 0);
-		this.MicPopup.AddItem(LanguageManager.GetLanguage("729", new object[0]), 1);
-		this.MicPopup.AddItem(LanguageManager.GetLanguage("730", new object[0]), 2);
+		this.MicPopup.AddItem(LanguageManager.GetLanguage("728"), 0);
+		this.MicPopup.AddItem(LanguageManager.GetLanguage("729"), 1);
+		this.MicPopup.AddItem(LanguageManager.GetLanguage("730"), 2);
 		// Same rule as the simpler panel: "TalkON" must be 0..2, default 2, and the handler is
 		// added after the initial value.
 		this.MicPopup.value = this.MicPopup.items[PlayerPrefs.GetInt("TalkON", 2)];
-		this.MicPopup.onChange.Add(new EventDelegate(new EventDelegate.Callback(this.OnMicSet)));
+		this.MicPopup.onChange.Add(new EventDelegate(this.OnMicSet));
 		this.btnLeftTog = base.Get<UIToggle>(base.Get("Operation/LeftOrRight/Left"));
 		this.btnRightTog = base.Get<UIToggle>(base.Get("Operation/LeftOrRight/Right"));
 		base.Add<SettingButton817>(base.Get("Operation/LeftOrRight/Left")).Button = SettingButton817.ButtonType.BtnLeft;
 		base.Add<SettingButton817>(base.Get("Operation/LeftOrRight/Right")).Button = SettingButton817.ButtonType.BtnRight;
 		this.sliderBtnSize = base.Get<UISlider>(base.Get("Operation/BtnSize/Slider"));
-		this.sliderBtnSize.onChange.Add(new EventDelegate(new EventDelegate.Callback(this.OnSliderChange)));
+		this.sliderBtnSize.onChange.Add(new EventDelegate(this.OnSliderChange));
 		base.Add<SettingButton817>(base.Get("BtnOrdinary")).Button = SettingButton817.ButtonType.OrdinarySetting;
 		base.Add<SettingButton817>(base.Get("BtnOperation")).Button = SettingButton817.ButtonType.OperationSetting;
 	}
@@ -105,16 +105,16 @@ public class SettingPopPanel817 : BaseUIPopPanel
 
 	public void MusicToggle()
 	{
-		bool flag = !LocalDataManager.IsMusicON;
-		LocalDataManager.IsMusicON = flag;
-		this.MusicTog.value = flag;
+		bool musicOn = !LocalDataManager.IsMusicON;
+		LocalDataManager.IsMusicON = musicOn;
+		this.MusicTog.value = musicOn;
 	}
 
 	public void SoundToggle()
 	{
-		bool flag = !LocalDataManager.IsSoundON;
-		LocalDataManager.IsSoundON = flag;
-		this.SoundTog.value = flag;
+		bool soundOn = !LocalDataManager.IsSoundON;
+		LocalDataManager.IsSoundON = soundOn;
+		this.SoundTog.value = soundOn;
 	}
 
 	public void High()
@@ -147,27 +147,27 @@ public class SettingPopPanel817 : BaseUIPopPanel
 	public void TranslateOrdinary()
 	{
 		// Without a UIReference every method using it does nothing.
-		UIReference component = base.transform.GetComponent<UIReference>();
-		if (null != component)
+		UIReference reference = base.transform.GetComponent<UIReference>();
+		if (null != reference)
 		{
-			GameObject[] array = component.ObjectList.ToArray();
-			array[0].GetComponent<UILabel>().text = "[u]" + LanguageManager.GetLanguage("788", new object[0]) + "[/u]";
-			array[1].GetComponent<UILabel>().text = LanguageManager.GetLanguage("789", new object[0]);
-			array[2].SetActive(true);
-			array[3].SetActive(false);
+			GameObject[] slots = reference.ObjectList.ToArray();
+			slots[0].GetComponent<UILabel>().text = "[u]" + LanguageManager.GetLanguage("788") + "[/u]";
+			slots[1].GetComponent<UILabel>().text = LanguageManager.GetLanguage("789");
+			slots[2].SetActive(true);
+			slots[3].SetActive(false);
 		}
 	}
 
 	public void TranslateOperation()
 	{
-		UIReference component = base.transform.GetComponent<UIReference>();
-		if (null != component)
+		UIReference reference = base.transform.GetComponent<UIReference>();
+		if (null != reference)
 		{
-			GameObject[] array = component.ObjectList.ToArray();
-			array[0].GetComponent<UILabel>().text = LanguageManager.GetLanguage("788", new object[0]);
-			array[1].GetComponent<UILabel>().text = "[u]" + LanguageManager.GetLanguage("789", new object[0]) + "[/u]";
-			array[2].SetActive(false);
-			array[3].SetActive(true);
+			GameObject[] slots = reference.ObjectList.ToArray();
+			slots[0].GetComponent<UILabel>().text = LanguageManager.GetLanguage("788");
+			slots[1].GetComponent<UILabel>().text = "[u]" + LanguageManager.GetLanguage("789") + "[/u]";
+			slots[2].SetActive(false);
+			slots[3].SetActive(true);
 		}
 	}
 
@@ -181,12 +181,12 @@ public class SettingPopPanel817 : BaseUIPopPanel
 		{
 			this.BtnToOpposite();
 		}
-		UIReference component = base.transform.GetComponent<UIReference>();
-		if (null != component)
+		UIReference reference = base.transform.GetComponent<UIReference>();
+		if (null != reference)
 		{
-			GameObject[] array = component.ObjectList.ToArray();
+			GameObject[] slots = reference.ObjectList.ToArray();
 			// Index 6 is the left toggle and 7 the right one.
-			array[(!LocalDataManager.BtnIsRight) ? 6 : 7].GetComponent<UIToggle>().value = true;
+			slots[(!LocalDataManager.BtnIsRight) ? 6 : 7].GetComponent<UIToggle>().value = true;
 		}
 		// The slider runs 0..1 and the scale is slider + 1, so scale 1.5 shows as 0.5. Setting the
 		// value may fire OnSliderChange, which stores the same scale.
@@ -220,45 +220,44 @@ public class SettingPopPanel817 : BaseUIPopPanel
 	/// </summary>
 	private void OnSliderChange()
 	{
-		float num = this.sliderBtnSize.value;
-		float num2 = num + 1f;
-		this.SetBtnScale(num2);
-		LocalDataManager.BtnScale = num2;
+		float scale = this.sliderBtnSize.value + 1f;
+		this.SetBtnScale(scale);
+		LocalDataManager.BtnScale = scale;
 	}
 
 	private void SetBtnScale(float scale)
 	{
-		UIReference component = base.transform.GetComponent<UIReference>();
-		if (null != component)
+		UIReference reference = base.transform.GetComponent<UIReference>();
+		if (null != reference)
 		{
-			GameObject[] array = component.ObjectList.ToArray();
-			UISprite component2 = array[4].GetComponent<UISprite>();
-			UISprite component3 = array[5].GetComponent<UISprite>();
+			GameObject[] slots = reference.ObjectList.ToArray();
+			UISprite skillSprite = slots[4].GetComponent<UISprite>();
+			UISprite splitSprite = slots[5].GetComponent<UISprite>();
 			// Sizes are reset to the base 80x80 and 116x117 before scaling, so scales do not
 			// compound over repeated changes.
-			component2.width = (component2.height = 80);
-			component3.width = 116;
-			component3.height = 117;
-			Vector2 localSize = component2.localSize;
+			skillSprite.width = (skillSprite.height = 80);
+			splitSprite.width = 116;
+			splitSprite.height = 117;
+			Vector2 localSize = skillSprite.localSize;
 			// Example: at scale 1.5 sprite 4 becomes 120x120 and sprite 5 becomes 174x175,
 			// truncated to int.
 			localSize.x *= scale;
 			localSize.y *= scale;
-			component2.width = (int)localSize.x;
-			component2.height = (int)localSize.y;
-			localSize = component3.localSize;
+			skillSprite.width = (int)localSize.x;
+			skillSprite.height = (int)localSize.y;
+			localSize = splitSprite.localSize;
 			localSize.x *= scale;
 			localSize.y *= scale;
-			component3.width = (int)localSize.x;
-			component3.height = (int)localSize.y;
+			splitSprite.width = (int)localSize.x;
+			splitSprite.height = (int)localSize.y;
 			// Sprite 4 sits beside sprite 5, toward the screen centre: on the right layout it goes
 			// to the left (-1), on the left layout to the right (+1), 12 units beyond sprite 5's
 			// width.
-			int num = (!LocalDataManager.BtnIsRight) ? 1 : -1;
-			float x = component3.transform.localPosition.x + (float)num * (component3.localSize.x + 12f);
-			Vector3 localPosition = array[4].transform.localPosition;
+			int side = (!LocalDataManager.BtnIsRight) ? 1 : -1;
+			float x = splitSprite.transform.localPosition.x + side * (splitSprite.localSize.x + 12f);
+			Vector3 localPosition = slots[4].transform.localPosition;
 			localPosition.x = x;
-			array[4].transform.localPosition = localPosition;
+			slots[4].transform.localPosition = localPosition;
 		}
 	}
 
@@ -270,26 +269,26 @@ public class SettingPopPanel817 : BaseUIPopPanel
 	public void BtnToOpposite()
 	{
 		bool btnIsRight = LocalDataManager.BtnIsRight;
-		UIReference component = base.transform.GetComponent<UIReference>();
-		if (null != component)
+		UIReference reference = base.transform.GetComponent<UIReference>();
+		if (null != reference)
 		{
-			GameObject[] array = component.ObjectList.ToArray();
-			UISprite component2 = array[4].GetComponent<UISprite>();
-			UISprite component3 = array[5].GetComponent<UISprite>();
-			Transform transform = array[4].transform;
-			Transform transform2 = array[5].transform;
-			component2.pivot = UIWidget.Pivot.Center;
-			component3.pivot = UIWidget.Pivot.Center;
-			Vector3 localPosition = transform.localPosition;
+			GameObject[] slots = reference.ObjectList.ToArray();
+			UISprite skillSprite = slots[4].GetComponent<UISprite>();
+			UISprite splitSprite = slots[5].GetComponent<UISprite>();
+			Transform skillTrans = slots[4].transform;
+			Transform splitTrans = slots[5].transform;
+			skillSprite.pivot = UIWidget.Pivot.Center;
+			splitSprite.pivot = UIWidget.Pivot.Center;
+			Vector3 localPosition = skillTrans.localPosition;
 			localPosition.x *= -1f;
-			transform.localPosition = localPosition;
-			localPosition = transform2.localPosition;
+			skillTrans.localPosition = localPosition;
+			localPosition = splitTrans.localPosition;
 			localPosition.x *= -1f;
-			transform2.localPosition = localPosition;
+			splitTrans.localPosition = localPosition;
 			// Reads the side stored before the call, so callers must update BtnIsRight first.
 			UIWidget.Pivot pivot = (!btnIsRight) ? UIWidget.Pivot.BottomLeft : UIWidget.Pivot.BottomRight;
-			component2.pivot = pivot;
-			component3.pivot = pivot;
+			skillSprite.pivot = pivot;
+			splitSprite.pivot = pivot;
 		}
 	}
 }
