@@ -25,17 +25,17 @@ public class UIPopMenuNotice : BaseUIPopPanel
 	public override void Awake()
 	{
 		base.Awake();
-		UIReference component = base.GetComponent<UIReference>();
-		if (null != component)
+		UIReference reference = base.GetComponent<UIReference>();
+		if (null != reference)
 		{
-			this.Text = component.ObjectList[2].GetComponent<UILabel>();
-			this.View = component.ObjectList[1].GetComponent<UIScrollView>();
-			component.ObjectList[0].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OverButton);
-			component.ObjectList[2].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.TextClick);
+			this.Text = reference.ObjectList[2].GetComponent<UILabel>();
+			this.View = reference.ObjectList[1].GetComponent<UIScrollView>();
+			reference.ObjectList[0].AddComponent<UIEventListener>().onClick = this.OverButton;
+			reference.ObjectList[2].AddComponent<UIEventListener>().onClick = this.TextClick;
 			// The title label is optional; prefabs with only three references have none.
-			if (component.ObjectList.Count > 3)
+			if (reference.ObjectList.Count > 3)
 			{
-				this.Title = component.ObjectList[3].GetComponent<UILabel>();
+				this.Title = reference.ObjectList[3].GetComponent<UILabel>();
 			}
 		}
 	}
@@ -46,20 +46,20 @@ public class UIPopMenuNotice : BaseUIPopPanel
 		// With any step other than 1 or 2 the labels keep their previous text.
 		switch (UIPopMenuNotice.curStep)
 		{
-		case 1:
+		case EnumNoticType.NoticType_Always:
 			if (null != this.Title)
 			{
-				this.Title.text = LanguageManager.GetLanguage("1679", new object[0]);
+				this.Title.text = LanguageManager.GetLanguage("1679");
 			}
 			if (null != this.Text)
 			{
 				this.Text.text = UICenter.instance.FirstNoticText;
 			}
 			break;
-		case 2:
+		case EnumNoticType.NoticeType_Update:
 			if (null != this.Title)
 			{
-				this.Title.text = LanguageManager.GetLanguage("786", new object[0]);
+				this.Title.text = LanguageManager.GetLanguage("786");
 			}
 			if (null != this.Text)
 			{
@@ -78,7 +78,7 @@ public class UIPopMenuNotice : BaseUIPopPanel
 	{
 		UICenter.instance.OpenPopPanel(UIPopPanelType.None);
 		// After the first notice, the main notice is shown only if it is non-empty.
-		if (UIPopMenuNotice.curStep == 1 && UICenter.instance.NoticText.Length > 0)
+		if (UIPopMenuNotice.curStep == EnumNoticType.NoticType_Always && UICenter.instance.NoticText.Length > 0)
 		{
 			UIPopMenuNotice.curStep++;
 			// Reopening is queued to a later main-thread pass so it does not run inside the close
