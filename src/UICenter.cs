@@ -613,22 +613,22 @@ public class UICenter : MonoBehaviour
                 if (ch == '[')
                 {
                     int sub = 0;
-                    bool b = false;
-                    bool i2 = false;
-                    bool j2 = false;
-                    bool n2 = false;
-                    bool o2 = false;
+                    bool bold = false;
+                    bool italic = false;
+                    bool underline = false;
+                    bool strike = false;
+                    bool ignoreColor = false;
 
                     int indexTemp = i;
-                    BetterList<Color> cs = new BetterList<Color>();
-                    cs.Add(Color.white);
+                    BetterList<Color> colors = new BetterList<Color>();
+                    colors.Add(Color.white);
                     
-                    if (NGUIText.ParseSymbol(text, ref indexTemp, cs, false, ref sub, ref b, ref i2, ref j2, ref n2, ref o2))
+                    if (NGUIText.ParseSymbol(text, ref indexTemp, colors, false, ref sub, ref bold, ref italic, ref underline, ref strike, ref ignoreColor))
                     {
                         // Only colour tags that parse and have no colour, or a fully transparent
                         // colour, are removed. Other bracketed text is kept, and the loop checks
                         // the same index again after each removal.
-                        if (cs.size<2||cs[1].a==0)
+                        if (colors.size<2||colors[1].a==0)
                         {
                             text = text.Remove(i,indexTemp-i);
                             imax = text.Length;
@@ -693,14 +693,14 @@ public class UICenter : MonoBehaviour
     /// <returns></returns>
     public static bool CheckAccount(string acc)
     {
-        int s = 0;
+        int code = 0;
         foreach (var c in acc)
         {
-            s = (int)c;
+            code = c;
 
             // This accepts digits, ASCII letters, underscore, and any code of 255 or higher. An
             // empty account passes.
-            if (!(s > 47 && s < 58 || s > 64 && s < 91 || s > 96 && s < 123 || s == 95 || s >= 255))
+            if (!(code > 47 && code < 58 || code > 64 && code < 91 || code > 96 && code < 123 || code == 95 || code >= 255))
             {
 
                 return false;
@@ -717,14 +717,14 @@ public class UICenter : MonoBehaviour
     /// <returns></returns>
     public static bool CheckPassword(string pass)
     {
-        int s = 0;
+        int code = 0;
         foreach (var c in pass)
         {
-            s = (int)c;
+            code = c;
 
             // Passwords may contain only ASCII letters and digits. An empty password passes, so
             // length has to be checked elsewhere.
-            if (!(s > 47 && s < 58 || s > 64 && s < 91 || s > 96 && s < 123))
+            if (!(code > 47 && code < 58 || code > 64 && code < 91 || code > 96 && code < 123))
             {
 
                 return false;
@@ -1018,7 +1018,7 @@ public class UINetData
     private usercmd.RetBlackList _blackList = null;
 
     //其他玩家详情
-    private usercmd.RetDetailInfo _playerDetailInfo = null;
+    private usercmd.RetDetailInfo _otherPlayerDetailInfo = null;
 
     //世界关注列表
     private usercmd.RetFollowList _worldFollowList = null;
@@ -1047,7 +1047,7 @@ public class UINetData
 
     public usercmd.RetFollowList WorldFollowList { get { return _worldFollowList; } set { _worldFollowList = value; } }
 
-    public usercmd.RetDetailInfo OtherPlayerDetailInfo { get { return _playerDetailInfo; } set { _playerDetailInfo = value; } }
+    public usercmd.RetDetailInfo OtherPlayerDetailInfo { get { return _otherPlayerDetailInfo; } set { _otherPlayerDetailInfo = value; } }
 
     private usercmd.RetDetailInfo mSelfPlayerDetailInfo;
     public usercmd.RetDetailInfo SelfPlayerDetailInfo
@@ -1209,13 +1209,13 @@ public class UIPageIndicator : MonoBehaviour
         for (int i = 0; i < page_count; i++)
         {
             GameObject go = Instantiate(m_transPrototype.gameObject) as GameObject;
-            Transform transform = go.transform;
-            transform.parent = m_transRoot;
-            transform.localPosition = pos + Vector3.right * i * 30f;
-            transform.localRotation = Quaternion.identity;
-            transform.localScale = Vector3.one;
-            transform.gameObject.SetActive(true);
-            transform.FindChild("fg").GetComponent<UISprite>().enabled = false;
+            Transform dot = go.transform;
+            dot.parent = m_transRoot;
+            dot.localPosition = pos + Vector3.right * i * 30f;
+            dot.localRotation = Quaternion.identity;
+            dot.localScale = Vector3.one;
+            dot.gameObject.SetActive(true);
+            dot.FindChild("fg").GetComponent<UISprite>().enabled = false;
         }
         Set(page_index);
     }
