@@ -36,12 +36,12 @@ public class GameNameUIPanel : BaseGameNameUIPanel
 		public int delay;
 		public int Best;
 
-		public NetSever(string key,int id, int time,int b)
+		public NetSever(string key,int id, int time,int best)
 		{
 			Key = key;
 			ID = id;
 			delay = time;
-			Best = b;
+			Best = best;
 		}
 	}
 	#endregion
@@ -111,8 +111,8 @@ public class GameNameUIPanel : BaseGameNameUIPanel
 
             // Every 2 seconds each eye animation flips between playing and stopped. A stopped one
             // is reset to its first frame so it rests on the same sprite.
-            Timer t=(Get("Box/Widgets").gameObject.AddComponent<Timer>());
-            t.Initialize(2, delegate()
+            Timer blinkTimer=(Get("Box/Widgets").gameObject.AddComponent<Timer>());
+            blinkTimer.Initialize(2, delegate()
             {
                 animRed.enabled = !animRed.enabled;
                 if (!animRed.enabled)
@@ -144,7 +144,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
                     animYellow.ResetToBeginning();
                 }
             });
-            t.Go();
+            blinkTimer.Go();
             PlayerIcon = ref_obj.ObjectList[19].GetComponent<UITexture>();
             PlayerName = ref_obj.ObjectList[18].GetComponent<UILabel>();
             ref_obj.ObjectList[18].transform.parent.gameObject.AddComponent<UIEventListener>().onClick+=PlayerInfoClick;
@@ -196,8 +196,8 @@ public class GameNameUIPanel : BaseGameNameUIPanel
         config = ConfigObj.ServerConfig.Get();
         if (config == null || config.Count == 0) return;
         popList.Clear();
-        Dictionary<string, ConfigObj.ServerConfig>.KeyCollection keyTd = config.Keys;
-        foreach (var item in keyTd)
+        Dictionary<string, ConfigObj.ServerConfig>.KeyCollection keys = config.Keys;
+        foreach (var item in keys)
         {
             popList.AddItem(LanguageManager.GetLanguage(item), item);
         }
@@ -207,7 +207,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
         }
         else
         {
-            List<string> keyList = new List<string>(keyTd);
+            List<string> keyList = new List<string>(keys);
             popList.value = LanguageManager.GetLanguage(keyList[0]);
         }
         // The handler is added after the initial value is set. A second call to this method would
@@ -248,7 +248,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
         // The selection from before the check. Retitling an item changes popup values, so this
         // lets the previous choice be restored.
         string old = (string)popList.data;
-        Action<NetSever> ac = (ns) =>
+        Action<NetSever> showPing = (ns) =>
         {
             string title = LanguageManager.GetLanguage(ns.Key);
             int WellIndex = 0;
@@ -295,7 +295,7 @@ public class GameNameUIPanel : BaseGameNameUIPanel
         int i = 0;
         foreach (string key in popList.itemData)
         {
-            StartCoroutine(PingToSever(i,key,ac));
+            StartCoroutine(PingToSever(i,key,showPing));
             i++;
         }       
     }
@@ -304,19 +304,19 @@ public class GameNameUIPanel : BaseGameNameUIPanel
     /// <summary>
     /// Pings one server. Requests start id frames apart, after the end of the current frame.
     /// </summary>
-    IEnumerator PingToSever(int id, string key, Action<NetSever> ac)
+    IEnumerator PingToSever(int id, string key, Action<NetSever> showPing)
     {
         
         yield return new WaitForEndOfFrame();
         yield return new WaitForSeconds(id*Time.deltaTime);
         // The measured time includes waiting for the WWW to complete, so it is a rough delay.
-        DateTime curtime = DateTime.Now;
-        int b = 0;
+        DateTime startTime = DateTime.Now;
+        int best = 0;
         WWW wsever = new WWW(NetworkUpdater.GetCheckDelayURL(config[key].login));
         yield return wsever;
         if (wsever.error == null && wsever.text!=null && wsever.text.Equals("1"))
         {
-            b = 1;
+            best = 1;
             // With no saved server yet, the first server to answer "1" becomes the saved server
             // and triggers a login.
             if (LocalDataManager.Server.Length == 0)
@@ -327,11 +327,11 @@ public class GameNameUIPanel : BaseGameNameUIPanel
             }
 
         }
-        if (ac != null)
+        if (showPing != null)
         {
             // The reported delay is the elapsed milliseconds divided by 7. For example, 350 ms is
             // shown as 50MS.
-            ac(new NetSever(key,id, (int)((DateTime.Now - curtime).TotalMilliseconds / 7), b));
+            showPing(new NetSever(key,id, (int)((DateTime.Now - startTime).TotalMilliseconds / 7), best));
         }
     }
     #endregion
@@ -375,12 +375,12 @@ public class GameNameUIPanel : BaseGameNameUIPanel
     /// </summary>
     public void CheckRedNum()
     {
-        int num = LocalDataManager.AttentionNum + LocalDataManager.FansNum + LocalDataManager.EnemyNum + LocalDataManager.PraiseNum;
+        int count = LocalDataManager.AttentionNum + LocalDataManager.FansNum + LocalDataManager.EnemyNum + LocalDataManager.PraiseNum;
         
-        if (num > 0)
+        if (count > 0)
         {
             redObj.SetActive(true);
-            redNum.text = num.ToString();
+            redNum.text = count.ToString();
         }
         else
         {
