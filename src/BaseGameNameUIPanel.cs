@@ -28,7 +28,7 @@ public class BaseGameNameUIPanel : BaseUIPanel
         r = base.GetComponent<UIReference>();
         if (r != null)
         {
-			string verTmp=string.Empty;
+			string verLabel=string.Empty;
 			Dictionary<string,string> verDic=new Dictionary<string, string>();
 			// Only these versions get the mapped "3.0.0(res*digits)" label; for example 2.8.0
 			// shows "3.0.0(res*280)".
@@ -40,20 +40,20 @@ public class BaseGameNameUIPanel : BaseUIPanel
 				&& Driver.VERSION != string.Empty
 				&& verDic.ContainsKey(Driver.VERSION))
 			{
-				string []verTmpA=Driver.VERSION.Split('.');
-				string verTmp_2=string.Empty;
-				foreach(string t_1 in verTmpA)
+				string []verParts=Driver.VERSION.Split('.');
+				string verDigits=string.Empty;
+				foreach(string part in verParts)
 				{
-					verTmp_2=verTmp_2+t_1;
+					verDigits=verDigits+part;
 				}
-				verTmp=verDic[Driver.VERSION]+string.Format("({0})",ResmgrNative.Instance.verLocal.ver.ToString()+"*"+verTmp_2);
+				verLabel=verDic[Driver.VERSION]+string.Format("({0})",ResmgrNative.Instance.verLocal.ver.ToString()+"*"+verDigits);
 			}
 			// Versions not in the map show "VERSION(res*)".
-			if(verTmp == string.Empty)
+			if(verLabel == string.Empty)
 			{
-				verTmp=(Driver.VERSION + string.Format("({0}*)",ResmgrNative.Instance.verLocal.ver));
+				verLabel=(Driver.VERSION + string.Format("({0}*)",ResmgrNative.Instance.verLocal.ver));
             }
-			r.ObjectList[0].GetComponent<UILabel>().text = verTmp;
+			r.ObjectList[0].GetComponent<UILabel>().text = verLabel;
         }
         // 得到 字符输入框、输入长度错误提示栏
 
