@@ -191,16 +191,16 @@ public class MainGamePage//对个人主页中对局面板的封装
         var info=m_info;
         // Avatar fallback order: NewIcon, then PassIcon, then the numeric Icon as text. Null and
         // empty both count as missing.
-        var end = info.NewIcon;
-        if (string.IsNullOrEmpty(end))
+        var icon = info.NewIcon;
+        if (string.IsNullOrEmpty(icon))
         {
-            end = info.PassIcon;
+            icon = info.PassIcon;
         }
-        if (string.IsNullOrEmpty(end))
+        if (string.IsNullOrEmpty(icon))
         {
-            end = info.Icon.ToString();
+            icon = info.Icon.ToString();
         }
-        _OPLogicBase.OnChangeUITexture(end, m_icon);
+        _OPLogicBase.OnChangeUITexture(icon, m_icon);
 
         // The frame texture is taken from the honor config using the IconBox id.
         m_IconBox.mainTexture = ResManager.GetResouse<Texture2D>(Config.ConfigObj.HonorConfig.GetCircleIconByID((int)m_info.IconBox));
@@ -214,11 +214,11 @@ public class MainGamePage//对个人主页中对局面板的封装
     public void OnShow()
     {
         PersonalHomePage.Instance.OnCloseAll(PersonalHomePage.HomePageType.GameDataMain);
-        bool showFirst = m_gameObj.activeSelf;
+        bool wasShown = m_gameObj.activeSelf;
         m_gameObj.SetActive(true);
         // The open tween plays only when the panel was hidden, so reopening an open panel does not
         // play it again.
-        if (!showFirst)
+        if (!wasShown)
             m_startTween.Play(true);
         DoRefresh();
         PersonalHomePage.Instance.m_HomePageType = PersonalHomePage.HomePageType.GameDataMain;
@@ -236,7 +236,7 @@ public class MainGamePage//对个人主页中对局面板的封装
     {
         if (err != null && msg == null)
         {
-            return; ;
+            return;
         }
         // The detail is stored in shared data before being shown, so other views can read the same
         // object.
