@@ -15,17 +15,13 @@ public class BaseItemUI
     public virtual T Add<T>(GameObject obj) where T : Component
     {
         if (obj == null) return null;
-        T t = obj.AddComponent<T>();
-
-        return t;
+        return obj.AddComponent<T>();
     }
 
     public virtual T Add<T>(Transform trans) where T : Component
     {
         if (trans == null) return null;
-        T t = trans.gameObject.AddComponent<T>();
-
-        return t;
+        return trans.gameObject.AddComponent<T>();
     }
 
     /// <summary>
@@ -35,16 +31,13 @@ public class BaseItemUI
     public virtual T Get<T>(GameObject obj) where T : Component
     {
         if (obj == null) return null;
-        T t = obj.GetComponent<T>();
-        return t;
+        return obj.GetComponent<T>();
     }
 
     public virtual T Get<T>(Transform trans) where T : Component
     {
         if (trans == null) return null;
-        T t = trans.GetComponent<T>();
-
-        return t;
+        return trans.GetComponent<T>();
     }
 
     /// <summary>
@@ -56,8 +49,7 @@ public class BaseItemUI
     {
         if (trans == null) return null;
 
-        Transform temp = trans.Find(name);
-        return temp;
+        return trans.Find(name);
     }
     #endregion
 }
