@@ -107,9 +107,7 @@ public class OPLogicBase
 
         if (UIRoot != null)
         {
-            GameObject panelRoot = GetGameObject(UIRoot, name); //获得"UI Root"的子物体，（名字为第二参数）
-
-            return panelRoot;
+            return GetGameObject(UIRoot, name); //获得"UI Root"的子物体，（名字为第二参数）
         }
 
         return null; //没找到就返回null
@@ -188,8 +186,6 @@ public class OPLogicBase
         string country = QQMath.GetCountryName((int)countryid);
         string city = QQMath.GetCityStr((int)cityid);
 
-        string AddrStr = LanguageManager.GetLanguage(country) + LanguageManager.GetLanguage(city);
-
-        return AddrStr;
+        return LanguageManager.GetLanguage(country) + LanguageManager.GetLanguage(city);
     }
 }
