@@ -30,10 +30,6 @@ public class GameLogTool : MonoBehaviour
 
     private bool inited;
 
-    public GameLogTool()
-    {
-    }
-
     private void Awake()
     {
         // Logging is turned on even when the tool itself is off.
@@ -49,8 +45,8 @@ public class GameLogTool : MonoBehaviour
             Application.RegisterLogCallback(HandleLog);
             inited = true;
             // Seeds the list with the last line saved by the previous session, prefixed "Last".
-            string @string = PlayerPrefs.GetString("LastDebug", string.Empty);
-            LogDic.Add(@string, new LogInfo(@string, LogType.Warning));
+            string lastLine = PlayerPrefs.GetString("LastDebug", string.Empty);
+            LogDic.Add(lastLine, new LogInfo(lastLine, LogType.Warning));
         }
     }
 
