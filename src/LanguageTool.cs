@@ -4,13 +4,4 @@ using UnityEngine;
 /// </summary>
 public class LanguageTool
 {
-    /// <summary>
-    /// Has no fields or behaviour; this constructor does nothing.
-    /// </summary>
-    public LanguageTool()
-    {
-
-
-    }
-
 }

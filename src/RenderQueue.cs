@@ -1,15 +1,11 @@
 using UnityEngine;
-using global::System.Collections;
+using System.Collections;
 
 [ExecuteInEditMode]
 public class RenderQueue : MonoBehaviour
 {
     public bool runOnlyOnce;
     public int renderQueue = 4000;
-
-    public RenderQueue()
-    {
-    }
 
     private void Start()
     {
