@@ -168,8 +168,8 @@ public class GameData : MonoBehaviour
     {
         Vector3 vec3 = Vector3.zero;
         // Network coordinates are scaled by 100. Example: (250, -50) gives (2.5, -0.5).
-        vec3.x = x /(float) SizeAcc;
-        vec3.y = y /(float) SizeAcc;
+        vec3.x = x / SizeAcc;
+        vec3.y = y / SizeAcc;
         return vec3;
     }
 
