@@ -8,14 +8,14 @@ public class Timer : MonoBehaviour
     //时间 是int类型的
     private int m_time;
     //开关 启动定时器的开关
-    private bool m_flag;
+    private bool m_running;
     //统计delaTime
     private float m_deltaTime;
     //被启动的执行代码块
     private System.Action m_action;
     void Update()
     {
-        if (m_flag == true)
+        if (m_running == true)
         {
             m_deltaTime += Time.deltaTime;
 
@@ -49,11 +49,11 @@ public class Timer : MonoBehaviour
     /// </summary>
     public void Go()//开启定时器
     {
-        m_flag = true;
+        m_running = true;
         m_deltaTime = 0;
     }
     public void Stop()//停止定时器
     {
-        m_flag = false;
+        m_running = false;
     }
 }
