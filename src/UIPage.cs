@@ -25,16 +25,16 @@ public class UIPage : MonoBehaviour
 	/// </summary>
 	int CheckPage(int count,int per)
 	{
-		int n = count/per+(count%per>0?1:0);
-		if (n < 2)
+		int pages = count/per+(count%per>0?1:0);
+		if (pages < 2)
 			return 1;
-		foreach (UISprite u in PageList)
+		foreach (UISprite dot in PageList)
 		{
-			u.enabled = true;
+			dot.enabled = true;
 		}
-		if (PageList.Count < n)
+		if (PageList.Count < pages)
 		{
-			for (int i = PageList.Count; i < n; i++)
+			for (int i = PageList.Count; i < pages; i++)
 			{
 				// New dots are cloned from the first one, so the first dot is the template and
 				// must always exist.
@@ -43,21 +43,21 @@ public class UIPage : MonoBehaviour
                 PageList[i].transform.localScale = Vector3.one;
 			}
 		}
-		else if(n<PageList.Count)
+		else if(pages<PageList.Count)
 		{
 			// Extra dots are hidden rather than destroyed so later calls can enable them again.
-			for (int i = n; i < PageList.Count; i++)
+			for (int i = pages; i < PageList.Count; i++)
 			{
 				PageList [i].enabled = false;
 			}
 		}
 		// Dots sit 30 apart, centred on x = 0. For 3 pages they land at -30, 0 and 30.
-		int start = -(n-1)*15;
-		for (int i = 0; i < n; i++)
+		int start = -(pages-1)*15;
+		for (int i = 0; i < pages; i++)
 		{
 			PageList [i].transform.localPosition = Vector3.right * (start +i * 30);
 		}
-		return n;
+		return pages;
 	}
 	Transform curScrollView = null;
 	float Width = 1100;
