@@ -7,7 +7,7 @@ public class SeverNoticeMessage : MonoBehaviour {
     public UILabel TimeLable;
     public UILabel Text;
     public Transform TextTF;
-    private float rend;
+    private float resetX;
     float width = 1000;//文字宽度
     float start = 1085;
     float end = 84;
@@ -49,7 +49,7 @@ public class SeverNoticeMessage : MonoBehaviour {
             {
                 Text.text = Config.ConfigObj.NoticeConfig.GetText(2);
                 TextTF.localPosition = Vector3.right * start;
-                rend = end - Text.width;
+                resetX = end - Text.width;
             }));
         }
     }
@@ -57,7 +57,7 @@ public class SeverNoticeMessage : MonoBehaviour {
     public void Update() {
         if (Text.text.Length>0) {
             TextTF.localPosition -= Vector3.right * 50 * Time.deltaTime;
-            if (TextTF.localPosition.x < rend) {
+            if (TextTF.localPosition.x < resetX) {
                 TextTF.localPosition = Vector3.right * start;
             }
         }
