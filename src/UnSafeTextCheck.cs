@@ -45,7 +45,7 @@ public class UnSafeTextCheck
         // Words are separated by '|'. Empty pieces, such as those from "a||b" or a trailing bar,
         // are skipped.
         string[] texts = text.Split('|');
-        int a = 0;
+        int repeatNum = 0;
         foreach (string word in texts)
         {
             if (!string.IsNullOrEmpty(word))
@@ -58,7 +58,7 @@ public class UnSafeTextCheck
                 }
                 else
                 {
-                    a++;
+                    repeatNum++;
                 }
             }
         }
