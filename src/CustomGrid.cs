@@ -57,9 +57,9 @@ public class CustomGrid : UIWidgetContainer {
         tempCenter.y = transform.localPosition.y - count * m_cellHeight;
         tempCenter.z = transform.localPosition.z;
 
-        Bounds b = new Bounds(tempCenter, Vector3.one);
-        b.Encapsulate(transform.localPosition);
-        mDrag.bounds = b;
+        Bounds bounds = new Bounds(tempCenter, Vector3.one);
+        bounds.Encapsulate(transform.localPosition);
+        mDrag.bounds = bounds;
         mDrag.UpdateScrollbars(true);
         mDrag.TotalItemHeight = count * m_cellHeight;
         mDrag.RestrictWithinBounds(true);
@@ -77,9 +77,9 @@ public class CustomGrid : UIWidgetContainer {
         Validate();
         UpdateBounds(m_listData.Count);
     }
-    public void AddItem(BaseItemData name)
+    public void AddItem(BaseItemData itemData)
     {
-        m_listData.Add(name);
+        m_listData.Add(itemData);
         // Once the data fills the cells, adding a row only grows the bounds. The row is bound when
         // scrolling reaches it.
         if (m_listData.Count <= m_maxLine)
@@ -88,9 +88,9 @@ public class CustomGrid : UIWidgetContainer {
         }
         UpdateBounds(m_listData.Count);
     }
-    public void RemoveItem(BaseItemData name)
+    public void RemoveItem(BaseItemData itemData)
     {
-        m_listData.Remove(name);
+        m_listData.Remove(itemData);
         Validate();
         UpdateBounds(m_listData.Count);
     }
@@ -103,12 +103,12 @@ public class CustomGrid : UIWidgetContainer {
         int start = Mathf.FloorToInt(offset / m_cellHeight);
         int end = Mathf.Min(m_listData.Count, start + m_maxLine);
         BaseItem item;
-        int loop = 0;
+        int cellIndex = 0;
         // Needs the cells made in Start, since m_cellList is null before it. Unused cells are
         // hidden one cell above the top.
         for (int i = start; i < start + m_maxLine; i++)
         {
-            item = m_cellList[loop];
+            item = m_cellList[cellIndex];
             if (i < end)
             {
                 item.Data = m_listData[i];
@@ -120,7 +120,7 @@ public class CustomGrid : UIWidgetContainer {
                 item.transform.localPosition = defaultVec;
                 item.gameObject.SetActive(false);
             }
-            loop++;
+            cellIndex++;
         }
     }
 
