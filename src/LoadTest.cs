@@ -35,7 +35,7 @@ public class LoadTest : MonoBehaviour
 
         if (GUI.Button(new Rect(0, Screen.height * 0.2f, Screen.width * 0.12f, Screen.height * 0.1f), "上传"))
         {
-            DXLoad.instance.DownLoadAudio(string.Empty, (string tex, byte[] byts) => {
+            DXLoad.instance.DownLoadAudio(string.Empty, (string audioUrl, byte[] byts) => {
                DXUpload.Upload(byts, 10, (string str) => {  });
             });
         }
