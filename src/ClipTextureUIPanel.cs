@@ -104,17 +104,17 @@ public class ClipTextureUIPanel : BasePanel
         {
             // This converts the screen-pixel drag into NGUI virtual units, using the height of the
             // first UIRoot.
-            Vector3 movepos = Input.GetTouch(0).deltaPosition * UIRoot.list[0].activeHeight * 1f / (float)Screen.height;
+            Vector3 movepos = Input.GetTouch(0).deltaPosition * UIRoot.list[0].activeHeight * 1f / Screen.height;
             ShowTF.localPosition += movepos * 1.1f;
         }
         else if (Input.touchCount == 2)
         {
-            Vector2 oldpos = Input.GetTouch(0).position - Input.GetTouch(1).position;
+            Vector2 fingerGap = Input.GetTouch(0).position - Input.GetTouch(1).position;
             // This reconstructs the distance between the two fingers on the previous frame. Their
             // ratio to the current distance scales the image.
-            Vector2 newpos = oldpos - Input.GetTouch(0).deltaPosition + Input.GetTouch(1).deltaPosition;
+            Vector2 lastFingerGap = fingerGap - Input.GetTouch(0).deltaPosition + Input.GetTouch(1).deltaPosition;
 
-            ShowTF.localScale = Vector3.Lerp(ShowTF.localScale, ShowTF.localScale * (oldpos.magnitude / newpos.magnitude), Time.deltaTime * 50);
+            ShowTF.localScale = Vector3.Lerp(ShowTF.localScale, ShowTF.localScale * (fingerGap.magnitude / lastFingerGap.magnitude), Time.deltaTime * 50);
         }
     }
     void Clamp(float lerp = 1)
@@ -151,30 +151,30 @@ public class ClipTextureUIPanel : BasePanel
         // coordinates are worked out.
         Clamp(1);
         //截取区域的宽度
-        int so = (int)(MinSize / ShowTF.localScale.x);
+        int cropSize = (int)(MinSize / ShowTF.localScale.x);
         //计算截取区域相对图片中心的位移
         int posx = (int)(ShowTF.localPosition.x / ShowTF.localScale.x);
         int posy = (int)(ShowTF.localPosition.y / ShowTF.localScale.x);
         // The image moves opposite to the window, so a positive offset pushes the crop start back
         // toward 0.
-        int startx = (int)((SWidth - so) * 0.5f - posx);
-        int starty = (int)((SHeight - so) * 0.5f - posy);
+        int startx = (int)((SWidth - cropSize) * 0.5f - posx);
+        int starty = (int)((SHeight - cropSize) * 0.5f - posy);
 
         // The clamp keeps a request from exceeding the image. Start values are only floored at 0,
-        // so GetPixels needs startx+so and starty+so to stay within the texture.
-        so = Mathf.Clamp(so, 1, Mathf.Min(SWidth, SHeight));
+        // so GetPixels needs startx+cropSize and starty+cropSize to stay within the texture.
+        cropSize = Mathf.Clamp(cropSize, 1, Mathf.Min(SWidth, SHeight));
         if (startx < 0)
             startx = 0;
         if (starty < 0)
             starty = 0;
 
-        Color[] cors = SourceTex.GetPixels(startx, starty, so, so, 0);
-        TargetTex = new Texture2D(so, so, TextureFormat.RGB24, false, true);
+        Color[] cors = SourceTex.GetPixels(startx, starty, cropSize, cropSize, 0);
+        TargetTex = new Texture2D(cropSize, cropSize, TextureFormat.RGB24, false, true);
         TargetTex.SetPixels(cors);
         TargetTex.Apply(false);
         // Crops larger than CutSize are downsampled to CutSize x CutSize before they are handed
         // on.
-        if (so > CutSize)
+        if (cropSize > CutSize)
         {
             Texture2D full = TargetTex;
             TargetTex = ResizeTex(CutSize, CutSize, TargetTex);
