@@ -9,7 +9,7 @@ public class GiftRecordPage : BaseUIPanel {
     private Transform m_transRoot;
     private Transform m_transPrototype;
     private UIScrollView uiScrollView;
-    private bool m_flag;
+    private bool m_isScrolling;
     //----------------------------
     private UILabel m_lbPage;
     private UILabel m_lbEmpty;
@@ -34,14 +34,14 @@ public class GiftRecordPage : BaseUIPanel {
     }
     //-------------------------------------
     void Update() {
-        if (m_flag) IndicatePage();
+        if (m_isScrolling) IndicatePage();
     }
     //-------------------------------------
     void onDragStarted() {
-        m_flag = true;
+        m_isScrolling = true;
     }
     void onStoppedMoving() {
-        m_flag = false;
+        m_isScrolling = false;
     }
     //---------------------------
     public void Initialize() {
@@ -79,11 +79,11 @@ public class GiftRecordPage : BaseUIPanel {
     //------------------------------------
     void IndicatePage() {
         float offset = uiScrollView.GetComponent<UIPanel>().clipOffset.x;
-        float pagesize = offset / 960;
-        if (pagesize < 0) {
+        float page = offset / 960;
+        if (page < 0) {
             m_lbPage.text = "1" + "/" + this.PageCount;
         } else {
-            m_lbPage.text = ((int)pagesize + 1) + "/" + this.PageCount;
+            m_lbPage.text = ((int)page + 1) + "/" + this.PageCount;
         }
     }
     //------------------------------------

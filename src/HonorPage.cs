@@ -65,7 +65,7 @@ public class HonorPage : BaseUIPanel
     /// True from drag start until the scroll view stops, so the page indicator is recomputed every
     /// frame only while moving.
     /// </summary>
-    private bool m_flag = false;
+    private bool m_isScrolling = false;
 
     public static HonorPage instance = null;
 
@@ -102,7 +102,7 @@ public class HonorPage : BaseUIPanel
     /// </summary>
     void onDragStarted()
     {
-        m_flag = true;
+        m_isScrolling = true;
     }
 
     /// <summary>
@@ -110,12 +110,12 @@ public class HonorPage : BaseUIPanel
     /// </summary>
     void onStoppedMoving()
     {
-        m_flag = false;
+        m_isScrolling = false;
     }
 
     void Update()
     {
-        if (m_flag)
+        if (m_isScrolling)
         {
             IndicatePage();
         }
@@ -134,13 +134,13 @@ public class HonorPage : BaseUIPanel
     public void Initialize()
     {
         // IsSelf picks which cached server list is shown, so it must be set before Open.
-        List<usercmd.RetHonorList.HonorUser> dUI = m_isSelf ? UINetData.Instance.Honor.Honors.ToList() : UINetData.Instance.OtherHonor.Honors.ToList();
+        List<usercmd.RetHonorList.HonorUser> honors = m_isSelf ? UINetData.Instance.Honor.Honors.ToList() : UINetData.Instance.OtherHonor.Honors.ToList();
 
-        HonorItemInfo[] honorItems = new HonorItemInfo[dUI.Count];
+        HonorItemInfo[] honorItems = new HonorItemInfo[honors.Count];
 
-        for (int i = 0; i < dUI.Count; i++)
+        for (int i = 0; i < honors.Count; i++)
         {
-            usercmd.RetHonorList.HonorUser info = dUI[i];
+            usercmd.RetHonorList.HonorUser info = honors[i];
             HonorItemInfo item = new HonorItemInfo();
             item.Season = info.Season;
             item.Medal = info.Medal;
