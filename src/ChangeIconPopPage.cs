@@ -85,7 +85,7 @@ public class ChangeIconPopPage : BasePanel
 
     private void OnChangeIcon(RetErrorMsg msg)
     {
-        ResultCode code = (ResultCode)(int)msg.RetCode;
+        ResultCode code = (ResultCode)msg.RetCode;
         switch (code)
         {
             case ResultCode.ErrorCodeOkay:

@@ -227,7 +227,7 @@ public class WatchPersonInfoPage : BaseUIPanel
     private void OnSetSign(RetErrorMsg msg)
     {
         Debug.Log("OnSetSign"+msg.RetCode);
-        ResultCode code = (ResultCode)(int)msg.RetCode;
+        ResultCode code = (ResultCode)msg.RetCode;
         switch (code)
         {
             case ResultCode.ErrorCodeOkay:
