@@ -37,10 +37,10 @@ public class ChangeIconPopPage : BasePanel
         {
             changeIcons[i] = new ChangeIconUIItem(tempRef.ObjectList[0].transform, i);
         }
-        BoxCollider[] BCA = tempRef.ObjectList[0].GetComponentsInChildren<BoxCollider>();
-        foreach (BoxCollider C in BCA)
+        BoxCollider[] colliders = tempRef.ObjectList[0].GetComponentsInChildren<BoxCollider>();
+        foreach (BoxCollider box in colliders)
         {
-            C.gameObject.AddComponent<UIDragScrollView>().scrollView = ScrollView;
+            box.gameObject.AddComponent<UIDragScrollView>().scrollView = ScrollView;
         }
 
         PhotoItem = tempRef.ObjectList[1];

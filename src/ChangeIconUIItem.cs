@@ -15,9 +15,9 @@ public class ChangeIconUIItem
         // Expects a child named "Group_" plus index under the parent, e.g. "Group_3".
         self = parentTrans.Find("Group_" + index);
         collider = self.gameObject.AddComponent<BoxCollider>();
-        ChangeIconButton b = self.gameObject.AddComponent<ChangeIconButton>();
-        b.Button = ChangeIconButton.ButtonType.Doom;
-        b.SetIndex(index);
+        ChangeIconButton button = self.gameObject.AddComponent<ChangeIconButton>();
+        button.Button = ChangeIconButton.ButtonType.Doom;
+        button.SetIndex(index);
 
         DoomBK = self.gameObject.GetComponent<UISprite>();
         // The unselected sprite is whatever the background showed at construction, so it can be
