@@ -144,13 +144,13 @@ public class RankPanel : BaseUIPanel {
 
     public void DoomDataText(RankPanel.DataType datatype)
     {
-		// The last argument picks which tab group is visible. Values below 3 show Day/Week/Month,
-		// and 3 or above shows Current/History.
-		SetDoom(DaySprite, DayLab, DayStr, datatype == DataType.Day,(int)datatype<3);
-		SetDoom(WeekSprite, WeekLab, WeekStr, datatype == DataType.Week,(int)datatype<3);
-		SetDoom(MonthSprite, MonthLab, MonthStr, datatype == DataType.Month,(int)datatype<3);
-		SetDoom(CurrentSprite, CurrentLab, CurrentStr, datatype == DataType.Current,(int)datatype>=3);
-		SetDoom(HistorySprite, HistoryLab, HistoryStr, datatype == DataType.History,(int)datatype>=3);
+		// The last argument picks which tab group is visible. Values below Current show
+		// Day/Week/Month, and Current or above shows Current/History.
+		SetDoom(DaySprite, DayLab, DayStr, datatype == DataType.Day,datatype<DataType.Current);
+		SetDoom(WeekSprite, WeekLab, WeekStr, datatype == DataType.Week,datatype<DataType.Current);
+		SetDoom(MonthSprite, MonthLab, MonthStr, datatype == DataType.Month,datatype<DataType.Current);
+		SetDoom(CurrentSprite, CurrentLab, CurrentStr, datatype == DataType.Current,datatype>=DataType.Current);
+		SetDoom(HistorySprite, HistoryLab, HistoryStr, datatype == DataType.History,datatype>=DataType.Current);
 
         // This block and the next both set RankPeopleAddLab. The second wins for Current and
         // History, so the order matters.
@@ -257,7 +257,7 @@ public class RankPanel : BaseUIPanel {
 
     public void Day()
     {
-        if ((int)dataIndex != 0)
+        if (dataIndex != DataType.Day)
         {
             dataIndex = DataType.Day;
             HttpRankList();
@@ -308,7 +308,7 @@ public class RankPanel : BaseUIPanel {
     {
         // Only sends the request. The list is redrawn elsewhere through UpdatePage once the
         // response data is in UINetData.
-        if ((int)menuIndex == 0)
+        if (menuIndex == RankPanel.MenuType.Eat)
         {
             NetworkUpdater.instance.HttpEatNumRankList(PlayerHandle.Instance.RequestEatNumRankList, (int)dataIndex + 1);
         }
