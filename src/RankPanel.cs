@@ -388,27 +388,27 @@ public class RankPanel : BaseUIPanel {
         {
             rankTool.gameObject.SetActive(true);
             noRank.SetActive(false);
-            usercmd.RetEatNumRankList.EatUser a = null;
+            usercmd.RetEatNumRankList.EatUser user = null;
             for (int i = 0; i < UINetData.Instance.EatNumList.Players.Count; i++) {
-                a = UINetData.Instance.EatNumList.Players[i];
+                user = UINetData.Instance.EatNumList.Players[i];
                 // The player's own weekly rank is saved only when the Eat list is on Week. Rank is
                 // the 1-based list position, so the third entry gives 3. If the player is not
                 // listed, the old value is kept.
-                if (dataIndex == DataType.Week && a.Id == LocalDataManager.ID)
+                if (dataIndex == DataType.Week && user.Id == LocalDataManager.ID)
                 {
                     LocalDataManager.MyWeekRank = i + 1;
                 }
                 rankTool.AddItem(new RankUserInfo()
                 {
-                    ID = a.Id,
-                    isSelf = a.Id==LocalDataManager.ID,
-                    Sex=a.Sex,
-                    Icon = a.Icon,
-					PassIcon = a.PassIcon,
-                    UserName = a.Account,
+                    ID = user.Id,
+                    isSelf = user.Id==LocalDataManager.ID,
+                    Sex=user.Sex,
+                    Icon = user.Icon,
+					PassIcon = user.PassIcon,
+                    UserName = user.Account,
                     Rank = (uint)(i + 1),
-                    Add = a.IncEatNum,
-                    EatNum = a.AllEatNum,
+                    Add = user.IncEatNum,
+                    EatNum = user.AllEatNum,
 
 
                 });
@@ -430,21 +430,21 @@ public class RankPanel : BaseUIPanel {
         {
             rankTool.gameObject.SetActive(true);
             noRank.SetActive(false);
-            usercmd.RetFansNumRankList.FansUser a = null;
+            usercmd.RetFansNumRankList.FansUser user = null;
             for (int i = 0; i < UINetData.Instance.FanNumList.Players.Count; i++)
             {
-                a = UINetData.Instance.FanNumList.Players[i];
+                user = UINetData.Instance.FanNumList.Players[i];
                 rankTool.AddItem(new RankUserInfo()
                 {
-                    ID = a.Id,
-                    isSelf = a.Id == LocalDataManager.ID,
-                    Sex = a.Sex,
-                    Icon = a.Icon,
-					PassIcon = a.PassIcon,
-                    UserName = a.Account,
+                    ID = user.Id,
+                    isSelf = user.Id == LocalDataManager.ID,
+                    Sex = user.Sex,
+                    Icon = user.Icon,
+					PassIcon = user.PassIcon,
+                    UserName = user.Account,
                     Rank = (uint)(i + 1),
-                    Add = a.IncFanNum,
-                    EatNum = a.AllFanNum,
+                    Add = user.IncFanNum,
+                    EatNum = user.AllFanNum,
 
 
                 });
@@ -466,21 +466,21 @@ public class RankPanel : BaseUIPanel {
         {
             rankTool.gameObject.SetActive(true);
             noRank.SetActive(false);
-            usercmd.RetStarsNumRankList.StarsUser a = null;
+            usercmd.RetStarsNumRankList.StarsUser user = null;
             for (int i = 0; i < UINetData.Instance.StarNumList.Players.Count; i++)
             {
-                a = UINetData.Instance.StarNumList.Players[i];
+                user = UINetData.Instance.StarNumList.Players[i];
                 rankTool.AddItem(new RankUserInfo()
                 {
-                    ID = a.Id,
-                    isSelf = a.Id == LocalDataManager.ID,
-                    Sex = a.Sex,
-                    Icon = a.Icon,
-					PassIcon = a.PassIcon,
-                    UserName = a.Account,
+                    ID = user.Id,
+                    isSelf = user.Id == LocalDataManager.ID,
+                    Sex = user.Sex,
+                    Icon = user.Icon,
+					PassIcon = user.PassIcon,
+                    UserName = user.Account,
                     Rank = (uint)(i + 1),
-                    Add = a.IncStarNum,
-                    EatNum = a.AllStarNum,
+                    Add = user.IncStarNum,
+                    EatNum = user.AllStarNum,
 
 
                 });
@@ -503,21 +503,21 @@ public class RankPanel : BaseUIPanel {
         {
             rankTool.gameObject.SetActive(true);
             noRank.SetActive(false);
-            usercmd.RetGLevelRankList.LevelUser a = null;
+            usercmd.RetGLevelRankList.LevelUser user = null;
             for (int i = 0; i < UINetData.Instance.LevelRankList.Players.Count; i++)
             {
-                a = UINetData.Instance.LevelRankList.Players[i];
+                user = UINetData.Instance.LevelRankList.Players[i];
                 rankTool.AddItem(new RankUserInfo()
                 {
-                    ID = a.Id,
-                    isSelf = a.Id == LocalDataManager.ID,
-                    Sex = a.Sex,
-                    Icon = a.Icon,
-					PassIcon = a.PassIcon,
-                    UserName = a.Account,
+                    ID = user.Id,
+                    isSelf = user.Id == LocalDataManager.ID,
+                    Sex = user.Sex,
+                    Icon = user.Icon,
+					PassIcon = user.PassIcon,
+                    UserName = user.Account,
                     Rank = (uint)(i + 1),
-                    Level = a.Level,
-                    Scores = a.Stars,
+                    Level = user.Level,
+                    Scores = user.Stars,
 
 
                 });
