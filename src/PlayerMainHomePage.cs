@@ -348,20 +348,20 @@ public class PlayerMainHomePage
         m_totallovenum.text = info.LoveNum.ToString();
         string signStr;
 
-        GameObject obj1 = _hostsex.transform.FindChild("hostmale").gameObject;
-        GameObject obj2 = _hostsex.transform.FindChild("hostfemale").gameObject;
+        GameObject male = _hostsex.transform.FindChild("hostmale").gameObject;
+        GameObject female = _hostsex.transform.FindChild("hostfemale").gameObject;
 
-        obj1.SetActive(false);
-        obj2.SetActive(false);
+        male.SetActive(false);
+        female.SetActive(false);
 
         // Sex 0 shows the male mark and any other value shows the female mark.
         if (info.Sex == 0)
         {
-            obj1.SetActive(true);
+            male.SetActive(true);
         }
         else
         {
-            obj2.SetActive(true);
+            female.SetActive(true);
         }
 
         if (info.Sign == string.Empty || info.Sign == null)
@@ -399,22 +399,22 @@ public class PlayerMainHomePage
         }
         // The list is copied before reversing so the shared UINetData list keeps its order. After
         // the reverse the last entries fill the first slots.
-        List<RetLoveList.LoveUser> temp = new List<RetLoveList.LoveUser>();
+        List<RetLoveList.LoveUser> lovers = new List<RetLoveList.LoveUser>();
 
         for (int i = 0; i < UINetData.Instance.LoveList.Data.Count; i++)
         {
             RetLoveList.LoveUser user = UINetData.Instance.LoveList.Data[i];
 
-            temp.Add(user);
+            lovers.Add(user);
         }
 
-        temp.Reverse();
+        lovers.Reverse();
 
         // There are max_headNum slots, so more entries than that would run past the slot list. The
         // love list request asks for 6 per page to match.
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < lovers.Count; i++)
         {
-            RetLoveList.LoveUser user = temp[i];
+            RetLoveList.LoveUser user = lovers[i];
             FansHeadItem item = m_lstFansHeadItem[i];
             item.m_obj.SetActive(true);
 
@@ -653,20 +653,20 @@ public class PlayerMainHomePage
 
     public void OnLine()
     {
-        GameObject ogn1 = m_objOnline.transform.FindChild("UISprite_14").gameObject;
-        GameObject ogn2 = m_objOnline.transform.FindChild("UISprite_15").gameObject;
+        GameObject online = m_objOnline.transform.FindChild("UISprite_14").gameObject;
+        GameObject offline = m_objOnline.transform.FindChild("UISprite_15").gameObject;
 
-        ogn1.SetActive(true);
-        ogn2.SetActive(false);
+        online.SetActive(true);
+        offline.SetActive(false);
     }
 
     public void OffLine()
     {
-        GameObject ogn1 = m_objOnline.transform.FindChild("UISprite_14").gameObject;
-        GameObject ogn2 = m_objOnline.transform.FindChild("UISprite_15").gameObject;
+        GameObject online = m_objOnline.transform.FindChild("UISprite_14").gameObject;
+        GameObject offline = m_objOnline.transform.FindChild("UISprite_15").gameObject;
 
-        ogn1.SetActive(false);
-        ogn2.SetActive(true);
+        online.SetActive(false);
+        offline.SetActive(true);
     }
 
 }
