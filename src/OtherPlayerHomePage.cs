@@ -120,10 +120,10 @@ public class OtherPlayerHomePage//对个人主页中对其他玩家查看的面�
     public void OnShow()
     {
         DoRefresh();
-        bool showFirst = m_gameObj.activeSelf;
+        bool isOn = m_gameObj.activeSelf;
         m_gameObj.SetActive(true);
         UIPlayTween tween = _OPLogicBase.GetGameObject("other_1").GetComponent<UIPlayTween>();
-        if (!showFirst)
+        if (!isOn)
         {
             tween.Play(true);
             m_startTween.Play(true);
@@ -236,16 +236,16 @@ public class OtherPlayerHomePage//对个人主页中对其他玩家查看的面�
     public void DoRefresh()
     {
         var info = m_otherInfo;
-        var end = info.NewIcon;
-        if (string.IsNullOrEmpty(end))
+        var icon = info.NewIcon;
+        if (string.IsNullOrEmpty(icon))
         {
-            end = info.PassIcon;
+            icon = info.PassIcon;
         }
-        if (string.IsNullOrEmpty(end))
+        if (string.IsNullOrEmpty(icon))
         {
-            end = info.Icon.ToString();
+            icon = info.Icon.ToString();
         }
-        _OPLogicBase.OnChangeUITexture(end,m_otherPic);
+        _OPLogicBase.OnChangeUITexture(icon,m_otherPic);
         m_otherLoveNum.text = m_otherInfo.LoveNum.ToString();
         m_otherName.text = m_otherInfo.Account.ToString();
 
