@@ -59,8 +59,6 @@ public class LoverHomepage
 			{
 				LoverHomePageItem item = new LoverHomePageItem(_OPLogicBase);
 							
-				float pos = 170;
-				float addvalue = 0;
 				if(i == 0)
 				{
 					
