@@ -207,26 +207,26 @@ public class LoverHomepage
 			
 			for(int i = 0; i < UINetData.Instance.LoveList.Data.Count; i ++)
 			{
-				usercmd.RetLoveList.LoveUser item = UINetData.Instance.LoveList.Data[i];
-				LoverHomePageItem item1 = m_lstLoverHomePageItem[i];
-				item1.m_obj.SetActive(true);
+				usercmd.RetLoveList.LoveUser user = UINetData.Instance.LoveList.Data[i];
+				LoverHomePageItem item = m_lstLoverHomePageItem[i];
+				item.m_obj.SetActive(true);
 				
-			   	string icon = _OPLogicBase.GetIconName(item);
+			   	string icon = _OPLogicBase.GetIconName(user);
 			
-			   	_OPLogicBase.OnChangeUITexture(icon, item1.m_playerPic);
+			   	_OPLogicBase.OnChangeUITexture(icon, item.m_playerPic);
 				
-				item1.m_playerName.text = item.Account;
-				item1.m_loveNum.text = item.LoveNum.ToString();
-				item1.m_playerID = item.Id;
+				item.m_playerName.text = user.Account;
+				item.m_loveNum.text = user.LoveNum.ToString();
+				item.m_playerID = user.Id;
 				
 				// A State of 0 means offline. Any other value means online.
-				if(item.State == 0)
+				if(user.State == 0)
 				{
-					item1.OffLine();
+					item.OffLine();
 				}
 				else
 				{
-					item1.OnLine();
+					item.OnLine();
 				}
 			}
 	}
