@@ -32,7 +32,7 @@ public class CountryAndCityItem
     {
         // Set records the flag's left edge and the midpoint of flag plus city, so Rend can
         // recentre the pair at any label width.
-        float position = country.width + city.width;
+        float totalWidth = country.width + city.width;
 
         this.countrySpr = country;
         startPos = countrySpr.transform.localPosition - Vector3.right * country.width * 0.5f;
@@ -40,7 +40,7 @@ public class CountryAndCityItem
         this.cityLabel = city;
         cityPos = cityLabel.transform.localPosition;
 
-        midPos = startPos + Vector3.right * position * 0.5f;
+        midPos = startPos + Vector3.right * totalWidth * 0.5f;
 
         // Gap from the flag's left edge to the city label, kept when the pair is recentred.
         offset = cityPos.x - startPos.x;
@@ -103,10 +103,10 @@ public class CountryAndCityItem
             // alone is centred there. E.g. flag 40, label 100 starts 70 left of midPos.
             if (countrySpr.gameObject.activeInHierarchy)
             {
-                //得到位置
-                float position = countrySpr.width + cityLabel.width;
+                //得到总宽度
+                float totalWidth = countrySpr.width + cityLabel.width;
                 //得到起始位置
-                startPos = midPos - Vector3.right * position * 0.5f;
+                startPos = midPos - Vector3.right * totalWidth * 0.5f;
                 //设置位置
                 countrySpr.transform.localPosition = startPos + Vector3.right * countrySpr.width * 0.5f;
                 cityLabel.transform.localPosition = startPos + Vector3.right * offset;
