@@ -85,8 +85,8 @@ public class PersonalCenterPanel : BaseUIPanel
         // This panel always shows the local player's honours.
         honorPage.IsSelf = true;
 
-        GameObject gameRecord = Get("GiftRecord").gameObject;
-        giftRecordPage = this.Add<GiftRecordPage>(gameRecord.transform);
+        GameObject GiftRecord = Get("GiftRecord").gameObject;
+        giftRecordPage = this.Add<GiftRecordPage>(GiftRecord.transform);
         giftRecordPage.IsSelf = true;
 	}
 
