@@ -71,7 +71,7 @@ public class PersonalCenterPanel : BaseUIPanel
 
 		GameObject perInfo = Get("PersonalData").gameObject;
         perInfoPage = this.Add<WatchPersonInfoPage>(Get(perInfo.transform,"Context"));
-        // True presumably selects the local player's data view; the argument is passed as shown.
+        // True makes the page show the local player's own details.
         perInfoPage.Initialize(true);
 	
 		GameObject RaceRecord = Get("RaceRecord").gameObject;
