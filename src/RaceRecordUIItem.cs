@@ -17,9 +17,9 @@ public class RaceRecordUIItem : WatchRaceRecordUIITem
         //替换头像为Texture
         int depth = Icon.depth;
         int width = Icon.width;
-        GameObject newObj = Icon.gameObject;
+        GameObject iconObj = Icon.gameObject;
         UnityEngine.Object.Destroy(Icon);
-        NIcon = newObj.AddComponent<UITexture>();
+        NIcon = iconObj.AddComponent<UITexture>();
         NIcon.depth = depth;
         NIcon.width = NIcon.height = width;
         NIcon.shader = Shader.Find("Unlit/Transparent Colored Circle");
