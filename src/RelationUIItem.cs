@@ -22,9 +22,9 @@ public class RelationUIItem : BaseItemUI
     public RelationUIItem(Transform parentTrans, int index)
     {
         Transform trans_Self = Get(parentTrans, "Item_" + index);
-        RelationButton b = Add<RelationButton>(trans_Self.gameObject);
-        b.Button = RelationButton.ButtonType.Doom;
-        b.Index = index;
+        RelationButton button = Add<RelationButton>(trans_Self.gameObject);
+        button.Button = RelationButton.ButtonType.Doom;
+        button.Index = index;
         Info = Get(trans_Self, "Info");
         Icon = Get<UISprite>(Get(Info, "Icon"));
 
@@ -32,9 +32,9 @@ public class RelationUIItem : BaseItemUI
         // from the sprite width, so downloaded avatars can be shown.
         int depth = Icon.depth;
         int width = Icon.width;
-        GameObject newObj = Icon.gameObject;
+        GameObject iconObj = Icon.gameObject;
         UnityEngine.Object.Destroy(Icon);
-        NIcon = newObj.AddComponent<UITexture>();
+        NIcon = iconObj.AddComponent<UITexture>();
         NIcon.depth = depth;
         NIcon.width = NIcon.height = width;
         NIcon.shader = Shader.Find("Unlit/Transparent Colored Circle");
@@ -50,26 +50,26 @@ public class RelationUIItem : BaseItemUI
     /// </summary>
     public string GetState(uint index)
     {
-        string tempStr = string.Empty;
+        string state = string.Empty;
         switch (index)
         {
             case 0://离线
-                tempStr = LanguageManager.GetLanguage("143");// 离线
+                state = LanguageManager.GetLanguage("143");// 离线
                 break;
             case 1://在线
-                tempStr = LanguageManager.GetLanguage("263");// 在线
+                state = LanguageManager.GetLanguage("263");// 在线
                 break;
             case 2://游戏中
-                tempStr = LanguageManager.GetLanguage("142");// 游戏中
+                state = LanguageManager.GetLanguage("142");// 游戏中
                 break;
             case 3://观战中
-                tempStr = LanguageManager.GetLanguage("111");// 观战中
+                state = LanguageManager.GetLanguage("111");// 观战中
                 break;
             default:
-                tempStr = LanguageManager.GetLanguage("143");// 离线
+                state = LanguageManager.GetLanguage("143");// 离线
                 break;
         }
-        return tempStr;
+        return state;
     }
 
     //粉丝浏览
@@ -150,7 +150,7 @@ public class RelationUIItem : BaseItemUI
         if (string.IsNullOrEmpty(str))
             return string.Empty;
         string[] strs = str.Split(':', ',');
-        string temp = string.Empty;
+        string sign = string.Empty;
         string content = string.Empty;
         if (strs != null && strs.Length >= 2)
         {
@@ -159,17 +159,17 @@ public class RelationUIItem : BaseItemUI
             {
                 content = ConfigManager.Instance.GetAttentionTalkConfig(int.Parse(strs[1])).Content;
                 // The first field must parse as uint here or Parse throws.
-                temp = QQMath.GetOldTime(uint.Parse(strs[0]));
+                sign = QQMath.GetOldTime(uint.Parse(strs[0]));
                 if (strs.Length == 2)
                 {
-                    temp = LanguageManager.GetLanguage(content, temp);
+                    sign = LanguageManager.GetLanguage(content, sign);
                 }
                 else
                 {
-                    temp = LanguageManager.GetLanguage(content, temp, strs[2]);
+                    sign = LanguageManager.GetLanguage(content, sign, strs[2]);
                 }
             }
         }
-        return temp;
+        return sign;
     }
 }
