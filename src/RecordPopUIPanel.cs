@@ -234,7 +234,7 @@ public class RecordPopUIPanel : BasePanel
                 isPlaying = false;
                 NetworkUpdater.instance.StopVoice();
             }
-            DXLoad.instance.DownLoadAudio(DXLoad.instance.GetAudioName(LocalDataManager.ID), (tex, byts) =>
+            DXLoad.instance.DownLoadAudio(DXLoad.instance.GetAudioName(LocalDataManager.ID), (audioPath, byts) =>
             {
 
                 // recordTime is truncated to whole seconds for upload, so 7.8 s is sent as 7.
