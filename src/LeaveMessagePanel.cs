@@ -616,9 +616,9 @@ public class LeaveMessagePanel : BasePanel
     void checkRequestPre(LeaveMessageItem item, GameObject go)
     {
         UIDragScrollView[] list = item.GetComponentsInChildren<UIDragScrollView>(false);
-        foreach (UIDragScrollView panel in list)
+        foreach (UIDragScrollView dragView in list)
         {
-            if (panel.gameObject.Equals(go))
+            if (dragView.gameObject.Equals(go))
             {
                 float distance = (go.transform.position + ScrollView.transform.position).y - 20000;
                 distance = distance / UIRoot.list[0].transform.localScale.y;
