@@ -135,8 +135,8 @@ public class AccountInfoPage : BaseUIPanel {
         AccountPop.Clear();
         string[] accountlist = LocalDataManager.GetAccountList();
         foreach (var account in accountlist) {
-            string[] array = account.Split(',');
-            AccountPop.AddItem(array[1], array.Length > 2 ? array[2] : string.Empty);
+            string[] fields = account.Split(',');
+            AccountPop.AddItem(fields[1], fields.Length > 2 ? fields[2] : string.Empty);
         }
         if (accountlist.Length < 6) {
             AccountPop.AddItem(LanguageManager.GetLanguage("293"), "293");
