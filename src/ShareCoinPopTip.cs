@@ -42,19 +42,19 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		{
 			// UIReference layout: 0 and 1 close, 2 URL label, 3 copy, 4 QR texture, 5 save, 6 and
 			// 7 picture arrows, 8 and 9 reward labels, 10 find link, 11 find panel.
-			this.r.ObjectList[0].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.Close);
-			this.r.ObjectList[1].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.Close);
-			this.r.ObjectList[5].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.SaveHandler);
-			this.r.ObjectList[3].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.CopyHandler);
-			this.r.ObjectList[6].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.LeftBtnHandler);
-			this.r.ObjectList[7].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.RightBtnHandler);
+			this.r.ObjectList[0].GetComponent<UIEventListener>().onClick = this.Close;
+			this.r.ObjectList[1].GetComponent<UIEventListener>().onClick = this.Close;
+			this.r.ObjectList[5].GetComponent<UIEventListener>().onClick = this.SaveHandler;
+			this.r.ObjectList[3].GetComponent<UIEventListener>().onClick = this.CopyHandler;
+			this.r.ObjectList[6].GetComponent<UIEventListener>().onClick = this.LeftBtnHandler;
+			this.r.ObjectList[7].GetComponent<UIEventListener>().onClick = this.RightBtnHandler;
 			this.todayAward = this.r.ObjectList[8].GetComponent<UILabel>();
 			this.totalAward = this.r.ObjectList[9].GetComponent<UILabel>();
 			this.QRCodeTexture = this.r.ObjectList[4].GetComponent<UITexture>();
 			this.UrlLabel = this.r.ObjectList[2].GetComponent<UILabel>();
 			// AddComponent adds a new listener on each Awake, so the prefab must not already carry
 			// one on this object.
-			this.r.ObjectList[10].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OpenFindPanel);
+			this.r.ObjectList[10].AddComponent<UIEventListener>().onClick = this.OpenFindPanel;
 			this.r.ObjectList[10].GetComponent<UILabel>().text = string.Format("[u]{0}[-]", LanguageManager.GetLanguage("1611", new object[0]));
 			this.FindPanel = this.r.ObjectList[11];
 			this.FindPanelInit();
@@ -199,9 +199,9 @@ public class ShareCoinPopTip : BaseUIPopPanel
 	{
 		UIReference component = this.FindPanel.GetComponent<UIReference>();
 		// Both close objects hide the form without sending anything.
-		component.ObjectList[0].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.CloaseFindPanel);
-		component.ObjectList[1].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.CloaseFindPanel);
-		component.ObjectList[4].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.FindBBtBtn);
+		component.ObjectList[0].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
+		component.ObjectList[1].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
+		component.ObjectList[4].AddComponent<UIEventListener>().onClick = this.FindBBtBtn;
 		this.FindAccount = component.ObjectList[2].GetComponent<UIInput>();
 		this.FindPhone = component.ObjectList[3].GetComponent<UIInput>();
 		this.FindPlayTween = this.FindPanel.GetComponent<UIPlayTween>();
