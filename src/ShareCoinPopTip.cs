@@ -55,7 +55,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 			// AddComponent adds a new listener on each Awake, so the prefab must not already carry
 			// one on this object.
 			this.r.ObjectList[10].AddComponent<UIEventListener>().onClick = this.OpenFindPanel;
-			this.r.ObjectList[10].GetComponent<UILabel>().text = string.Format("[u]{0}[-]", LanguageManager.GetLanguage("1611", new object[0]));
+			this.r.ObjectList[10].GetComponent<UILabel>().text = string.Format("[u]{0}[-]", LanguageManager.GetLanguage("1611"));
 			this.FindPanel = this.r.ObjectList[11];
 			this.FindPanelInit();
 		}
@@ -116,7 +116,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		SoundManager.instance.PlayEvent(SoundType.Btn, false, 1f);
 		if (!VersionTool.Instance.CheckVersion("2.7.1"))
 		{
-			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784", new object[0]));
+			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784"));
 			return;
 		}
 		// Writes straight to the Android camera folder, so this only works on Android with storage
@@ -144,7 +144,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		{
 			"Camera/" + str
 		});
-		PopMessageUIItem.Show(LanguageManager.GetLanguage("782", new object[0]), PopMessageUIItem.PopType.Success, false);
+		PopMessageUIItem.Show(LanguageManager.GetLanguage("782"), PopMessageUIItem.PopType.Success, false);
 	}
 
 	private void CopyHandler(GameObject go)
@@ -152,7 +152,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		SoundManager.instance.PlayEvent(SoundType.Btn, false, 1f);
 		if (!VersionTool.Instance.CheckVersion("2.7.1"))
 		{
-			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784", new object[0]));
+			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784"));
 			return;
 		}
 		string text = this.UrlLabel.text;
@@ -162,7 +162,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		{
 			text
 		});
-		PopMessageUIItem.Show(LanguageManager.GetLanguage("785", new object[0]), PopMessageUIItem.PopType.Success, false);
+		PopMessageUIItem.Show(LanguageManager.GetLanguage("785"), PopMessageUIItem.PopType.Success, false);
 	}
 
 	private void LeftBtnHandler(GameObject go)
@@ -230,23 +230,23 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		// The account must be 1..14 characters after trimming.
 		if (this.FindAccount.value.Length > 14 || this.FindAccount.value.Length < 1)
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("294", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("294"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		if (!UICenter.CheckAccount(this.FindAccount.value))
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("294", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("294"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		if (!UnSafeTextCheck.CheckTextSafe(this.FindAccount.value))
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("246", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("246"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		// Only the length is checked for the phone number: exactly 11 characters.
 		if (this.FindPhone.value.Length != 11)
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("1622", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("1622"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		Action<RetErrorMsg> callback = delegate(RetErrorMsg err)
@@ -255,7 +255,7 @@ public class ShareCoinPopTip : BaseUIPopPanel
 			// open with no message.
 			if (err != null && err.RetCode == 0u)
 			{
-				PopMessageUIItem.Show(LanguageManager.GetLanguage("242", new object[0]), PopMessageUIItem.PopType.Success, false);
+				PopMessageUIItem.Show(LanguageManager.GetLanguage("242"), PopMessageUIItem.PopType.Success, false);
 				// Re-fetches the shop data so the reward labels show the new totals.
 				NetworkUpdater.instance.RequestShopItemsInfo(delegate(RetWidgetShop ok, RetErrorMsg e)
 				{
