@@ -85,14 +85,14 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		ShareTool.Instance.GetQRPic(delegate(Texture2D texture)
 		{
 			// Falls back to picture QR_1 when the numbered picture is missing.
-			Texture2D resouse = ResManager.GetResouse<Texture2D>("QR_" + LocalDataManager.QRSharePicNum, null);
-			if (resouse == null)
+			Texture2D picture = ResManager.GetResouse<Texture2D>("QR_" + LocalDataManager.QRSharePicNum, null);
+			if (picture == null)
 			{
-				resouse = ResManager.GetResouse<Texture2D>("QR_" + 1, null);
+				picture = ResManager.GetResouse<Texture2D>("QR_" + 1, null);
 			}
 			// Writes the 64x64 picture at offset 118,118; for it to sit centred the QR texture
 			// must be 300x300, and the picture must be exactly 64x64 or SetPixels throws.
-			texture.SetPixels(118, 118, 64, 64, resouse.GetPixels());
+			texture.SetPixels(118, 118, 64, 64, picture.GetPixels());
 			// Apply uploads the pixel change to the GPU; without it the overlay does not show.
 			texture.Apply();
 			this.QRCodeTexture.mainTexture = texture;
@@ -122,14 +122,14 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		// Writes straight to the Android camera folder, so this only works on Android with storage
 		// access.
 		this.destination = "/mnt/sdcard/DCIM/Camera";
-		// str already starts with "/", so the joined path holds a double slash; file systems treat
-		// it as one.
-		string str = "/QRShare_" + LocalDataManager.ID + "_" + LocalDataManager.QRSharePicNum + ".png";
+		// fileName already starts with "/", so the joined path holds a double slash; file systems
+		// treat it as one.
+		string fileName = "/QRShare_" + LocalDataManager.ID + "_" + LocalDataManager.QRSharePicNum + ".png";
 		if (!Directory.Exists(this.destination))
 		{
 			Directory.CreateDirectory(this.destination);
 		}
-		this.destination = this.destination + "/" + str;
+		this.destination = this.destination + "/" + fileName;
 		this.Path_save = this.destination;
 		// With no current texture nothing is written, yet the scan and success message below still
 		// run.
@@ -138,11 +138,11 @@ public class ShareCoinPopTip : BaseUIPopPanel
 			File.WriteAllBytes(this.Path_save, ShareTool.Instance.CurrTexture2D.EncodeToPNG());
 		}
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
 		// The gallery refresh receives the path relative to DCIM.
-		@static.Call("UpdataPic", new object[]
+		activity.Call("UpdataPic", new object[]
 		{
-			"Camera/" + str
+			"Camera/" + fileName
 		});
 		PopMessageUIItem.Show(LanguageManager.GetLanguage("782"), PopMessageUIItem.PopType.Success, false);
 	}
@@ -157,8 +157,8 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		}
 		string text = this.UrlLabel.text;
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-		@static.Call("PasteBoard", new object[]
+		AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+		activity.Call("PasteBoard", new object[]
 		{
 			text
 		});
@@ -197,13 +197,13 @@ public class ShareCoinPopTip : BaseUIPopPanel
 
 	private void FindPanelInit()
 	{
-		UIReference component = this.FindPanel.GetComponent<UIReference>();
+		UIReference findRef = this.FindPanel.GetComponent<UIReference>();
 		// Both close objects hide the form without sending anything.
-		component.ObjectList[0].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
-		component.ObjectList[1].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
-		component.ObjectList[4].AddComponent<UIEventListener>().onClick = this.FindBBtBtn;
-		this.FindAccount = component.ObjectList[2].GetComponent<UIInput>();
-		this.FindPhone = component.ObjectList[3].GetComponent<UIInput>();
+		findRef.ObjectList[0].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
+		findRef.ObjectList[1].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
+		findRef.ObjectList[4].AddComponent<UIEventListener>().onClick = this.FindBBtBtn;
+		this.FindAccount = findRef.ObjectList[2].GetComponent<UIInput>();
+		this.FindPhone = findRef.ObjectList[3].GetComponent<UIInput>();
 		this.FindPlayTween = this.FindPanel.GetComponent<UIPlayTween>();
 	}
 
@@ -257,9 +257,9 @@ public class ShareCoinPopTip : BaseUIPopPanel
 			{
 				PopMessageUIItem.Show(LanguageManager.GetLanguage("242"), PopMessageUIItem.PopType.Success, false);
 				// Re-fetches the shop data so the reward labels show the new totals.
-				NetworkUpdater.instance.RequestShopItemsInfo(delegate(RetWidgetShop ok, RetErrorMsg e)
+				NetworkUpdater.instance.RequestShopItemsInfo(delegate(RetWidgetShop shop, RetErrorMsg e)
 				{
-					ShopUIPanel.instance.OnRetShopList(ok, e);
+					ShopUIPanel.instance.OnRetShopList(shop, e);
 					if (null != ShopUIPanel.instance.curShopList)
 					{
 						this.todayAward.text = ShopUIPanel.instance.curShopList.DEMoney.ToString();
