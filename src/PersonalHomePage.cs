@@ -481,7 +481,7 @@ public class PersonalHomePage : BaseUIPopPanel
     }
 
 
-    #region ���ֲ���
+    #region 音乐播放
 
     bool isPlayingAudio;
     float currPlayTime;
