@@ -164,7 +164,7 @@ public class PhotoHomePage : BasePanel
 
         MaxPagelable.text = list.Data.Count + "";
                
-        Debuger.Log("��Ƭ����:" + list.Data.Count);
+        Debuger.Log("照片数量:" + list.Data.Count);
 
         DeletGO.SetActive(LocalDataManager.ID == playerid && list.Data.Count > 0);
 
