@@ -182,17 +182,17 @@ public class GameHomePage
 			// The rows show the last maxShowRecord records of the sorted list, the most recent ones.
 			int maxShowRecord = Math.Min(UINetData.Instance.MatchList.Datas.Count,Max_RaceRecord);
 			
-			List<usercmd.RetMatchList.MatchData> tmpList = UINetData.Instance.MatchList.Datas;
+			List<usercmd.RetMatchList.MatchData> matches = UINetData.Instance.MatchList.Datas;
 			
 			// Sorts the list held in UINetData in place, so later readers of MatchList see it in
 			// this order.
-			tmpList.Sort(Compare);
+			matches.Sort(Compare);
 			
-			for(int i = 0; i < tmpList.Count; i ++)
+			for(int i = 0; i < matches.Count; i ++)
 			{
 				if(i < Max_RaceRecord)
 				{
-					usercmd.RetMatchList.MatchData matchdata = tmpList[tmpList.Count - maxShowRecord + i];
+					usercmd.RetMatchList.MatchData matchdata = matches[matches.Count - maxShowRecord + i];
 					
 					MatchHomePageItem item = m_lstMatchHomePageItem[i];					
 					
