@@ -162,17 +162,17 @@ public class LoverHomepage
 			int rowCount = (int)UINetData.Instance.LoveList.RowCount;
 			if(rowCount == 0)
 			{
-				string tmpContent = string.Empty;
+				string emptyText = string.Empty;
 				if(m_DetailInfo.Id == LocalDataManager.ID )
 				{
-					tmpContent = LanguageManager.GetLanguage("1813");
+					emptyText = LanguageManager.GetLanguage("1813");
 				}
 				else
 				{
-					tmpContent = LanguageManager.GetLanguage("1814");
+					emptyText = LanguageManager.GetLanguage("1814");
 				}
 				
-				m_textLabel.text = tmpContent;
+				m_textLabel.text = emptyText;
 			}
 			else
 			{
