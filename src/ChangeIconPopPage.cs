@@ -30,23 +30,23 @@ public class ChangeIconPopPage : BasePanel
 
     public void AddScript()
     {
-        UIReference tempRef = this.GetComponent<UIReference>();
-        this.ScrollView = tempRef.ObjectList[0].GetComponent<UIScrollView>();
+        UIReference reference = this.GetComponent<UIReference>();
+        this.ScrollView = reference.ObjectList[0].GetComponent<UIScrollView>();
         changeIcons = new ChangeIconUIItem[MAX_ITEMNUM];
         for (int i = 0; i < MAX_ITEMNUM; i++)
         {
-            changeIcons[i] = new ChangeIconUIItem(tempRef.ObjectList[0].transform, i);
+            changeIcons[i] = new ChangeIconUIItem(reference.ObjectList[0].transform, i);
         }
-        BoxCollider[] colliders = tempRef.ObjectList[0].GetComponentsInChildren<BoxCollider>();
+        BoxCollider[] colliders = reference.ObjectList[0].GetComponentsInChildren<BoxCollider>();
         foreach (BoxCollider box in colliders)
         {
             box.gameObject.AddComponent<UIDragScrollView>().scrollView = ScrollView;
         }
 
-        PhotoItem = tempRef.ObjectList[1];
+        PhotoItem = reference.ObjectList[1];
         PhotoItem.SetActive(true);
 
-        AddPhotoItem = tempRef.ObjectList[2];
+        AddPhotoItem = reference.ObjectList[2];
         AddPhotoItem.AddComponent<UIEventListener>().onClick += AddPhoto;
 
         // The prefab's own PhotoItem becomes slot 0 and serves as the template for extra slots.
