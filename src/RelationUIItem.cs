@@ -51,18 +51,18 @@ public class RelationUIItem : BaseItemUI
     public string GetState(uint index)
     {
         string state = string.Empty;
-        switch (index)
+        switch ((PlayerGameState)index)
         {
-            case 0://离线
+            case PlayerGameState.Offline://离线
                 state = LanguageManager.GetLanguage("143");// 离线
                 break;
-            case 1://在线
+            case PlayerGameState.Online://在线
                 state = LanguageManager.GetLanguage("263");// 在线
                 break;
-            case 2://游戏中
+            case PlayerGameState.Playing://游戏中
                 state = LanguageManager.GetLanguage("142");// 游戏中
                 break;
-            case 3://观战中
+            case PlayerGameState.Watching://观战中
                 state = LanguageManager.GetLanguage("111");// 观战中
                 break;
             default:
