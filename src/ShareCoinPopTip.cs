@@ -42,20 +42,20 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		{
 			// UIReference layout: 0 and 1 close, 2 URL label, 3 copy, 4 QR texture, 5 save, 6 and
 			// 7 picture arrows, 8 and 9 reward labels, 10 find link, 11 find panel.
-			this.r.ObjectList[0].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.Close);
-			this.r.ObjectList[1].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.Close);
-			this.r.ObjectList[5].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.SaveHandler);
-			this.r.ObjectList[3].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.CopyHandler);
-			this.r.ObjectList[6].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.LeftBtnHandler);
-			this.r.ObjectList[7].GetComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.RightBtnHandler);
+			this.r.ObjectList[0].GetComponent<UIEventListener>().onClick = this.Close;
+			this.r.ObjectList[1].GetComponent<UIEventListener>().onClick = this.Close;
+			this.r.ObjectList[5].GetComponent<UIEventListener>().onClick = this.SaveHandler;
+			this.r.ObjectList[3].GetComponent<UIEventListener>().onClick = this.CopyHandler;
+			this.r.ObjectList[6].GetComponent<UIEventListener>().onClick = this.LeftBtnHandler;
+			this.r.ObjectList[7].GetComponent<UIEventListener>().onClick = this.RightBtnHandler;
 			this.todayAward = this.r.ObjectList[8].GetComponent<UILabel>();
 			this.totalAward = this.r.ObjectList[9].GetComponent<UILabel>();
 			this.QRCodeTexture = this.r.ObjectList[4].GetComponent<UITexture>();
 			this.UrlLabel = this.r.ObjectList[2].GetComponent<UILabel>();
 			// AddComponent adds a new listener on each Awake, so the prefab must not already carry
 			// one on this object.
-			this.r.ObjectList[10].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.OpenFindPanel);
-			this.r.ObjectList[10].GetComponent<UILabel>().text = string.Format("[u]{0}[-]", LanguageManager.GetLanguage("1611", new object[0]));
+			this.r.ObjectList[10].AddComponent<UIEventListener>().onClick = this.OpenFindPanel;
+			this.r.ObjectList[10].GetComponent<UILabel>().text = string.Format("[u]{0}[-]", LanguageManager.GetLanguage("1611"));
 			this.FindPanel = this.r.ObjectList[11];
 			this.FindPanelInit();
 		}
@@ -85,14 +85,14 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		ShareTool.Instance.GetQRPic(delegate(Texture2D texture)
 		{
 			// Falls back to picture QR_1 when the numbered picture is missing.
-			Texture2D resouse = ResManager.GetResouse<Texture2D>("QR_" + LocalDataManager.QRSharePicNum, null);
-			if (resouse == null)
+			Texture2D picture = ResManager.GetResouse<Texture2D>("QR_" + LocalDataManager.QRSharePicNum, null);
+			if (picture == null)
 			{
-				resouse = ResManager.GetResouse<Texture2D>("QR_" + 1, null);
+				picture = ResManager.GetResouse<Texture2D>("QR_" + 1, null);
 			}
 			// Writes the 64x64 picture at offset 118,118; for it to sit centred the QR texture
 			// must be 300x300, and the picture must be exactly 64x64 or SetPixels throws.
-			texture.SetPixels(118, 118, 64, 64, resouse.GetPixels());
+			texture.SetPixels(118, 118, 64, 64, picture.GetPixels());
 			// Apply uploads the pixel change to the GPU; without it the overlay does not show.
 			texture.Apply();
 			this.QRCodeTexture.mainTexture = texture;
@@ -116,20 +116,20 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		SoundManager.instance.PlayEvent(SoundType.Btn, false, 1f);
 		if (!VersionTool.Instance.CheckVersion("2.7.1"))
 		{
-			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784", new object[0]));
+			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784"));
 			return;
 		}
 		// Writes straight to the Android camera folder, so this only works on Android with storage
 		// access.
 		this.destination = "/mnt/sdcard/DCIM/Camera";
-		// str already starts with "/", so the joined path holds a double slash; file systems treat
-		// it as one.
-		string str = "/QRShare_" + LocalDataManager.ID + "_" + LocalDataManager.QRSharePicNum + ".png";
+		// fileName already starts with "/", so the joined path holds a double slash; file systems
+		// treat it as one.
+		string fileName = "/QRShare_" + LocalDataManager.ID + "_" + LocalDataManager.QRSharePicNum + ".png";
 		if (!Directory.Exists(this.destination))
 		{
 			Directory.CreateDirectory(this.destination);
 		}
-		this.destination = this.destination + "/" + str;
+		this.destination = this.destination + "/" + fileName;
 		this.Path_save = this.destination;
 		// With no current texture nothing is written, yet the scan and success message below still
 		// run.
@@ -138,13 +138,13 @@ public class ShareCoinPopTip : BaseUIPopPanel
 			File.WriteAllBytes(this.Path_save, ShareTool.Instance.CurrTexture2D.EncodeToPNG());
 		}
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
 		// The gallery refresh receives the path relative to DCIM.
-		@static.Call("UpdataPic", new object[]
+		activity.Call("UpdataPic", new object[]
 		{
-			"Camera/" + str
+			"Camera/" + fileName
 		});
-		PopMessageUIItem.Show(LanguageManager.GetLanguage("782", new object[0]), PopMessageUIItem.PopType.Success, false);
+		PopMessageUIItem.Show(LanguageManager.GetLanguage("782"), PopMessageUIItem.PopType.Success, false);
 	}
 
 	private void CopyHandler(GameObject go)
@@ -152,17 +152,17 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		SoundManager.instance.PlayEvent(SoundType.Btn, false, 1f);
 		if (!VersionTool.Instance.CheckVersion("2.7.1"))
 		{
-			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784", new object[0]));
+			VersionTool.Instance.VersionBoxOpen(false, LanguageManager.GetLanguage("784"));
 			return;
 		}
 		string text = this.UrlLabel.text;
 		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-		@static.Call("PasteBoard", new object[]
+		AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+		activity.Call("PasteBoard", new object[]
 		{
 			text
 		});
-		PopMessageUIItem.Show(LanguageManager.GetLanguage("785", new object[0]), PopMessageUIItem.PopType.Success, false);
+		PopMessageUIItem.Show(LanguageManager.GetLanguage("785"), PopMessageUIItem.PopType.Success, false);
 	}
 
 	private void LeftBtnHandler(GameObject go)
@@ -197,13 +197,13 @@ public class ShareCoinPopTip : BaseUIPopPanel
 
 	private void FindPanelInit()
 	{
-		UIReference component = this.FindPanel.GetComponent<UIReference>();
+		UIReference findRef = this.FindPanel.GetComponent<UIReference>();
 		// Both close objects hide the form without sending anything.
-		component.ObjectList[0].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.CloaseFindPanel);
-		component.ObjectList[1].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.CloaseFindPanel);
-		component.ObjectList[4].AddComponent<UIEventListener>().onClick = new UIEventListener.VoidDelegate(this.FindBBtBtn);
-		this.FindAccount = component.ObjectList[2].GetComponent<UIInput>();
-		this.FindPhone = component.ObjectList[3].GetComponent<UIInput>();
+		findRef.ObjectList[0].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
+		findRef.ObjectList[1].AddComponent<UIEventListener>().onClick = this.CloaseFindPanel;
+		findRef.ObjectList[4].AddComponent<UIEventListener>().onClick = this.FindBBtBtn;
+		this.FindAccount = findRef.ObjectList[2].GetComponent<UIInput>();
+		this.FindPhone = findRef.ObjectList[3].GetComponent<UIInput>();
 		this.FindPlayTween = this.FindPanel.GetComponent<UIPlayTween>();
 	}
 
@@ -230,23 +230,23 @@ public class ShareCoinPopTip : BaseUIPopPanel
 		// The account must be 1..14 characters after trimming.
 		if (this.FindAccount.value.Length > 14 || this.FindAccount.value.Length < 1)
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("294", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("294"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		if (!UICenter.CheckAccount(this.FindAccount.value))
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("294", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("294"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		if (!UnSafeTextCheck.CheckTextSafe(this.FindAccount.value))
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("246", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("246"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		// Only the length is checked for the phone number: exactly 11 characters.
 		if (this.FindPhone.value.Length != 11)
 		{
-			PopMessageUIItem.Show(LanguageManager.GetLanguage("1622", new object[0]), PopMessageUIItem.PopType.Success, false);
+			PopMessageUIItem.Show(LanguageManager.GetLanguage("1622"), PopMessageUIItem.PopType.Success, false);
 			return;
 		}
 		Action<RetErrorMsg> callback = delegate(RetErrorMsg err)
@@ -255,11 +255,11 @@ public class ShareCoinPopTip : BaseUIPopPanel
 			// open with no message.
 			if (err != null && err.RetCode == 0u)
 			{
-				PopMessageUIItem.Show(LanguageManager.GetLanguage("242", new object[0]), PopMessageUIItem.PopType.Success, false);
+				PopMessageUIItem.Show(LanguageManager.GetLanguage("242"), PopMessageUIItem.PopType.Success, false);
 				// Re-fetches the shop data so the reward labels show the new totals.
-				NetworkUpdater.instance.RequestShopItemsInfo(delegate(RetWidgetShop ok, RetErrorMsg e)
+				NetworkUpdater.instance.RequestShopItemsInfo(delegate(RetWidgetShop shop, RetErrorMsg e)
 				{
-					ShopUIPanel.instance.OnRetShopList(ok, e);
+					ShopUIPanel.instance.OnRetShopList(shop, e);
 					if (null != ShopUIPanel.instance.curShopList)
 					{
 						this.todayAward.text = ShopUIPanel.instance.curShopList.DEMoney.ToString();
