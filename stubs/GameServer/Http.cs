@@ -1,4 +1,4 @@
-// Stand-in for the game's HTTP login/message server (gaps/network.md §3.4-3.6, §4): /login,
+// Stand-in for the game's HTTP login/message server: /login,
 // /msg (one frame, msgNo = cmd or 25 for RetErrorMsg), /authcode, /passwd, /echo, /report,
 // /upload, /download/<name>, /version.txt and /notice/<file>.
 using System;
@@ -174,7 +174,7 @@ namespace GameServer
             return string.IsNullOrEmpty(a.Pass) || string.Equals(a.Pass, pass, StringComparison.OrdinalIgnoreCase);
         }
 
-        // The room ticket (§3.4): the values arrive unescaped, the sign is over the escaped device.
+        // The room ticket: the values arrive unescaped, the sign is over the escaped device.
         static string Login(NameValueCollection q)
         {
             Account a = Server.Find(S(q, "a"));

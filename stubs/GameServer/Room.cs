@@ -1,5 +1,5 @@
-// Stand-in for the game's room server: a plain ball match over the game's TCP frame (gaps/network.md
-// §3.2). Balls move by MsgMove, split, feed and eat by size; food, a few bots, top list, death,
+// Stand-in for the game's room server: a plain ball match over the game's TCP frame.
+// Balls move by MsgMove, split, feed and eat by size; food, a few bots, top list, death,
 // relife and the end of the room; flash rooms (model 5) count lives; watchers mirror a player.
 using System;
 using System.Collections.Generic;

@@ -372,7 +372,7 @@ namespace GameServer
         }
     }
 
-    // One TCP connection in the game's frame (gaps/network.md §3.1), read on its own thread;
+    // One TCP connection in the game's frame, read on its own thread;
     // messages are handled under Server.Lock.
     public class Conn
     {

@@ -1,4 +1,4 @@
-// Stand-in for the game's team server (gaps/network.md §3.3): login by the key of CMD_TEAM_ADDR,
+// Stand-in for the game's team server: login by the key of CMD_TEAM_ADDR,
 // online friends, invites, answers, the member list, one room for the team, rename, dissolve and
 // the server notice push.
 using System;

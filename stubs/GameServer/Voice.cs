@@ -1,4 +1,4 @@
-// Stand-in for the game's voice relay (gaps/network.md §3.7): UDP register/deregister, and the
+// Stand-in for the game's voice relay: UDP register/deregister, and the
 // samples of one player relayed to the others registered in the same room.
 using System;
 using System.Collections.Generic;
