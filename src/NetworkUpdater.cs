@@ -710,33 +710,33 @@ public class NetworkUpdater : MonoBehaviour
             }
         };
         MessageData MD = NetManager.instance.getMessageData;
-        MD.RegHandle<usercmd.MsgLoginResult>(1, OnMsgLoginResult);
-        MD.RegHandle<usercmd.MsgTop>(2, OnMsgTop);
-        MD.RegHandle<usercmd.RetTeamRankList>(40, OnMsgTeamTop);
-        MD.RegHandle<usercmd.MsgAddPlayer>(3, OnMsgAddPlayer);
-        MD.RegHandle<usercmd.MsgRemovePlayer>(4, OnMsgRemovePlayer);
+        MD.RegHandle<usercmd.MsgLoginResult>((int)usercmd.MsgType.Login, OnMsgLoginResult);
+        MD.RegHandle<usercmd.MsgTop>((int)usercmd.MsgType.Top, OnMsgTop);
+        MD.RegHandle<usercmd.RetTeamRankList>((int)usercmd.MsgType.TeamRankList, OnMsgTeamTop);
+        MD.RegHandle<usercmd.MsgAddPlayer>((int)usercmd.MsgType.AddPlayer, OnMsgAddPlayer);
+        MD.RegHandle<usercmd.MsgRemovePlayer>((int)usercmd.MsgType.RemovePlayer, OnMsgRemovePlayer);
 
-        MD.RegHandle<usercmd.MsgScene>(5, OnMsgScene);
+        MD.RegHandle<usercmd.MsgScene>((int)usercmd.MsgType.Scene, OnMsgScene);
 
-        MD.RegHandle<usercmd.BallMove>(6, OnMsgMove);
-        MD.RegHandle<usercmd.MsgRelife>(9, OnMsgRelife);
-        MD.RegHandle<usercmd.MsgDeath>(10, OnMsgDeath);
-        MD.RegHandle<usercmd.MsgEndRoom>(11, OnMsgEndRoom);
-        MD.RegHandle<usercmd.MsgRename>(12, OnMsgRename);
-        MD.RegHandle<usercmd.RetSystemMsg>(24, OnMsgSystemMsg);
-        MD.RegHandle<usercmd.MsgBreak>(7, OnMsgBreak);
-        MD.RegHandle<usercmd.MsgFeed>(8, OnMsgFeed);
-        MD.RegHandle<usercmd.RetAddWatcher>(35, OnAddWatched);
-        MD.RegHandle<usercmd.RetErrorMsg>(25, OnErrorMsg);
-        MD.RegHandle<usercmd.ClientHeartBeat>(16, OnMsgClientHeartBeat);
-        MD.RegHandle<usercmd.RetVoiceInfo>(36, OnRetVoiceInfo);
-        MD.RegHandle<usercmd.RetToSpeak>(37, OnToSpeak);
-        MD.RegHandle<usercmd.RetSpeakUser>(38, OnRetSpeakUser);
-        MD.RegHandle<usercmd.RetTeamMemPos>(41, OnRetTeamMemPos);
-        MD.RegHandle<usercmd.RetQuickRankList>(63, OnRetQuickRankList);
-        MD.RegHandle<usercmd.RetQuickDeath>(64, OnRetQuickDeath);
-        MD.RegHandle<usercmd.RetEndQRoom>(65, OnRetEndQRoom);
-        MD.RegHandle<usercmd.RetPlayerState>(72, OnRetPlayerState);
+        MD.RegHandle<usercmd.BallMove>((int)usercmd.MsgType.Move, OnMsgMove);
+        MD.RegHandle<usercmd.MsgRelife>((int)usercmd.MsgType.ReLife, OnMsgRelife);
+        MD.RegHandle<usercmd.MsgDeath>((int)usercmd.MsgType.Death, OnMsgDeath);
+        MD.RegHandle<usercmd.MsgEndRoom>((int)usercmd.MsgType.EndRoom, OnMsgEndRoom);
+        MD.RegHandle<usercmd.MsgRename>((int)usercmd.MsgType.Rename, OnMsgRename);
+        MD.RegHandle<usercmd.RetSystemMsg>((int)usercmd.MsgType.SystemMsg, OnMsgSystemMsg);
+        MD.RegHandle<usercmd.MsgBreak>((int)usercmd.MsgType.Break, OnMsgBreak);
+        MD.RegHandle<usercmd.MsgFeed>((int)usercmd.MsgType.Feed, OnMsgFeed);
+        MD.RegHandle<usercmd.RetAddWatcher>((int)usercmd.MsgType.BeWatched, OnAddWatched);
+        MD.RegHandle<usercmd.RetErrorMsg>((int)usercmd.MsgType.ErrorMsg, OnErrorMsg);
+        MD.RegHandle<usercmd.ClientHeartBeat>((int)usercmd.MsgType.HeartBeat, OnMsgClientHeartBeat);
+        MD.RegHandle<usercmd.RetVoiceInfo>((int)usercmd.MsgType.VoiceInfo, OnRetVoiceInfo);
+        MD.RegHandle<usercmd.RetToSpeak>((int)usercmd.MsgType.ToSpeak, OnToSpeak);
+        MD.RegHandle<usercmd.RetSpeakUser>((int)usercmd.MsgType.SpeakUser, OnRetSpeakUser);
+        MD.RegHandle<usercmd.RetTeamMemPos>((int)usercmd.MsgType.TeamMemPos, OnRetTeamMemPos);
+        MD.RegHandle<usercmd.RetQuickRankList>((int)usercmd.MsgType.QuickRankList, OnRetQuickRankList);
+        MD.RegHandle<usercmd.RetQuickDeath>((int)usercmd.MsgType.QuickDeath, OnRetQuickDeath);
+        MD.RegHandle<usercmd.RetEndQRoom>((int)usercmd.MsgType.EndQRoom, OnRetEndQRoom);
+        MD.RegHandle<usercmd.RetPlayerState>((int)usercmd.MsgType.PlayerState, OnRetPlayerState);
     }
 
     public static void OnErrorMsg(usercmd.RetErrorMsg msg)
@@ -756,7 +756,7 @@ public class NetworkUpdater : MonoBehaviour
         msgLogin.name = name;
         PlayerManager.instance.ReadyGame();
         PlayerManager.instance.GameStart();
-        NetManager.instance.Send(1, msgLogin);
+        NetManager.instance.Send((int)usercmd.MsgType.Login, msgLogin);
         P2PWorkUpdate.instance.Init();
     }
 
@@ -890,17 +890,17 @@ public class NetworkUpdater : MonoBehaviour
         usercmd.MsgMove msgMove = new usercmd.MsgMove();
         msgMove.power = (int)(dir.magnitude * 100);
         msgMove.way = GameData.Vec3ToWay(dir);
-        NetManager.instance.Send(6, msgMove);
+        NetManager.instance.Send((int)usercmd.MsgType.Move, msgMove);
     }
 
     public void MsgDetailInfo(usercmd.RetDetailInfo detailInfo)
     {
-        NetManager.instance.Send(13, detailInfo);
+        NetManager.instance.Send((int)usercmd.MsgType.DetailInfo, detailInfo);
     }
 
     public void MsgBreak(usercmd.MsgBreak brek)
     {
-        NetManager.instance.Send(7, brek);
+        NetManager.instance.Send((int)usercmd.MsgType.Break, brek);
     }
 
     public static void OnMsgBreak(usercmd.MsgBreak brek)
@@ -917,7 +917,7 @@ public class NetworkUpdater : MonoBehaviour
     }
     public void MsgFeed(usercmd.MsgFeed feed)
     {
-        NetManager.instance.Send(8, feed);
+        NetManager.instance.Send((int)usercmd.MsgType.Feed, feed);
     }
 
     public static void OnMsgFeed(usercmd.MsgFeed feed)
@@ -932,11 +932,11 @@ public class NetworkUpdater : MonoBehaviour
         Debuger.Log("MsgRelife");
         usercmd.MsgRelife msg = new usercmd.MsgRelife();
         msg.name = playerName;
-        NetManager.instance.Send(9, msg);
+        NetManager.instance.Send((int)usercmd.MsgType.ReLife, msg);
     }
     public void SendClientHeartBeat()
     {
-        NetManager.instance.Send(16, new usercmd.ClientHeartBeat());
+        NetManager.instance.Send((int)usercmd.MsgType.HeartBeat, new usercmd.ClientHeartBeat());
     }
     public static void OnMsgClientHeartBeat(usercmd.ClientHeartBeat beat)
     {
@@ -982,7 +982,7 @@ public class NetworkUpdater : MonoBehaviour
     {
         Debuger.Log("ToSpeak");
         OnOk = onok;
-        NetManager.instance.Send(37, new usercmd.ReqToSpeak());
+        NetManager.instance.Send((int)usercmd.MsgType.ToSpeak, new usercmd.ReqToSpeak());
     }
 
     static void OnToSpeak(usercmd.RetToSpeak speak)
@@ -1032,7 +1032,7 @@ public class NetworkUpdater : MonoBehaviour
     public void ReqEndQRoom()
     {
         Debuger.Log("ReqEndQRoom");
-        NetManager.instance.Send(65, new usercmd.ReqEndQRoom());
+        NetManager.instance.Send((int)usercmd.MsgType.EndQRoom, new usercmd.ReqEndQRoom());
     }
     static void OnRetEndQRoom(usercmd.RetEndQRoom endqroom)
     {
@@ -1053,17 +1053,17 @@ public class NetworkUpdater : MonoBehaviour
         NetManager.instanceTeam.HaertTimeScale = 3;
         NetManager.instanceTeam.listenClose(OnLostTeamConnect);
         MessageData MD = NetManager.instanceTeam.getMessageData;
-        MD.RegHandle<usercmd.RetTeamLogin>(1, OnLoginTeamSever);
-        MD.RegHandle<usercmd.RetOnlineFriendList>(2, OnRetOnlineFriendList);
-        MD.RegHandle<usercmd.RetTeamInvite>(3, OnRetTeamInvite);
-        MD.RegHandle<usercmd.RetDoInvite>(4, OnRetDoInvite);
-        MD.RegHandle<usercmd.RetTeamInviteList>(5, OnRetTeamInviteList);
-        MD.RegHandle<usercmd.RetStartGame>(6, OnRetStartGame);
-        MD.RegHandle<usercmd.RetDissolveTeam>(8, OnRetDissolveTeam);
-        MD.RegHandle<usercmd.RetChangeName>(7, OnRetChangeName);
-        MD.RegHandle<usercmd.RetErrorCmd>(9, OnRetErrorCmd);
-        MD.RegHandle<usercmd.RetSendNotice>(12, OnRetSendNotice);
-        MD.RegHandle<usercmd.RetTxtPrivChat>(14, OnTxtPrivChat);
+        MD.RegHandle<usercmd.RetTeamLogin>((int)usercmd.TeamCmd.Login, OnLoginTeamSever);
+        MD.RegHandle<usercmd.RetOnlineFriendList>((int)usercmd.TeamCmd.FriendList, OnRetOnlineFriendList);
+        MD.RegHandle<usercmd.RetTeamInvite>((int)usercmd.TeamCmd.TeamInvite, OnRetTeamInvite);
+        MD.RegHandle<usercmd.RetDoInvite>((int)usercmd.TeamCmd.DoInvite, OnRetDoInvite);
+        MD.RegHandle<usercmd.RetTeamInviteList>((int)usercmd.TeamCmd.InviteList, OnRetTeamInviteList);
+        MD.RegHandle<usercmd.RetStartGame>((int)usercmd.TeamCmd.StartGame, OnRetStartGame);
+        MD.RegHandle<usercmd.RetDissolveTeam>((int)usercmd.TeamCmd.DissTeam, OnRetDissolveTeam);
+        MD.RegHandle<usercmd.RetChangeName>((int)usercmd.TeamCmd.ChangeName, OnRetChangeName);
+        MD.RegHandle<usercmd.RetErrorCmd>((int)usercmd.TeamCmd.ErrorCmd, OnRetErrorCmd);
+        MD.RegHandle<usercmd.RetSendNotice>((int)usercmd.TeamCmd.SendNotice, OnRetSendNotice);
+        MD.RegHandle<usercmd.RetTxtPrivChat>((int)usercmd.TeamCmd.TxtPrivChat, OnTxtPrivChat);
     }
 
     static void OnTxtPrivChat(usercmd.RetTxtPrivChat msg)
@@ -1131,7 +1131,7 @@ public class NetworkUpdater : MonoBehaviour
         usercmd.ReqTeamLogin msg = new usercmd.ReqTeamLogin();
         msg.Name = playername;
         msg.Key = key;
-        NetManager.instanceTeam.Send(1, msg);
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.Login, msg);
     }
 
     /// <summary>
@@ -1153,7 +1153,7 @@ public class NetworkUpdater : MonoBehaviour
     {
         Debuger.Log("ReqOnlineFriendList");
         UICenter.instance.ShowHideWaiting(true);
-        NetManager.instanceTeam.Send(2, new usercmd.ReqOnlineFriendList());
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.FriendList, new usercmd.ReqOnlineFriendList());
     }
 
     public static void OnRetOnlineFriendList(usercmd.RetOnlineFriendList list)
@@ -1170,7 +1170,7 @@ public class NetworkUpdater : MonoBehaviour
     {
         usercmd.ReqTeamInvite msg = new usercmd.ReqTeamInvite();
         msg.Ids.AddRange(ids.ToArray());
-        NetManager.instanceTeam.Send(3, msg);
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.TeamInvite, msg);
     }
 
     public static void OnRetTeamInvite(usercmd.RetTeamInvite inv)
@@ -1185,7 +1185,7 @@ public class NetworkUpdater : MonoBehaviour
         usercmd.ReqDoInvite msg = new usercmd.ReqDoInvite();
         msg.LeaderId = leaderid;
         msg.Options = yes;
-        NetManager.instanceTeam.Send(4, msg);
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.DoInvite, msg);
     }
 
     public static void OnRetDoInvite(usercmd.RetDoInvite ok)
@@ -1200,7 +1200,7 @@ public class NetworkUpdater : MonoBehaviour
 
     public void ReqTeamInviteList()
     {
-        NetManager.instanceTeam.Send(5, new usercmd.ReqTeamInviteList());
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.InviteList, new usercmd.ReqTeamInviteList());
     }
 
     public static void OnRetTeamInviteList(usercmd.RetTeamInviteList list)
@@ -1220,7 +1220,7 @@ public class NetworkUpdater : MonoBehaviour
     {
         UICenter.instance.ShowHideWaiting(true);
         WaitNetPanel.maxTime = 3f;
-        NetManager.instanceTeam.Send(6, new usercmd.ReqStartGame());
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.StartGame, new usercmd.ReqStartGame());
     }
 
     public void ReqJoinTeamGame(uint uid)
@@ -1229,7 +1229,7 @@ public class NetworkUpdater : MonoBehaviour
         WaitNetPanel.maxTime = 3f;
         usercmd.ReqJoinTeamGame msg = new usercmd.ReqJoinTeamGame();
         msg.RoomId = uid;
-        NetManager.instanceTeam.Send(11, msg);
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.JoinTeam, msg);
     }
 
     public static void OnRetStartGame(usercmd.RetStartGame msg)
@@ -1249,7 +1249,7 @@ public class NetworkUpdater : MonoBehaviour
 
     public void ReqDissolveTeam()
     {
-        NetManager.instanceTeam.Send(8, new usercmd.RetDissolveTeam());
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.DissTeam, new usercmd.RetDissolveTeam());
     }
 
     public static void OnRetDissolveTeam(usercmd.RetDissolveTeam team)
@@ -1259,7 +1259,7 @@ public class NetworkUpdater : MonoBehaviour
 
     public void ReqTxtPrivChat(ulong toID ,string msg)
     {
-        NetManager.instanceTeam.Send(14, new usercmd.ReqTxtPrivChat() { ToId = toID, Msg = msg });
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.TxtPrivChat, new usercmd.ReqTxtPrivChat() { ToId = toID, Msg = msg });
     }
 
     public void ReqChangeName(string newname, Action OK)
@@ -1267,7 +1267,7 @@ public class NetworkUpdater : MonoBehaviour
         usercmd.ReqChangeName msg = new usercmd.ReqChangeName();
         msg.Name = newname;
         ChangeNameOK = OK;
-        NetManager.instanceTeam.Send(7, msg);
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.ChangeName, msg);
     }
 
     public static void OnRetChangeName(usercmd.RetChangeName cn)
@@ -1290,7 +1290,7 @@ public class NetworkUpdater : MonoBehaviour
 
     public void SendReqHeartBeat()
     {
-        NetManager.instanceTeam.Send(10, new usercmd.ReqHeartBeat());
+        NetManager.instanceTeam.Send((int)usercmd.TeamCmd.HeartBeat, new usercmd.ReqHeartBeat());
     }
     #endregion
 
