@@ -87,12 +87,12 @@ public class NetworkUpdater : MonoBehaviour
             UICenter.instance.ShowHideWaiting(false);
         };
     }
-    IEnumerator CheckConnectedNet(NetManager instance, string ip, int port, Action LoginAC, Action FailAC = null, int times = 5, bool showWaiting = true)
+    IEnumerator CheckConnectedNet(NetManager net, string ip, int port, Action LoginAC, Action FailAC = null, int times = 5, bool showWaiting = true)
     {
         Debuger.Log("CheckConnectedNet:" + Time.realtimeSinceStartup);
-        instance.Disconnect(true);
+        net.Disconnect(true);
         yield return new WaitForEndOfFrame();
-        if (instance.Connect(ip, port))
+        if (net.Connect(ip, port))
         {
             if (showWaiting)
             {
@@ -102,7 +102,7 @@ public class NetworkUpdater : MonoBehaviour
             while (time > 0)
             {
                 yield return new WaitForEndOfFrame();
-                if (instance.isConnected)
+                if (net.isConnected)
                 {
                     Debuger.Log("Connect Server OK");
                     yield return new WaitForEndOfFrame();
@@ -118,7 +118,7 @@ public class NetworkUpdater : MonoBehaviour
             }
         }
         yield return new WaitForSeconds(4f);
-        if (!instance.isConnectedLoginOK)
+        if (!net.isConnectedLoginOK)
         {
             times--;
             if (times > 0)
@@ -126,7 +126,7 @@ public class NetworkUpdater : MonoBehaviour
                 StopAllCoroutines();
                 if (FailAC == null)
                 {
-                    StartCoroutine(CheckConnectedNet(instance, ip, port, LoginAC, null, times, showWaiting));
+                    StartCoroutine(CheckConnectedNet(net, ip, port, LoginAC, null, times, showWaiting));
                 }
                 else {
                     FailAC();
