@@ -284,12 +284,12 @@ public class DXLoad : MonoBehaviour
             onOK(GetCacheTexture(nameurl));
             return;
         }
-        int num;
-        if (int.TryParse(nameurl, out num))
+        int iconIndex;
+        if (int.TryParse(nameurl, out iconIndex))
         {
             // Numeric names pick a built-in icon: "9" gives Icon_5 and "-3" gives Icon_0.
-            num = Mathf.Clamp(num, 0, 5);
-            Texture2D tex = ResManager.GetResouse<Texture2D>("Icon_" + num);
+            iconIndex = Mathf.Clamp(iconIndex, 0, 5);
+            Texture2D tex = ResManager.GetResouse<Texture2D>("Icon_" + iconIndex);
             onOK(tex);
         }
         else
