@@ -312,8 +312,7 @@ public class DXLoad : MonoBehaviour
     /// <param name="onOK"></param>
     public void DownLoadAudio(string nameurl, Action<string, byte[]> onOK)
     {
-        string temppath = string.Copy(nameurl);
-        StartCoroutine(downLoadAudio(temppath, onOK));
+        StartCoroutine(downLoadAudio(nameurl, onOK));
     }
 
     private static bool IsInsideFolder(string baseDir, string path)
