@@ -69,7 +69,7 @@ namespace UnityNetwork {
             // totalLen covers msgNo and body but not the 4 header bytes, which matches what the
             // receiver reads as msgWholeLen.
             int totalLen = retData.Length + 2;//2 byte of msgNo
-            byte b = 0;
+            byte compressFlag = 0;
             // Bodies over 1024 bytes are zlib-compressed, and the length is recomputed from the
             // compressed size.
             if (retData.Length > maxMsgCompressLen) {
@@ -79,7 +79,7 @@ namespace UnityNetwork {
                 catch (Exception) {
                     return null;
                 }
-                b = 1;
+                compressFlag = 1;
                 totalLen = retData.Length + 2;
             }
             BytesStream bytesStream = new BytesStream(totalLen + 4 + 2);
@@ -88,7 +88,7 @@ namespace UnityNetwork {
             bytesStream.Write((byte)totalLen);
             bytesStream.Write((byte)(totalLen >> 8));
             bytesStream.Write((byte)(totalLen >> (8 * 2)));
-            bytesStream.Write(b);
+            bytesStream.Write(compressFlag);
             // msgNo is cut to 16 bits, so it must fit in an Int16.
             bytesStream.Write((Int16)packet.msgNo);
             bytesStream.Write(retData);
