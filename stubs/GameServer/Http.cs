@@ -345,7 +345,7 @@ namespace GameServer
                 reply = Handle(cmd, Server.Find(id), q);
             }
             RetErrorMsg e = reply as RetErrorMsg;
-            return MessageParse.Write(new NetPacketSend(e != null && e.RetCode != 0 ? 25 : (int)cmd, reply));
+            return MessageParse.Write(new NetPacketSend(e != null && e.RetCode != 0 ? (int)MsgType.ErrorMsg : (int)cmd, reply));
         }
 
         static RetErrorMsg Err(uint code)

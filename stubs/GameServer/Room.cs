@@ -109,14 +109,14 @@ namespace GameServer
         public static void Start()
         {
             Dictionary<int, Type> types = new Dictionary<int, Type>();
-            types[1] = typeof(MsgLogin);
-            types[6] = typeof(MsgMove);
-            types[7] = typeof(MsgBreak);
-            types[8] = typeof(MsgFeed);
-            types[9] = typeof(MsgRelife);
-            types[16] = typeof(ClientHeartBeat);
-            types[37] = typeof(ReqToSpeak);
-            types[65] = typeof(ReqEndQRoom);
+            types[(int)MsgType.Login] = typeof(MsgLogin);
+            types[(int)MsgType.Move] = typeof(MsgMove);
+            types[(int)MsgType.Break] = typeof(MsgBreak);
+            types[(int)MsgType.Feed] = typeof(MsgFeed);
+            types[(int)MsgType.ReLife] = typeof(MsgRelife);
+            types[(int)MsgType.HeartBeat] = typeof(ClientHeartBeat);
+            types[(int)MsgType.ToSpeak] = typeof(ReqToSpeak);
+            types[(int)MsgType.EndQRoom] = typeof(ReqEndQRoom);
             Conn.Listen(Server.RoomPort, types, Handle, Leave);
             Thread t = new Thread(() =>
             {
@@ -252,16 +252,16 @@ namespace GameServer
 
         static void Handle(Conn c, int msgNo, object msg)
         {
-            if (msgNo == 1)
+            if (msgNo == (int)MsgType.Login)
             {
                 Login(c, (MsgLogin)msg);
                 return;
             }
             Room r = c.Room;
             Player p = r == null || c.Watch != null ? null : r.Players.FirstOrDefault(x => x.Conn == c);
-            if (msgNo == 16)
+            if (msgNo == (int)MsgType.HeartBeat)
             {
-                c.Send(16, msg);
+                c.Send((int)MsgType.HeartBeat, msg);
             }
             if (p == null || r.Over)
             {
@@ -269,24 +269,24 @@ namespace GameServer
             }
             switch (msgNo)
             {
-                case 6:
+                case (int)MsgType.Move:
                     MsgMove m = (MsgMove)msg;
                     p.Way = m.way;
                     p.Power = Math.Max(0, Math.Min(100, m.power));
                     break;
-                case 7:
+                case (int)MsgType.Break:
                     Split(r, p);
                     break;
-                case 8:
+                case (int)MsgType.Feed:
                     Feed(r, p);
                     break;
-                case 9:
+                case (int)MsgType.ReLife:
                     Relife(r, p, ((MsgRelife)msg).name);
                     break;
-                case 37:
+                case (int)MsgType.ToSpeak:
                     Speak(r, p);
                     break;
-                case 65:
+                case (int)MsgType.EndQRoom:
                     if (r.Model == 5)
                     {
                         EndFlash(r, p);
@@ -300,7 +300,7 @@ namespace GameServer
             Ticket t;
             if (!tickets.TryGetValue(m.key ?? "", out t) || t.Room.Over || (t.Watch != null && !t.Room.Players.Contains(t.Watch)))
             {
-                c.Send(1, new MsgLoginResult());
+                c.Send((int)MsgType.Login, new MsgLoginResult());
                 return;
             }
             tickets.Remove(m.key);
@@ -327,7 +327,7 @@ namespace GameServer
                 self.Tname = r.Team != null ? 3001u : 0;
                 r.Lives.TryGetValue(a.Id, out self.Lives);
                 Spawn(r, self);
-                r.Broadcast(3, new MsgAddPlayer { player = ToMsg(self) });
+                r.Broadcast((int)MsgType.AddPlayer, new MsgAddPlayer { player = ToMsg(self) });
                 r.Players.Add(self);
             }
             else
@@ -347,15 +347,15 @@ namespace GameServer
             res.others.AddRange(r.Players.Where(x => x != self).Select(ToMsg));
             res.balls.AddRange(r.Balls.Values.Select(ToBall));
             r.Conns.Add(c);
-            c.Send(1, res);
-            c.Send(36, new RetVoiceInfo { Address = Server.Host + ":" + Server.VoicePort, RoomId = r.Id });
+            c.Send((int)MsgType.Login, res);
+            c.Send((int)MsgType.VoiceInfo, new RetVoiceInfo { Address = Server.Host + ":" + Server.VoicePort, RoomId = r.Id });
             if (r.Model == 5 && self.Balls.Count > 0)
             {
-                c.Send(72, new RetPlayerState { Id = self.Id, State = 1, LTime = 3 });
+                c.Send((int)MsgType.PlayerState, new RetPlayerState { Id = self.Id, State = 1, LTime = 3 });
             }
             if (c.Watch != null)
             {
-                r.Broadcast(35, new RetAddWatcher { Id = a.Id, Name = a.Nick, Num = Watchers(r) });
+                r.Broadcast((int)MsgType.BeWatched, new RetAddWatcher { Id = a.Id, Name = a.Nick, Num = Watchers(r) });
             }
         }
 
@@ -375,7 +375,7 @@ namespace GameServer
             if (c.Watch != null)
             {
                 c.Watch.Watchers.Remove(c);
-                r.Broadcast(35, new RetAddWatcher { Id = c.Acc.Id, Num = Watchers(r) });
+                r.Broadcast((int)MsgType.BeWatched, new RetAddWatcher { Id = c.Acc.Id, Num = Watchers(r) });
             }
             Player p = r.Players.FirstOrDefault(x => x.Conn == c);
             if (p != null)
@@ -395,7 +395,7 @@ namespace GameServer
                 {
                     TeamPos(r);
                 }
-                r.Broadcast(4, new MsgRemovePlayer { id = p.Id });
+                r.Broadcast((int)MsgType.RemovePlayer, new MsgRemovePlayer { id = p.Id });
             }
         }
 
@@ -474,7 +474,7 @@ namespace GameServer
             if (r.Model == 5)
             {
                 b.SafeUntil = DateTime.Now.AddSeconds(3);
-                r.Broadcast(72, new RetPlayerState { Id = p.Id, State = 1, LTime = 3 });
+                r.Broadcast((int)MsgType.PlayerState, new RetPlayerState { Id = p.Id, State = 1, LTime = 3 });
             }
         }
 
@@ -484,7 +484,7 @@ namespace GameServer
             {
                 if (r.Model == 5 && p.Lives == 0)
                 {
-                    p.Send(25, new RetErrorMsg { RetCode = 48 });
+                    p.Send((int)MsgType.ErrorMsg, new RetErrorMsg { RetCode = 48 });
                     return;
                 }
                 Spawn(r, p);
@@ -492,13 +492,13 @@ namespace GameServer
             if (!string.IsNullOrEmpty(name) && name != p.Name)
             {
                 p.Name = p.Acc.Nick = name;
-                r.Broadcast(12, new MsgRename { id = p.Id, name = name });
+                r.Broadcast((int)MsgType.Rename, new MsgRename { id = p.Id, name = name });
             }
-            p.Send(9, new MsgRelife { name = p.Name, time = (uint)(DateTime.Now - r.Start).TotalMilliseconds, frame = r.Frame });
+            p.Send((int)MsgType.ReLife, new MsgRelife { name = p.Name, time = (uint)(DateTime.Now - r.Start).TotalMilliseconds, frame = r.Frame });
             MsgScene all = new MsgScene();
             all.frame = r.Frame;
             all.adds.AddRange(r.Balls.Values.Select(ToBall));
-            p.Send(5, all);
+            p.Send((int)MsgType.Scene, all);
         }
 
         static void Split(Room r, Player p)
@@ -515,7 +515,7 @@ namespace GameServer
                 b.MergeAt = n.MergeAt = DateTime.Now.AddSeconds(15);
                 r.Scene.score.Add(new BallScore { id = b.Id, score = (uint)b.Score });
             }
-            p.Send(7, new MsgBreak());
+            p.Send((int)MsgType.Break, new MsgBreak());
         }
 
         static void Feed(Room r, Player p)
@@ -532,7 +532,7 @@ namespace GameServer
                 Push(f, p.Way, 1500);
                 r.Scene.score.Add(new BallScore { id = b.Id, score = (uint)b.Score });
             }
-            p.Send(8, new MsgFeed());
+            p.Send((int)MsgType.Feed, new MsgFeed());
         }
 
         static void Push(Ball b, int way, float speed)
@@ -546,19 +546,19 @@ namespace GameServer
         {
             if (r.Speaker != 0 && r.Speaker != p.Id && DateTime.Now < r.SpeakEnd)
             {
-                p.Conn.Send(25, new RetErrorMsg { RetCode = 23 });
+                p.Conn.Send((int)MsgType.ErrorMsg, new RetErrorMsg { RetCode = 23 });
                 return;
             }
             if (p.Acc.Money < SpeakCost)
             {
-                p.Conn.Send(25, new RetErrorMsg { RetCode = 22 });
+                p.Conn.Send((int)MsgType.ErrorMsg, new RetErrorMsg { RetCode = 22 });
                 return;
             }
             p.Acc.Money -= SpeakCost;
             r.Speaker = p.Id;
             r.SpeakEnd = DateTime.Now.AddSeconds(SpeakSeconds);
-            p.Conn.Send(37, new RetToSpeak { RetCode = 0, Time = SpeakSeconds, Money = SpeakCost });
-            r.Broadcast(38, new RetSpeakUser { Id = p.Id, Name = p.Name, NeedTm = SpeakSeconds, TotalTm = SpeakSeconds });
+            p.Conn.Send((int)MsgType.ToSpeak, new RetToSpeak { RetCode = 0, Time = SpeakSeconds, Money = SpeakCost });
+            r.Broadcast((int)MsgType.SpeakUser, new RetSpeakUser { Id = p.Id, Name = p.Name, NeedTm = SpeakSeconds, TotalTm = SpeakSeconds });
         }
 
         static void Tick(Room r)
@@ -601,7 +601,7 @@ namespace GameServer
             if (s.adds.Count + s.eats.Count + s.moves.Count + s.removes.Count + s.score.Count > 0)
             {
                 s.frame = r.Frame;
-                r.Broadcast(5, s);
+                r.Broadcast((int)MsgType.Scene, s);
                 r.Scene = new MsgScene();
             }
             if (r.Frame % 10 == 0)
@@ -693,7 +693,7 @@ namespace GameServer
             }
             p.LiveSeconds += (uint)(DateTime.Now - p.Born).TotalSeconds;
             p.Respawn = DateTime.Now.AddSeconds(3);
-            r.Broadcast(24, new RetSystemMsg { Type = SystemMsgType.SMKilled, Params = { p.Name, killer.Name } });
+            r.Broadcast((int)MsgType.SystemMsg, new RetSystemMsg { Type = SystemMsgType.SMKilled, Params = { p.Name, killer.Name } });
             if (p.Acc == null)
             {
                 return;
@@ -707,7 +707,7 @@ namespace GameServer
             Record(p, p.BestRank);
             if (r.Model == 5)
             {
-                p.Send(64, new RetQuickDeath { KillName = killer.Name, LifeNum = p.Lives, RelifeCd = 3 });
+                p.Send((int)MsgType.QuickDeath, new RetQuickDeath { KillName = killer.Name, LifeNum = p.Lives, RelifeCd = 3 });
                 if (p.Lives == 0)
                 {
                     EndFlash(r, p);
@@ -720,7 +720,7 @@ namespace GameServer
             d.killNum = p.Kills;
             d.killName = killer.Name;
             d.liveTime = (uint)(DateTime.Now - p.Born).TotalSeconds;
-            p.Send(10, d);
+            p.Send((int)MsgType.Death, d);
         }
 
         // One life's result into the account: stats, beans earned and the match record.
@@ -794,7 +794,7 @@ namespace GameServer
             if (alive.Count > 0 && alive[0].Id != r.First)
             {
                 r.First = alive[0].Id;
-                r.Broadcast(24, new RetSystemMsg { Type = SystemMsgType.SMFirst, Params = { alive[0].Name } });
+                r.Broadcast((int)MsgType.SystemMsg, new RetSystemMsg { Type = SystemMsgType.SMFirst, Params = { alive[0].Name } });
             }
             if (r.Model == 5)
             {
@@ -810,7 +810,7 @@ namespace GameServer
                         u.Name = p.Name;
                         u.Num = p.Lives;
                     }
-                    to.Send(63, q);
+                    to.Send((int)MsgType.QuickRankList, q);
                 }
                 return;
             }
@@ -820,7 +820,7 @@ namespace GameServer
                 top.players.AddRange(alive.Take(10).Select(ToMsg));
                 top.WatchNum = Watchers(r);
                 top.EndTime = r.Left;
-                r.Broadcast(2, top);
+                r.Broadcast((int)MsgType.Top, top);
                 return;
             }
             RetTeamRankList teams = new RetTeamRankList();
@@ -832,7 +832,7 @@ namespace GameServer
                 t.Tname = g.Key;
                 t.Num = (uint)(g.Sum(p => p.Score) / 100);
             }
-            r.Broadcast(40, teams);
+            r.Broadcast((int)MsgType.TeamRankList, teams);
             TeamPos(r);
         }
 
@@ -850,7 +850,7 @@ namespace GameServer
                     m.X = (int)b.X;
                     m.Y = (int)b.Y;
                 }
-                to.Send(41, pos);
+                to.Send((int)MsgType.TeamMemPos, pos);
             }
         }
 
@@ -871,7 +871,7 @@ namespace GameServer
             }
             p.Lives = 0;
             r.Lives[p.Id] = 0;
-            p.Send(65, e);
+            p.Send((int)MsgType.EndQRoom, e);
         }
 
         // A box for the best, when ShopConfig has it.
@@ -921,7 +921,7 @@ namespace GameServer
                 e.UserSelf = ToEnd(p, ranked);
                 e.UserSelf.Money = money;
                 e.players.AddRange(top);
-                p.Send(11, e);
+                p.Send((int)MsgType.EndRoom, e);
             }
         }
 

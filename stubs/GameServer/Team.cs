@@ -25,17 +25,17 @@ namespace GameServer
         public static void Start()
         {
             Dictionary<int, Type> types = new Dictionary<int, Type>();
-            types[1] = typeof(ReqTeamLogin);
-            types[2] = typeof(ReqOnlineFriendList);
-            types[3] = typeof(ReqTeamInvite);
-            types[4] = typeof(ReqDoInvite);
-            types[5] = typeof(ReqTeamInviteList);
-            types[6] = typeof(ReqStartGame);
-            types[7] = typeof(ReqChangeName);
-            types[8] = typeof(RetDissolveTeam);
-            types[10] = typeof(ReqHeartBeat);
-            types[11] = typeof(ReqJoinTeamGame);
-            types[14] = typeof(ReqTxtPrivChat);
+            types[(int)TeamCmd.Login] = typeof(ReqTeamLogin);
+            types[(int)TeamCmd.FriendList] = typeof(ReqOnlineFriendList);
+            types[(int)TeamCmd.TeamInvite] = typeof(ReqTeamInvite);
+            types[(int)TeamCmd.DoInvite] = typeof(ReqDoInvite);
+            types[(int)TeamCmd.InviteList] = typeof(ReqTeamInviteList);
+            types[(int)TeamCmd.StartGame] = typeof(ReqStartGame);
+            types[(int)TeamCmd.ChangeName] = typeof(ReqChangeName);
+            types[(int)TeamCmd.DissTeam] = typeof(RetDissolveTeam);
+            types[(int)TeamCmd.HeartBeat] = typeof(ReqHeartBeat);
+            types[(int)TeamCmd.JoinTeam] = typeof(ReqJoinTeamGame);
+            types[(int)TeamCmd.TxtPrivChat] = typeof(ReqTxtPrivChat);
             Conn.Listen(Server.TeamPort, types, Handle, c =>
             {
                 if (c.Acc != null && c.Acc.TeamConn == c)
@@ -54,19 +54,19 @@ namespace GameServer
         {
             foreach (Account a in Server.Accounts.Values.Where(x => x.TeamConn != null))
             {
-                a.TeamConn.Send(12, new RetSendNotice { LastTm = seconds });
+                a.TeamConn.Send((int)TeamCmd.SendNotice, new RetSendNotice { LastTm = seconds });
             }
         }
 
         static void Handle(Conn c, int msgNo, object msg)
         {
-            if (msgNo == 1)
+            if (msgNo == (int)TeamCmd.Login)
             {
                 ReqTeamLogin login = (ReqTeamLogin)msg;
                 Account who;
                 if (!Keys.TryGetValue(login.Key ?? "", out who))
                 {
-                    c.Send(9, new RetErrorCmd { RetCode = 7 });
+                    c.Send((int)TeamCmd.ErrorCmd, new RetErrorCmd { RetCode = 7 });
                     return;
                 }
                 Keys.Remove(login.Key);
@@ -78,7 +78,7 @@ namespace GameServer
                 who.TeamConn = c;
                 who.TeamName = string.IsNullOrEmpty(login.Name) ? who.Name : login.Name;
                 Room room = Rooms.TeamRoomOf(who);
-                c.Send(1, new RetTeamLogin { RemTime = room != null ? room.Left : 0 });
+                c.Send((int)TeamCmd.Login, new RetTeamLogin { RemTime = room != null ? room.Left : 0 });
                 return;
             }
             Account a = c.Acc;
@@ -89,79 +89,79 @@ namespace GameServer
             TeamGroup t = a.Team;
             switch (msgNo)
             {
-                case 2:
+                case (int)TeamCmd.FriendList:
                     RetOnlineFriendList list = new RetOnlineFriendList();
                     foreach (Account f in a.Follows.Keys.Select(Server.Find).Where(f => f != null))
                     {
                         Server.Add(list.Players, f).State = f.Team != null ? 4u : f.TeamConn == null ? 0u : f.State;
                     }
-                    c.Send(2, list);
+                    c.Send((int)TeamCmd.FriendList, list);
                     break;
-                case 3:
+                case (int)TeamCmd.TeamInvite:
                     if (t == null)
                     {
                         t = New(a);
                     }
                     if (t.Leader != a)
                     {
-                        c.Send(9, new RetErrorCmd { RetCode = 30 });
+                        c.Send((int)TeamCmd.ErrorCmd, new RetErrorCmd { RetCode = 30 });
                         return;
                     }
                     foreach (Account f in ((ReqTeamInvite)msg).Ids.Select(Server.Find).Where(f => f != null && f.TeamConn != null && f.Team == null))
                     {
                         t.Invited.Add(f.Id);
-                        f.TeamConn.Send(3, new RetTeamInvite { LeaderId = a.Id, LeaderName = a.TeamName });
+                        f.TeamConn.Send((int)TeamCmd.TeamInvite, new RetTeamInvite { LeaderId = a.Id, LeaderName = a.TeamName });
                     }
                     Push(t);
                     break;
-                case 4:
+                case (int)TeamCmd.DoInvite:
                     Answer(c, a, (ReqDoInvite)msg);
                     break;
-                case 5:
-                    c.Send(5, Members(t ?? New(a)));
+                case (int)TeamCmd.InviteList:
+                    c.Send((int)TeamCmd.InviteList, Members(t ?? New(a)));
                     break;
-                case 6:
+                case (int)TeamCmd.StartGame:
                     if (t == null)
                     {
                         t = New(a);
                     }
                     if (t.Leader != a)
                     {
-                        c.Send(9, new RetErrorCmd { RetCode = 30 });
+                        c.Send((int)TeamCmd.ErrorCmd, new RetErrorCmd { RetCode = 30 });
                         return;
                     }
                     Room r = Rooms.Open(4, t);
                     foreach (Account m in t.Members.Where(m => m.TeamConn != null))
                     {
-                        m.TeamConn.Send(6, new RetStartGame { Address = Server.Host + ":" + Server.RoomPort, Key = Rooms.NewTicket(m, m.TeamName, r, null) });
+                        m.TeamConn.Send((int)TeamCmd.StartGame, new RetStartGame { Address = Server.Host + ":" + Server.RoomPort, Key = Rooms.NewTicket(m, m.TeamName, r, null) });
                     }
                     break;
-                case 7:
+                case (int)TeamCmd.ChangeName:
                     a.TeamName = ((ReqChangeName)msg).Name;
-                    c.Send(7, new RetChangeName { RetCode = 0 });
+                    c.Send((int)TeamCmd.ChangeName, new RetChangeName { RetCode = 0 });
                     if (t != null)
                     {
                         Push(t);
                     }
                     break;
-                case 8:
+                case (int)TeamCmd.DissTeam:
                     Leave(a);
                     break;
-                case 11:
+                case (int)TeamCmd.JoinTeam:
                     Room room = Rooms.List.FirstOrDefault(x => x.Id == ((ReqJoinTeamGame)msg).RoomId && x == Rooms.TeamRoomOf(a));
                     if (room == null)
                     {
-                        c.Send(9, new RetErrorCmd { RetCode = 32 });
+                        c.Send((int)TeamCmd.ErrorCmd, new RetErrorCmd { RetCode = 32 });
                         return;
                     }
-                    c.Send(6, new RetStartGame { Address = Server.Host + ":" + Server.RoomPort, Key = Rooms.NewTicket(a, a.TeamName, room, null) });
+                    c.Send((int)TeamCmd.StartGame, new RetStartGame { Address = Server.Host + ":" + Server.RoomPort, Key = Rooms.NewTicket(a, a.TeamName, room, null) });
                     break;
-                case 14:
+                case (int)TeamCmd.TxtPrivChat:
                     ReqTxtPrivChat chat = (ReqTxtPrivChat)msg;
                     Account to = Server.Find(chat.ToId);
                     if (to != null && to.TeamConn != null)
                     {
-                        to.TeamConn.Send(14, new RetTxtPrivChat { FromId = a.Id, Msg = chat.Msg });
+                        to.TeamConn.Send((int)TeamCmd.TxtPrivChat, new RetTxtPrivChat { FromId = a.Id, Msg = chat.Msg });
                     }
                     break;
             }
@@ -175,12 +175,12 @@ namespace GameServer
             {
                 if (t == null || !t.Invited.Contains(a.Id))
                 {
-                    c.Send(9, new RetErrorCmd { RetCode = 29 });
+                    c.Send((int)TeamCmd.ErrorCmd, new RetErrorCmd { RetCode = 29 });
                     return;
                 }
                 if (t.Members.Count >= MaxMembers)
                 {
-                    c.Send(9, new RetErrorCmd { RetCode = 28 });
+                    c.Send((int)TeamCmd.ErrorCmd, new RetErrorCmd { RetCode = 28 });
                     return;
                 }
                 if (a.Team != null)
@@ -199,7 +199,7 @@ namespace GameServer
                     Quit(t, a);
                 }
             }
-            c.Send(4, new RetDoInvite { RetCode = 0 });
+            c.Send((int)TeamCmd.DoInvite, new RetDoInvite { RetCode = 0 });
             if (t != null)
             {
                 Push(t);
@@ -217,7 +217,7 @@ namespace GameServer
                     m.Team = null;
                     if (m != a && m.TeamConn != null)
                     {
-                        m.TeamConn.Send(8, new RetDissolveTeam());
+                        m.TeamConn.Send((int)TeamCmd.DissTeam, new RetDissolveTeam());
                     }
                 }
                 t.Members.Clear();
@@ -266,7 +266,7 @@ namespace GameServer
             RetTeamInviteList list = Members(t);
             foreach (Account m in t.Members.Where(m => m.TeamConn != null))
             {
-                m.TeamConn.Send(5, list);
+                m.TeamConn.Send((int)TeamCmd.InviteList, list);
             }
         }
     }
