@@ -1,5 +1,5 @@
 /// <summary>
-/// Zero means success. Codes 8 to 10 are unused, so the numbering has gaps.
+/// Zero means success. Codes 8 to 10 have no member here, so the numbering has gaps.
 /// </summary>
 internal enum ResultCode
 {
