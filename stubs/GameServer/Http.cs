@@ -676,22 +676,22 @@ namespace GameServer
                     }
                     return black;
                 case CMD.CMD_FOLLOW:
-                    Account f2 = q["a"] != null ? Server.Find(S(q, "a")) : Server.Find(L(q, "u"));
-                    if (f2 == null)
+                    Account followed = q["a"] != null ? Server.Find(S(q, "a")) : Server.Find(L(q, "u"));
+                    if (followed == null)
                     {
                         return Err(11);
                     }
-                    if (f2 == me)
+                    if (followed == me)
                     {
                         return Err(16);
                     }
-                    if (!me.Follows.ContainsKey(f2.Id))
+                    if (!me.Follows.ContainsKey(followed.Id))
                     {
                         if (me.Follows.Count >= MaxFollows)
                         {
                             return Err(15);
                         }
-                        me.Follows[f2.Id] = Server.Now;
+                        me.Follows[followed.Id] = Server.Now;
                     }
                     return Err(0);
                 case CMD.CMD_UNFOLLOW:
