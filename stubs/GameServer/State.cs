@@ -83,9 +83,9 @@ namespace GameServer
             {
                 if (RoomConn != null)
                 {
-                    return RoomConn.Watch != null ? 3u : 2u;
+                    return RoomConn.Watch != null ? (uint)PlayerGameState.Watching : (uint)PlayerGameState.Playing;
                 }
-                return TeamConn != null ? 1u : 0u;
+                return TeamConn != null ? (uint)PlayerGameState.Online : (uint)PlayerGameState.Offline;
             }
         }
 

@@ -93,7 +93,7 @@ namespace GameServer
                     RetOnlineFriendList list = new RetOnlineFriendList();
                     foreach (Account f in a.Follows.Keys.Select(Server.Find).Where(f => f != null))
                     {
-                        Server.Add(list.Players, f).State = f.Team != null ? 4u : f.TeamConn == null ? 0u : f.State;
+                        Server.Add(list.Players, f).State = f.Team != null ? (uint)PlayerGameState.Team : f.TeamConn == null ? (uint)PlayerGameState.Offline : f.State;
                     }
                     c.Send((int)TeamCmd.FriendList, list);
                     break;
