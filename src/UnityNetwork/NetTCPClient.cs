@@ -31,11 +31,11 @@ namespace UnityNetwork {
             // The threads start before curNetPool and curMessageParse are set. They touch them
             // only once _isConnected is true, which happens after the constructor.
             _recvEvent = new AutoResetEvent(false);
-            _recvThread = new Thread(new ThreadStart(OnReceiveData));
+            _recvThread = new Thread(OnReceiveData);
             _recvThread.IsBackground = true;
             _recvThread.Start();
             _sendEvent = new AutoResetEvent(false);
-            _sendThread = new Thread(new ThreadStart(onSendData));
+            _sendThread = new Thread(onSendData);
             _sendThread.IsBackground = true;
             _sendThread.Start();
             curNetPool = new NetPool();
