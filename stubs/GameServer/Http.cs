@@ -1,4 +1,4 @@
-// Stand-in for the game's HTTP login/message server (gaps/network.md §3.4-3.6, §4): /login,
+// Stand-in for the game's HTTP login/message server: /login,
 // /msg (one frame, msgNo = cmd or 25 for RetErrorMsg), /authcode, /passwd, /echo, /report,
 // /upload, /download/<name>, /version.txt and /notice/<file>.
 using System;
@@ -174,7 +174,7 @@ namespace GameServer
             return string.IsNullOrEmpty(a.Pass) || string.Equals(a.Pass, pass, StringComparison.OrdinalIgnoreCase);
         }
 
-        // The room ticket (§3.4): the values arrive unescaped, the sign is over the escaped device.
+        // The room ticket: the values arrive unescaped, the sign is over the escaped device.
         static string Login(NameValueCollection q)
         {
             Account a = Server.Find(S(q, "a"));
@@ -345,7 +345,7 @@ namespace GameServer
                 reply = Handle(cmd, Server.Find(id), q);
             }
             RetErrorMsg e = reply as RetErrorMsg;
-            return MessageParse.Write(new NetPacketSend(e != null && e.RetCode != 0 ? 25 : (int)cmd, reply));
+            return MessageParse.Write(new NetPacketSend(e != null && e.RetCode != 0 ? (int)MsgType.ErrorMsg : (int)cmd, reply));
         }
 
         static RetErrorMsg Err(uint code)
@@ -676,22 +676,22 @@ namespace GameServer
                     }
                     return black;
                 case CMD.CMD_FOLLOW:
-                    Account f2 = q["a"] != null ? Server.Find(S(q, "a")) : Server.Find(L(q, "u"));
-                    if (f2 == null)
+                    Account followed = q["a"] != null ? Server.Find(S(q, "a")) : Server.Find(L(q, "u"));
+                    if (followed == null)
                     {
                         return Err(11);
                     }
-                    if (f2 == me)
+                    if (followed == me)
                     {
                         return Err(16);
                     }
-                    if (!me.Follows.ContainsKey(f2.Id))
+                    if (!me.Follows.ContainsKey(followed.Id))
                     {
                         if (me.Follows.Count >= MaxFollows)
                         {
                             return Err(15);
                         }
-                        me.Follows[f2.Id] = Server.Now;
+                        me.Follows[followed.Id] = Server.Now;
                     }
                     return Err(0);
                 case CMD.CMD_UNFOLLOW:

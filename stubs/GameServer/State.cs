@@ -83,9 +83,9 @@ namespace GameServer
             {
                 if (RoomConn != null)
                 {
-                    return RoomConn.Watch != null ? 3u : 2u;
+                    return RoomConn.Watch != null ? (uint)PlayerGameState.Watching : (uint)PlayerGameState.Playing;
                 }
-                return TeamConn != null ? 1u : 0u;
+                return TeamConn != null ? (uint)PlayerGameState.Online : (uint)PlayerGameState.Offline;
             }
         }
 
@@ -372,7 +372,7 @@ namespace GameServer
         }
     }
 
-    // One TCP connection in the game's frame (gaps/network.md §3.1), read on its own thread;
+    // One TCP connection in the game's frame, read on its own thread;
     // messages are handled under Server.Lock.
     public class Conn
     {
