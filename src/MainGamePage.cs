@@ -214,11 +214,11 @@ public class MainGamePage//对个人主页中对局面板的封装
     public void OnShow()
     {
         PersonalHomePage.Instance.OnCloseAll(PersonalHomePage.HomePageType.GameDataMain);
-        bool wasShown = m_gameObj.activeSelf;
+        bool isOn = m_gameObj.activeSelf;
         m_gameObj.SetActive(true);
         // The open tween plays only when the panel was hidden, so reopening an open panel does not
         // play it again.
-        if (!wasShown)
+        if (!isOn)
             m_startTween.Play(true);
         DoRefresh();
         PersonalHomePage.Instance.m_HomePageType = PersonalHomePage.HomePageType.GameDataMain;
