@@ -175,6 +175,7 @@ public class RecyclePopPanel : BaseUIPopPanel
         if (packWidString.Length > 0)
             packWidString = packWidString.Substring(0, packWidString.Length - 1);
         NetworkUpdater.instance.RetRecycleWidget(ShopUIPanel.instance.StateChanged, packWidString);
+        m_transConfirm.gameObject.SetActive(false);
         UICenter.instance.OpenPopPanel(UIPopPanelType.None);
     }
 

@@ -94,6 +94,9 @@ public class ShopJobTests
             screen = p.ShowUntil("Money/Caidou label=\"120\"");
             Assert.DoesNotContain("RecyclePopPanel", screen);
             Assert.DoesNotContain("State label=\"Use\"", screen);
+            // Opened again, the panel shows its list with no confirm box left from the last pick.
+            p.Do("click ShopUIPanel(Clone)/Recycle");
+            Assert.DoesNotContain("Confirm/Tip", p.ShowUntil("RecyclePopPanel(Clone)/Recycle"));
         }
     }
 
